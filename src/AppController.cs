@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logic;
 using Elvevex.Net;
 using Elvevex.Events;
 

@@ -1,5 +1,5 @@
+using System.Collections;
 using UnityEngine;
-using JsonFx.Json;
 
 public partial class CreateDCPanel : MonoBehaviour
 {

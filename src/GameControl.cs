@@ -6,8 +6,6 @@ using room.model;
 using Elvevex.Net;
 using Elvevex.Events;
 using game;
-using GameUtils;
-using UI;
 using data;
 using math;
 

@@ -1,8 +1,9 @@
 using UnityEngine;
 using elvevex.events;
 using System.Collections;
-using elvevex.data;
-using elvevex.game;
+using data;
+using game;
+using events;
 
 public class HallManager : MonoBehaviour
 {

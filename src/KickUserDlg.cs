@@ -1,6 +1,5 @@
 using UnityEngine;
 using Elvevex;
-using Elvevex.Utils;
 
 public class KickUserDlg : MonoBehaviour
 {

@@ -286,7 +286,7 @@ public class LangConfig
 	/// <returns>The string with parameter.</returns>
 	/// <param name="id">Identifier.</param>
 	/// <param name="paramArr">Parameter arr.</param>
-	public static string getStringWithParam(int id,object[] paramArr)
+	public static string getStringWithParam(int id,params object[] paramArr)
 	{
 		if(LangArr==null){ init();}
 		

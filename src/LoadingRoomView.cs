@@ -3,7 +3,6 @@ using error;
 using Elvevex.Net;
 using Elvevex.Events;
 using Elvevex;
-using Elvevex.Utils;
 /// <summary>
 /// 加载房间
 /// </summary>

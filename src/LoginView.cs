@@ -5,7 +5,6 @@ using UnityEngine;
 using Elvevex;
 using Elvevex.Events;
 using Elvevex.Net;
-using Elvevex.Utils;
 /// <summary>
 /// 游戏加载组件类
 /// </summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Elvevex.Net;
 using Elvevex.Events;
-using Garbedex;
 /// <summary>
 /// Keeps the server link alive: heartbeats while replies arrive, reconnects after three unanswered
 /// beats, and offline mode after three failed reconnects.

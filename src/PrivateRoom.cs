@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using data;
-using myGame;
 using events;
 using System.Text.RegularExpressions;
 

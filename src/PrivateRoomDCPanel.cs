@@ -1,6 +1,6 @@
+using System.Collections;
 using UnityEngine;
 using data;
-using JsonFx.Json;
 
 public partial class PrivateRoomDCPanel : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using Elvevex;
 using System.Collections.Generic;
-using Elvevex.Muc;
 using Elvevex.Events;
 using data;
 

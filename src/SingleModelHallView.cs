@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using data;
 using events;
@@ -187,14 +188,14 @@ public class SingleModelHallView : MonoBehaviour
 			singleModeManager.stepDataHash[1] = stepData;
 		}
 		stepData.min = 1;
-		LevelData levelData = null;
+		data.LevelData levelData = null;
 		if (singleModeManager.levelDataHash.ContainsKey("1_1"))
 		{
-			levelData = (LevelData)singleModeManager.levelDataHash["1_1"];
+			levelData = (data.LevelData)singleModeManager.levelDataHash["1_1"];
 		}
 		else
 		{
-			levelData = new LevelData();
+			levelData = new data.LevelData();
 			levelData.item = levelData.id = 1;
 			levelData.open = (int)EnumManager.ENABLE_STATE.T_ENABLE;
 			singleModeManager.levelDataHash["1_1"] = levelData;
@@ -230,14 +231,14 @@ public class SingleModelHallView : MonoBehaviour
 		stepData.min = 1;
 
 		// A level created here gets item 3 and id 1, whatever the step id is.
-		LevelData levelData = null;
+		data.LevelData levelData = null;
 		if (singleModeManager.levelDataHash.ContainsKey(id + "_1"))
 		{
-			levelData = (LevelData)singleModeManager.levelDataHash[id + "_1"];
+			levelData = (data.LevelData)singleModeManager.levelDataHash[id + "_1"];
 		}
 		else
 		{
-			levelData = new LevelData();
+			levelData = new data.LevelData();
 			levelData.item = 3;
 			levelData.id = 1;
 			levelData.open = (int)EnumManager.ENABLE_STATE.T_ENABLE;

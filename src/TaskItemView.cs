@@ -22,7 +22,7 @@ public class TaskItemView : MonoBehaviour {
 
 	public int id;
 	public GameObject msgSender;
-	public TaskData taskData;
+	public data.TaskData taskData;
 
 	// Use this for initialization
 	void Start () {
@@ -34,7 +34,7 @@ public class TaskItemView : MonoBehaviour {
 	
 	}
 
-	public void showTaskData(TaskData taskData){
+	public void showTaskData(data.TaskData taskData){
 		this.taskData = taskData;
 
 		// Everything is hidden first, so that only the button for the current state is shown.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using events;
 using data;
-using tcp.down;
 using System.Timers;
 
 /// <summary>

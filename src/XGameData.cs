@@ -26,7 +26,7 @@ public class XGameData
 	public FirstPay mFirstPay;
 	public bool userCancelEnterRoom =  false;
 	
-	public BackHallAutoEnterData backHallAutoEnterData = null ;
+	public BackHallAutoEnterData backHallAutoEnterData;
 
 	//已解锁的房间 key --- GamePlace 的minLv, value --- 对应的GamePlace。
 	private Dictionary<int,GamePlace> _roomLockStatus ;

@@ -3,7 +3,6 @@ using events;
 using data;
 using math;
 using room;
-using GameNet.NetGlobal;
 using GameNet.NetWork;
 
 namespace game{

@@ -1,13 +1,9 @@
 using System.Collections;
 using UnityEngine;
-using JsonFx.Json;
 using Elvevex.Net;
 using Elvevex.Events;
 using room.model;
 using data;
-using dialog;
-using common;
-using elvevex.game;
 using math;
 
 namespace game

@@ -1,12 +1,8 @@
 using UnityEngine;
-using JsonFx.Json;
 using Elvevex.Net;
 using Elvevex.Events;
 using room.model;
 using data;
-using dialog;
-using common;
-using elvevex.game;
 using math;
 
 

@@ -4,7 +4,6 @@ using data;
 using math;
 using room;
 using room.model;
-using GameNet.NetGlobal;
 using GameNet.NetWork;
 
 namespace game {

@@ -9,7 +9,6 @@ using Elvevex.Net;
 using error;
 using math;
 using Elvevex.Events;
-using Elvevex.Platform;
 
 namespace game
 {

@@ -1,9 +1,9 @@
+using System.Collections;
 using UnityEngine;
 using events;
 using data;
 using math;
 using room;
-using GameNet.NetGlobal;
 using GameNet.NetWork;
 
 namespace game {

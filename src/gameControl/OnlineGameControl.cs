@@ -1,15 +1,9 @@
 using UnityEngine;
 
-using com.nucleus.assetbundle.android;
 
 using data;
-using JsonFx.Json;
-using gameData;
-using gameElements;
-using gameView;
 using room.model;
 using math;
-using guide;
 
 namespace gameControl{
 	/// <summary>

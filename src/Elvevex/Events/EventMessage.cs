@@ -4,15 +4,14 @@ using System.Collections.Generic;
 namespace Elvevex.Events
 {
     /// <summary>
-    /// Event payload with a single value. It is a struct, so it is boxed when passed as
-    /// IEventData&lt;K&gt;, and a handler that edits the boxed copy does not change the sender's
-    /// value.
+    /// Event payload with a single value.
     /// </summary>
-    public struct EventData<K, T> : IEventData<K>
+    public class EventData<K, T> : IEventData<K>
     {
         private K _eventKey;
         public T Data;
         
+        public EventData() { }
         public EventData(K name, T arg)
         {
             _eventKey = name;
@@ -30,12 +29,13 @@ namespace Elvevex.Events
     /// Two-value variant of the payload. Handlers must cast to the exact generic type the sender
     /// used.
     /// </summary>
-    public struct EventData<K, T1, T2> : IEventData<K>
+    public class EventData<K, T1, T2> : IEventData<K>
     {
         private K _eventKey;
         public T1 Data1;
         public T2 Data2;
         
+        public EventData() { }
         public EventData(K name, T1 arg1, T2 arg2)
         {
             _eventKey = name;
@@ -49,13 +49,14 @@ namespace Elvevex.Events
         }
     }
 
-    public struct EventData<K, T1, T2, T3> : IEventData<K>
+    public class EventData<K, T1, T2, T3> : IEventData<K>
     {
         private K _eventKey;
         public T1 Data1;
         public T2 Data2;
         public T3 Data3;
         
+        public EventData() { }
         public EventData(K name, T1 arg1, T2 arg2, T3 arg3)
         {
             _eventKey = name;

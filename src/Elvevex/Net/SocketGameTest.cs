@@ -1,7 +1,5 @@
 using System.Net.Sockets;
 
-using Garbedex;
-using Elvevex.Entertainment;
 namespace Elvevex.Net
 {
 	/// <summary>

@@ -110,7 +110,9 @@ public class UIManager
         LayerBaseUI = 0,            //最底层UI
         LayerWindow = -10,          //窗口
         LayerDialog = -20,          //对话框
-        LayerTips = -30             //提示
+        LayerTips = -30,            //提示
+        LayerAlert = -40,           //警告
+        Level5 = -50                //第五层
     }
 
     public enum SystemTipType
@@ -436,7 +438,7 @@ public class UIManager
               Instance.UIContainer,
               false, UILayer.LayerDialog, true);
             view.SetContext(changeStr,true,replace);
-            SoundEngine.Instance.playSound(null,SoundStaticValue.RANK_UPGRADE);
+            SoundEffect.Instance.PlayEffect(SoundEffect.Instance.SndLevelUpEffect);
             // The exchange dialog appears only when the level change reports a non-empty exchange
             // text, and it opens along with the level-up view.
             if (exchangeStr != "")

@@ -110,9 +110,7 @@ public class UIManager
         LayerBaseUI = 0,            //最底层UI
         LayerWindow = -10,          //窗口
         LayerDialog = -20,          //对话框
-        LayerTips = -30,            //提示
-        LayerAlert = -40,           //警告
-        Level5 = -50                //第五层
+        LayerTips = -30             //提示
     }
 
     public enum SystemTipType

@@ -161,8 +161,8 @@ public static class GameConfig
 	/// Power above PERCENT_OF_START adds ADD_VELOCITY for every PERCENT_OF_ADD more.
 	/// </summary>
 	public const float PERCENT_OF_ADD = 1f;
-	public const float START_VELOCITY = 2000f;
-	public const float ADD_VELOCITY = 1000f;
+	public const float START_VELOCITY = 1200f;
+	public const float ADD_VELOCITY = 600f;
 	/// <summary>
 	/// Slider position up to which power is half the slider value (fine control).
 	/// </summary>

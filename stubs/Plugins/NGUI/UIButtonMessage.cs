@@ -1,0 +1,64 @@
+// Stand-in for NGUI 2.x UIButtonMessage: holds only what the game calls.
+using UnityEngine;
+
+/// <summary>
+/// On its trigger, sends functionName to target (or its own object) with its own object as the
+/// argument.
+/// </summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public enum Trigger
+	{
+		OnClick,
+		OnMouseOver,
+		OnMouseOut,
+		OnPress,
+		OnRelease,
+		OnDoubleClick,
+	}
+
+	public GameObject target;
+	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
+	public bool includeChildren = false;
+
+	void OnHover (bool isOver)
+	{
+		if (enabled && ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut))) Send();
+	}
+
+	void OnPress (bool isPressed)
+	{
+		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
+	}
+
+	void OnClick ()
+	{
+		if (enabled && trigger == Trigger.OnClick) Send();
+	}
+
+	void OnDoubleClick ()
+	{
+		if (enabled && trigger == Trigger.OnDoubleClick) Send();
+	}
+
+	void Send ()
+	{
+		if (string.IsNullOrEmpty(functionName)) return;
+		if (target == null) target = gameObject;
+
+		if (includeChildren)
+		{
+			Transform[] transforms = target.GetComponentsInChildren<Transform>();
+
+			for (int i = 0, imax = transforms.Length; i < imax; ++i)
+			{
+				transforms[i].gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		else
+		{
+			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}

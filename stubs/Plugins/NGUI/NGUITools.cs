@@ -17,20 +17,24 @@ static public class NGUITools
 	static public int RandomRange (int min, int max)
 	{
 		if (min == max) return min;
-		return UnityEngine.Random.Range(min, max + 1);
+		int r = min + (int)System.Math.Floor(UnityEngine.Random.value * (max - min + 1));
+		return (r > max) ? max : r;
 	}
 
 	/// <summary>
-	/// The first active camera that draws the given layer.
+	/// An active camera that draws the given layer: a UI camera's first, else the main camera or
+	/// the first camera in the scene.
 	/// </summary>
 	static public Camera FindCameraForLayer (int layer)
 	{
 		int layerMask = 1 << layer;
-		Object[] cameras = Object.FindObjectsOfType(typeof(Camera));
+		UICamera uic = UICamera.FindCameraForLayer(layer);
+		if (uic != null && GetActive(uic.gameObject)) return uic.cachedCamera;
 
+		Camera[] cameras = { Camera.main, Object.FindObjectOfType(typeof(Camera)) as Camera };
 		for (int i = 0; i < cameras.Length; ++i)
 		{
-			Camera cam = cameras[i] as Camera;
+			Camera cam = cameras[i];
 			if (cam != null && GetActive(cam.gameObject) && (cam.cullingMask & layerMask) != 0) return cam;
 		}
 		return null;
@@ -71,7 +75,7 @@ static public class NGUITools
 		t.localScale = new Vector3(100f, 100f, 1f);
 		child.layer = go.layer;
 
-		UISprite sprite = (sp == null || sp.inner == sp.outer) ? child.AddComponent<UISprite>() : child.AddComponent<UISlicedSprite>();
+		UISprite sprite = (sp == null || sp.inner.Equals(sp.outer)) ? child.AddComponent<UISprite>() : child.AddComponent<UISlicedSprite>();
 		sprite.atlas = atlas;
 		sprite.spriteName = spriteName;
 		return sprite;
@@ -115,9 +119,12 @@ static public class NGUITools
 		}
 	}
 
+	/// <summary>
+	/// Destroys obj; as on a device, this is the ordinary Destroy.
+	/// </summary>
 	static public void DestroyImmediate (UnityEngine.Object obj)
 	{
-		if (obj != null) UnityEngine.Object.DestroyImmediate(obj);
+		if (obj != null) UnityEngine.Object.Destroy(obj);
 	}
 
 	static public bool GetActive (GameObject go)

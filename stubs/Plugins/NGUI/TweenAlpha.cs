@@ -10,35 +10,34 @@ public class TweenAlpha : UITweener
 	public float from = 1f;
 	public float to = 1f;
 
-	bool mCached = false;
 	UIWidget mWidget;
 	UIPanel mPanel;
 
 	void Cache ()
 	{
-		mCached = true;
+		if (mWidget != null || mPanel != null) return;
 		mPanel = GetComponent<UIPanel>();
-		if (mPanel == null) mWidget = GetComponentInChildren<UIWidget>();
+		if (mPanel == null) mWidget = gameObject.GetComponentInChildren<UIWidget>();
 	}
 
 	public float alpha
 	{
 		get
 		{
-			if (!mCached) Cache();
+			Cache();
 			if (mWidget != null) return mWidget.alpha;
 			if (mPanel != null) return mPanel.alpha;
 			return 0f;
 		}
 		set
 		{
-			if (!mCached) Cache();
+			Cache();
 			if (mWidget != null) mWidget.alpha = value;
 			else if (mPanel != null) mPanel.alpha = value;
 		}
 	}
 
-	override protected void OnUpdate (float factor, bool isFinished) { alpha = Mathf.Lerp(from, to, factor); }
+	override protected void OnUpdate (float factor, bool isFinished) { alpha = StandInMath.Lerp(from, to, factor); }
 
 	static public TweenAlpha Begin (GameObject go, float duration, float alpha)
 	{

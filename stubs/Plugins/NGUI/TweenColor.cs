@@ -9,24 +9,23 @@ public class TweenColor : UITweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	bool mCached = false;
 	UIWidget mWidget;
 
 	public Color color
 	{
 		get
 		{
-			if (!mCached) { mCached = true; mWidget = GetComponentInChildren<UIWidget>(); }
+			if (mWidget == null) mWidget = gameObject.GetComponentInChildren<UIWidget>();
 			return (mWidget != null) ? mWidget.color : Color.black;
 		}
 		set
 		{
-			if (!mCached) { mCached = true; mWidget = GetComponentInChildren<UIWidget>(); }
+			if (mWidget == null) mWidget = gameObject.GetComponentInChildren<UIWidget>();
 			if (mWidget != null) mWidget.color = value;
 		}
 	}
 
-	override protected void OnUpdate (float factor, bool isFinished) { color = Color.Lerp(from, to, factor); }
+	override protected void OnUpdate (float factor, bool isFinished) { color = StandInMath.LerpUnclamped(from, to, StandInMath.Clamp01(factor)); }
 
 	static public TweenColor Begin (GameObject go, float duration, Color color)
 	{

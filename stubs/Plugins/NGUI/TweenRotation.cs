@@ -13,7 +13,7 @@ public class TweenRotation : UITweener
 
 	override protected void OnUpdate (float factor, bool isFinished)
 	{
-		rotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
+		rotation = StandInMath.Slerp(Quaternion.Euler(from.x, from.y, from.z), Quaternion.Euler(to.x, to.y, to.z), factor);
 	}
 
 	static public TweenRotation Begin (GameObject go, float duration, Quaternion rot)

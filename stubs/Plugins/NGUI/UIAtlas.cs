@@ -8,6 +8,7 @@ using UnityEngine;
 /// </summary>
 public class UIAtlas : MonoBehaviour
 {
+	[System.Serializable]
 	public class Sprite
 	{
 		public string name = "Unity Bug";
@@ -15,7 +16,7 @@ public class UIAtlas : MonoBehaviour
 		public Rect inner = new Rect(0f, 0f, 1f, 1f);
 	}
 
-	List<Sprite> mSprites = new List<Sprite>();
+	[SerializeField] List<Sprite> mSprites = new List<Sprite>();
 
 	public List<Sprite> spriteList { get { return mSprites; } }
 

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class UIButton : UIButtonColor
 {
-	public Color disabledColor = Color.grey;
+	public Color disabledColor = Color.gray;
 
 	public bool isEnabled
 	{

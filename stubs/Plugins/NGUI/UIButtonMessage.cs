@@ -20,7 +20,6 @@ public class UIButtonMessage : MonoBehaviour
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren = false;
 
 	void OnHover (bool isOver)
 	{
@@ -46,19 +45,6 @@ public class UIButtonMessage : MonoBehaviour
 	{
 		if (string.IsNullOrEmpty(functionName)) return;
 		if (target == null) target = gameObject;
-
-		if (includeChildren)
-		{
-			Transform[] transforms = target.GetComponentsInChildren<Transform>();
-
-			for (int i = 0, imax = transforms.Length; i < imax; ++i)
-			{
-				transforms[i].gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-			}
-		}
-		else
-		{
-			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
+		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }

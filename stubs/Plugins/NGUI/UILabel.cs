@@ -20,7 +20,7 @@ public class UILabel : UIWidget
 	public Color effectColor = Color.black;
 	public int lineWidth = 0;
 
-	string mText = "";
+	[SerializeField] string mText = "";
 
 	static Regex mColorCode = new Regex(@"\[[0-9a-fA-F]{6}\]|\[-\]");
 

@@ -7,10 +7,10 @@ using UnityEngine;
 /// </summary>
 public class UIPanel : MonoBehaviour
 {
-	float mAlpha = 1f;
-	Vector4 mClipRange = Vector4.zero;
+	[SerializeField] float mAlpha = 1f;
+	[SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 0f, 0f);
 
-	public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
+	public float alpha { get { return mAlpha; } set { mAlpha = StandInMath.Clamp01(value); } }
 
 	public Vector4 clipRange { get { return mClipRange; } set { mClipRange = value; } }
 }

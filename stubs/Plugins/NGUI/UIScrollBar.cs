@@ -10,14 +10,14 @@ public class UIScrollBar : MonoBehaviour
 
 	public OnScrollBarChange onChange;
 
-	float mScroll = 0f;
+	[SerializeField] float mScroll = 0f;
 
 	public float scrollValue
 	{
 		get { return mScroll; }
 		set
 		{
-			float val = Mathf.Clamp01(value);
+			float val = StandInMath.Clamp01(value);
 			if (mScroll != val)
 			{
 				mScroll = val;

@@ -26,7 +26,7 @@ public class UISlider : IgnoreTimeScale
 
 	void Set (float input, bool force)
 	{
-		float val = Mathf.Clamp01(input);
+		float val = StandInMath.Clamp01(input);
 		if (val > maxValue) val = maxValue;
 		if (val < 0.001f) val = 0f;
 

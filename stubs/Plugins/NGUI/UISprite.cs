@@ -7,8 +7,8 @@ using UnityEngine;
 public class UISprite : UIWidget
 {
 	UIAtlas mAtlas;
-	string mSpriteName;
-	float mFillAmount = 1f;
+	[SerializeField] string mSpriteName;
+	[SerializeField] float mFillAmount = 1f;
 	UIAtlas.Sprite mSprite;
 	UIAtlas.Sprite mNoData;
 
@@ -62,7 +62,7 @@ public class UISprite : UIWidget
 		}
 	}
 
-	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
+	public float fillAmount { get { return mFillAmount; } set { mFillAmount = StandInMath.Clamp01(value); } }
 
 	/// <summary>
 	/// Sets the scale to the sprite's size when the atlas knows it, then rounds as every widget.

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class UITexture : UIWidget
 {
-	Shader mShader;
+	[SerializeField] Shader mShader;
 
 	public Shader shader
 	{

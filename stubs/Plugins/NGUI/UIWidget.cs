@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public abstract class UIWidget : MonoBehaviour
 {
-	Color mColor = Color.white;
-	Material mMat;
+	[SerializeField] Color mColor = Color.white;
+	[SerializeField] Material mMat;
 
 	public Color color { get { return mColor; } set { mColor = value; } }
 
@@ -19,7 +19,7 @@ public abstract class UIWidget : MonoBehaviour
 	/// <summary>
 	/// Size relative to the local scale: one for sprites.
 	/// </summary>
-	public virtual Vector2 relativeSize { get { return Vector2.one; } }
+	public virtual Vector2 relativeSize { get { return new Vector2(1f, 1f); } }
 
 	/// <summary>
 	/// Rounds the local position and scale to whole units.

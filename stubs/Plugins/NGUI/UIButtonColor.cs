@@ -7,7 +7,11 @@ using UnityEngine;
 /// </summary>
 public class UIButtonColor : MonoBehaviour
 {
-	public GameObject tweenTarget;
+	// Serialized as an Object: the engine stand-in makes up a child object for a null GameObject
+	// or component field, and an empty one here would take the messages meant for this object.
+	[SerializeField] Object mTweenTarget;
+
+	public GameObject tweenTarget { get { return mTweenTarget as GameObject; } set { mTweenTarget = value; } }
 
 	bool mInit = false;
 	Color mColor = Color.white;

@@ -17,7 +17,12 @@ public class UIButtonMessage : MonoBehaviour
 		OnDoubleClick,
 	}
 
-	public GameObject target;
+	// Serialized as an Object: the engine stand-in makes up a child object for a null GameObject
+	// or component field, and an empty one here would take the messages meant for this object.
+	[SerializeField] Object mTarget;
+
+	public GameObject target { get { return mTarget as GameObject; } set { mTarget = value; } }
+
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
 

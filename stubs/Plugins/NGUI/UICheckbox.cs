@@ -10,7 +10,13 @@ public class UICheckbox : MonoBehaviour
 {
 	public UISprite checkSprite;
 	public bool startsChecked = true;
-	public GameObject eventReceiver;
+
+	// Serialized as an Object: the engine stand-in makes up a child object for a null GameObject
+	// or component field, and an empty one here would take the messages meant for this object.
+	[SerializeField] Object mEventReceiver;
+
+	public GameObject eventReceiver { get { return mEventReceiver as GameObject; } set { mEventReceiver = value; } }
+
 	public string functionName = "OnActivate";
 	public bool isSendEvent = true;
 

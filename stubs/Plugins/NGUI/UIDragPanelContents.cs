@@ -7,7 +7,11 @@ using UnityEngine;
 /// </summary>
 public class UIDragPanelContents : MonoBehaviour
 {
-	public UIDraggablePanel draggablePanel;
+	// Serialized as an Object: the engine stand-in makes up a child object for a null GameObject
+	// or component field, and an empty one here would take the messages meant for this object.
+	[SerializeField] Object mDraggablePanel;
+
+	public UIDraggablePanel draggablePanel { get { return mDraggablePanel as UIDraggablePanel; } set { mDraggablePanel = value; } }
 
 	void Start ()
 	{

@@ -11,7 +11,13 @@ using UnityEngine;
 public class UIInput : MonoBehaviour
 {
 	public UILabel label;
-	public GameObject eventReceiver;
+
+	// Serialized as an Object: the engine stand-in makes up a child object for a null GameObject
+	// or component field, and an empty one here would take the messages meant for this object.
+	[SerializeField] Object mEventReceiver;
+
+	public GameObject eventReceiver { get { return mEventReceiver as GameObject; } set { mEventReceiver = value; } }
+
 	public string functionName = "OnSubmit";
 
 	string mText = "";

@@ -8,7 +8,12 @@ using UnityEngine;
 /// </summary>
 public class UISlider : IgnoreTimeScale
 {
-	public GameObject eventReceiver;
+	// Serialized as an Object: the engine stand-in makes up a child object for a null GameObject
+	// or component field, and an empty one here would take the messages meant for this object.
+	[SerializeField] Object mEventReceiver;
+
+	public GameObject eventReceiver { get { return mEventReceiver as GameObject; } set { mEventReceiver = value; } }
+
 	public string functionName = "OnSliderChange";
 	public float maxValue = 1f;
 	public float rawValue = 1f;

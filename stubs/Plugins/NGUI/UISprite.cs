@@ -6,11 +6,15 @@ using UnityEngine;
 /// </summary>
 public class UISprite : UIWidget
 {
-	UIAtlas mAtlas;
+	// Serialized as an Object so Instantiate copies it while the engine stand-in, which makes up
+	// a child object for a null component field, leaves it empty.
+	[SerializeField] Object mAtlasRef;
 	[SerializeField] string mSpriteName;
 	[SerializeField] float mFillAmount = 1f;
 	UIAtlas.Sprite mSprite;
 	UIAtlas.Sprite mNoData;
+
+	UIAtlas mAtlas { get { return mAtlasRef as UIAtlas; } }
 
 	public UIAtlas atlas
 	{
@@ -19,7 +23,7 @@ public class UISprite : UIWidget
 		{
 			if (mAtlas != value)
 			{
-				mAtlas = value;
+				mAtlasRef = value;
 				mSprite = null;
 
 				if (string.IsNullOrEmpty(mSpriteName) && mAtlas != null && mAtlas.spriteList.Count > 0)

@@ -27,7 +27,13 @@ public abstract class UITweener : IgnoreTimeScale
 	public Style style = Style.Once;
 	public float delay = 0f;
 	public float duration = 1f;
-	public GameObject eventReceiver;
+
+	// Serialized as an Object: the engine stand-in makes up a child object for a null GameObject
+	// or component field, and an empty one here would take the messages meant for this object.
+	[SerializeField] Object mEventReceiver;
+
+	public GameObject eventReceiver { get { return mEventReceiver as GameObject; } set { mEventReceiver = value; } }
+
 	public string callWhenFinished;
 
 	bool mStarted = false;

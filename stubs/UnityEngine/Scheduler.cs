@@ -106,7 +106,11 @@ namespace UnityEngine
                 if (!more)
                 {
                     co.m_Stack.Pop();
-                    if (co.m_Stack.Count == 0) co.m_Done = true;
+                    if (co.m_Stack.Count == 0)
+                    {
+                        co.m_Done = true;
+                        ResumeWaiters(co);
+                    }
                     continue;
                 }
                 object current = top.Current;
@@ -121,6 +125,15 @@ namespace UnityEngine
                 WaitForSeconds wait = current as WaitForSeconds;
                 if (wait != null) co.m_ResumeTime = Time.time + wait.m_Seconds;
                 return;
+            }
+        }
+
+        // A coroutine that yielded this one goes on as soon as it ends.
+        static void ResumeWaiters(Coroutine finished)
+        {
+            foreach (Coroutine co in s_Coroutines.ToArray())
+            {
+                if (!co.m_Done && co.m_Wait == (object)finished) Step(co);
             }
         }
 

@@ -85,15 +85,7 @@ namespace UnityEngine
 
         public void SetActiveRecursively(bool state)
         {
-            Engine.BeginBatch();
-            try
-            {
-                SetSelfRecursively(this, state);
-            }
-            finally
-            {
-                Engine.EndBatch();
-            }
+            SetSelfRecursively(this, state);
             Engine.Refresh(this);
         }
 

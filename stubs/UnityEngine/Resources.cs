@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Resources. The game's Resources folder is copied beside the
-// program. A text file there (PATH, PATH.xml or PATH.txt) loads as a TextAsset; a view path loads
+// program. A text file there (PATH, PATH.xml or PATH.txt) loads as a TextAsset, an image
+// (PATH.png, PATH.jpg) as a Texture2D holding its bytes; a view path loads
 // as a prefab: a GameObject outside the scene carrying the script that Resources/prefabs.txt names
 // for the path (lines "path TypeName"), or else the script whose class name is the path's last
 // part, with its fields filled as scene data would (see Prefab).
@@ -21,7 +22,7 @@ namespace UnityEngine
         {
             Object o;
             if (s_Loaded.TryGetValue(path, out o) && o != null) return o;
-            o = LoadText(path) ?? LoadPrefab(path);
+            o = LoadText(path) ?? LoadImage(path) ?? LoadPrefab(path);
             if (o != null) s_Loaded[path] = o;
             return o;
         }
@@ -48,6 +49,19 @@ namespace UnityEngine
                 string file = Path.Combine(Root, candidate);
                 if (File.Exists(file))
                     return new TextAsset(Path.GetFileNameWithoutExtension(candidate), File.ReadAllBytes(file));
+            }
+            return null;
+        }
+
+        static Object LoadImage(string path)
+        {
+            foreach (string ext in new[] { ".png", ".jpg" })
+            {
+                string file = Path.Combine(Root, path + ext);
+                if (!File.Exists(file)) continue;
+                Texture2D texture = new Texture2D(File.ReadAllBytes(file));
+                texture.m_Name = Path.GetFileName(path);
+                return texture;
             }
             return null;
         }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -38,14 +39,21 @@ namespace UnityEngine
         internal HttpContent ToContent()
         {
             if (m_Files.Count == 0) return new FormUrlEncodedContent(m_Fields);
-            MultipartFormDataContent content = new MultipartFormDataContent();
+            string boundary = Guid.NewGuid().ToString("N");
+            MultipartFormDataContent content = new MultipartFormDataContent(boundary);
+            content.Headers.ContentType = MediaTypeHeaderValue.Parse("multipart/form-data; boundary=" + boundary);
             foreach (KeyValuePair<string, string> f in m_Fields)
-                content.Add(new StringContent(f.Value, Encoding.UTF8), f.Key);
+            {
+                StringContent part = new StringContent(f.Value, Encoding.UTF8);
+                part.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + f.Key + "\"" };
+                content.Add(part);
+            }
             foreach (var file in m_Files)
             {
                 ByteArrayContent part = new ByteArrayContent(file.data);
-                part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(file.mimeType);
-                content.Add(part, file.field, file.fileName);
+                part.Headers.ContentType = new MediaTypeHeaderValue(file.mimeType);
+                part.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + file.field + "\"", FileName = "\"" + file.fileName + "\"" };
+                content.Add(part);
             }
             return content;
         }

@@ -40,6 +40,16 @@ namespace UnityEngine
             return m_GameObject == null ? null : m_GameObject.GetComponent(type);
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            return m_GameObject == null ? new T[0] : m_GameObject.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>() where T : Component
+        {
+            return m_GameObject == null ? null : (T)GameObject.FindInChildren(m_GameObject, typeof(T));
+        }
+
         public T[] GetComponentsInChildren<T>() where T : Component
         {
             return m_GameObject == null ? new T[0] : GameObject.ComponentsInChildren<T>(m_GameObject);

@@ -144,6 +144,21 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && c is T) found.Add((T)c);
+            }
+            return found.ToArray();
+        }
+
+        public T[] GetComponentsInChildren<T>() where T : Component
+        {
+            return ComponentsInChildren<T>(this);
+        }
+
         public T GetComponentInChildren<T>() where T : Component
         {
             return (T)FindInChildren(this, typeof(T));

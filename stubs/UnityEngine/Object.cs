@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Object, the base of everything the engine owns. A destroyed
 // Object compares equal to null, as in Unity.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -75,6 +76,11 @@ namespace UnityEngine
             Engine.QueueDestroy(obj);
         }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            Engine.DestroyNow(obj);
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -101,6 +107,21 @@ namespace UnityEngine
                 }
             }
             return null;
+        }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in Scene.AllSceneObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) found.Add(go);
+                foreach (Component c in go.m_Components)
+                {
+                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) found.Add(c);
+                }
+            }
+            return found.ToArray();
         }
 
         public static T FindObjectOfType<T>() where T : Object

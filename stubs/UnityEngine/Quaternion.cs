@@ -27,7 +27,29 @@ namespace UnityEngine
             return AngleAxis(y, new Vector3(0f, 1f, 0f)) * AngleAxis(x, new Vector3(1f, 0f, 0f)) * AngleAxis(z, new Vector3(0f, 0f, 1f));
         }
 
-        internal static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
+        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
+
+        public static Quaternion Slerp(Quaternion from, Quaternion to, float t)
+        {
+            t = Mathf.Clamp01(t);
+            double dot = from.x * to.x + from.y * to.y + from.z * to.z + from.w * to.w;
+            if (dot < 0) { to = new Quaternion(-to.x, -to.y, -to.z, -to.w); dot = -dot; }
+            double a, b;
+            if (dot > 0.9995)
+            {
+                a = 1 - t;
+                b = t;
+            }
+            else
+            {
+                double theta = Math.Acos(dot), sin = Math.Sin(theta);
+                a = Math.Sin((1 - t) * theta) / sin;
+                b = Math.Sin(t * theta) / sin;
+            }
+            Quaternion q = new Quaternion((float)(a * from.x + b * to.x), (float)(a * from.y + b * to.y), (float)(a * from.z + b * to.z), (float)(a * from.w + b * to.w));
+            float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return n > 0f ? new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n) : identity;
+        }
 
         public Vector3 eulerAngles
         {

@@ -103,7 +103,7 @@ namespace UnityEngine
             }
         }
 
-        internal Vector3 TransformPoint(Vector3 p)
+        public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 q = m_LocalPosition + m_LocalRotation * new Vector3(p.x * m_LocalScale.x, p.y * m_LocalScale.y, p.z * m_LocalScale.z);
             return m_Parent == null ? q : m_Parent.TransformPoint(q);

@@ -10,6 +10,7 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         internal static LogCallback s_LogCallback;
+        internal static int s_LogThread;
         internal static int s_LoadedLevel;
         static string s_PersistentDataPath;
 
@@ -72,9 +73,11 @@ namespace UnityEngine
             if (quitHandler != null) quitHandler();
         }
 
+        // As in Unity, the handler hears the logs of the main thread (the one registering it).
         public static void RegisterLogCallback(LogCallback handler)
         {
             s_LogCallback = handler;
+            s_LogThread = Environment.CurrentManagedThreadId;
         }
     }
 }

@@ -19,7 +19,14 @@ namespace UnityEngine
 
         public byte[] bytes { get { return m_Bytes; } }
 
-        public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
+        public string text { get { return DecodeText(m_Bytes); } }
+
+        // UTF-8 text without its byte order mark.
+        internal static string DecodeText(byte[] data)
+        {
+            int skip = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+            return Encoding.UTF8.GetString(data, skip, data.Length - skip);
+        }
 
         public override string ToString() { return text; }
     }

@@ -48,7 +48,7 @@ namespace UnityEngine
             Console.Error.WriteLine(prefix + message);
             if (type == LogType.Exception) Console.Error.WriteLine(stackTrace);
             Application.LogCallback handler = Application.s_LogCallback;
-            if (handler == null || s_InCallback) return;
+            if (handler == null || s_InCallback || Environment.CurrentManagedThreadId != Application.s_LogThread) return;
             s_InCallback = true;
             try
             {

@@ -130,7 +130,7 @@ namespace UnityEngine
 
         public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
 
-        public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
+        public string text { get { return m_Done ? TextAsset.DecodeText(m_Bytes) : ""; } }
 
         public int size { get { return m_Done ? m_Bytes.Length : 0; } }
 

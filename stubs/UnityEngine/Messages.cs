@@ -37,11 +37,26 @@ namespace UnityEngine
             return found;
         }
 
+        static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Lifecycle = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+
+        // Awake, Start, Update, ...: called each frame, so looked up once per type and name.
         internal static void CallLifecycle(MonoBehaviour mb, string name)
         {
-            MethodInfo mi = Find(mb.GetType(), name, false);
-            if (mi == null || mi.GetParameters().Length != 0) return;
-            Call(mb, mi, null);
+            Dictionary<string, MethodInfo> set = mb.m_Messages;
+            if (set == null)
+            {
+                Type type = mb.GetType();
+                if (!s_Lifecycle.TryGetValue(type, out set)) s_Lifecycle[type] = set = new Dictionary<string, MethodInfo>();
+                mb.m_Messages = set;
+            }
+            MethodInfo mi;
+            if (!set.TryGetValue(name, out mi))
+            {
+                mi = Find(mb.GetType(), name, false);
+                if (mi != null && mi.GetParameters().Length != 0) mi = null;
+                set[name] = mi;
+            }
+            if (mi != null) Call(mb, mi, null);
         }
 
         // Calls mi on target; an IEnumerator it returns runs as a coroutine, as Unity does.

@@ -11,6 +11,7 @@ namespace UnityEngine
         // OnEnable was called and OnDisable not yet.
         internal bool m_Live;
         internal bool m_StartQueued;
+        internal System.Collections.Generic.Dictionary<string, System.Reflection.MethodInfo> m_Messages;
 
         public void Invoke(string methodName, float time)
         {

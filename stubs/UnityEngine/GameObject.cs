@@ -85,15 +85,7 @@ namespace UnityEngine
 
         public void SetActiveRecursively(bool state)
         {
-            Engine.BeginBatch();
-            try
-            {
-                SetSelfRecursively(this, state);
-            }
-            finally
-            {
-                Engine.EndBatch();
-            }
+            SetSelfRecursively(this, state);
             Engine.Refresh(this);
         }
 
@@ -150,6 +142,21 @@ namespace UnityEngine
                 if (!c.m_Destroyed && c.GetType().Name == type) return c;
             }
             return null;
+        }
+
+        public T[] GetComponents<T>() where T : Component
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && c is T) found.Add((T)c);
+            }
+            return found.ToArray();
+        }
+
+        public T[] GetComponentsInChildren<T>() where T : Component
+        {
+            return ComponentsInChildren<T>(this);
         }
 
         public T GetComponentInChildren<T>() where T : Component

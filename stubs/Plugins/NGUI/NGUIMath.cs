@@ -12,13 +12,13 @@ static public class NGUIMath
 		int ms = Mathf.RoundToInt(deltaTime * 1000f);
 		deltaTime = 0.001f * strength;
 		float cumulative = 0f;
-		for (int i = 0; i < ms; ++i) cumulative = StandInMath.Lerp(cumulative, 1f, deltaTime);
+		for (int i = 0; i < ms; ++i) cumulative = Mathf.Lerp(cumulative, 1f, deltaTime);
 		return cumulative;
 	}
 
 	static public Vector3 SpringLerp (Vector3 from, Vector3 to, float strength, float deltaTime)
 	{
-		return StandInMath.Lerp(from, to, SpringLerp(strength, deltaTime));
+		return Vector3.Lerp(from, to, SpringLerp(strength, deltaTime));
 	}
 
 	/// <summary>
@@ -65,9 +65,9 @@ static public class NGUIMath
 			for (int c = 0; c < 4; ++c)
 			{
 				Vector3 v = new Vector3((c & 1) == 0 ? -size.x : size.x, (c & 2) == 0 ? -size.y : size.y, 0f);
-				v = StandInMath.ToAncestor(t, root, v);
-				min = StandInMath.Min(min, v);
-				max = StandInMath.Max(max, v);
+				v = root.InverseTransformPoint(t.TransformPoint(v));
+				min = Vector3.Min(min, v);
+				max = Vector3.Max(max, v);
 			}
 		}
 		return true;

@@ -17,25 +17,21 @@ static public class NGUITools
 	static public int RandomRange (int min, int max)
 	{
 		if (min == max) return min;
-		int r = min + (int)System.Math.Floor(UnityEngine.Random.value * (max - min + 1));
-		return (r > max) ? max : r;
+		return UnityEngine.Random.Range(min, max + 1);
 	}
 
 	/// <summary>
-	/// An active camera that draws the given layer: a UI camera's first, else the main camera or
-	/// the first camera in the scene.
+	/// The first active camera that draws the given layer.
 	/// </summary>
 	static public Camera FindCameraForLayer (int layer)
 	{
 		int layerMask = 1 << layer;
-		UICamera uic = UICamera.FindCameraForLayer(layer);
-		if (uic != null && GetActive(uic.gameObject)) return uic.cachedCamera;
+		Object[] cameras = Object.FindObjectsOfType(typeof(Camera));
 
-		Camera[] cameras = { Camera.main, Object.FindObjectOfType(typeof(Camera)) as Camera };
 		for (int i = 0; i < cameras.Length; ++i)
 		{
-			Camera cam = cameras[i];
-			if (cam != null && GetActive(cam.gameObject) && (cam.cullingMask & layerMask) != 0) return cam;
+			Camera cam = cameras[i] as Camera;
+			if (cam != null && cam.enabled && (cam.cullingMask & layerMask) != 0) return cam;
 		}
 		return null;
 	}
@@ -75,7 +71,7 @@ static public class NGUITools
 		t.localScale = new Vector3(100f, 100f, 1f);
 		child.layer = go.layer;
 
-		UISprite sprite = (sp == null || sp.inner.Equals(sp.outer)) ? child.AddComponent<UISprite>() : child.AddComponent<UISlicedSprite>();
+		UISprite sprite = (sp == null || sp.inner == sp.outer) ? child.AddComponent<UISprite>() : child.AddComponent<UISlicedSprite>();
 		sprite.atlas = atlas;
 		sprite.spriteName = spriteName;
 		return sprite;

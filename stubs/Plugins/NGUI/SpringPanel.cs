@@ -22,7 +22,7 @@ public class SpringPanel : IgnoreTimeScale
 		Vector3 before = t.localPosition;
 		Vector3 after = NGUIMath.SpringLerp(before, target, strength, delta);
 
-		if (mThreshold >= (after - target).magnitude)
+		if (mThreshold >= Vector3.Magnitude(after - target))
 		{
 			after = target;
 			enabled = false;

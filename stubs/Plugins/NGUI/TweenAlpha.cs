@@ -17,7 +17,7 @@ public class TweenAlpha : UITweener
 	{
 		if (mWidget != null || mPanel != null) return;
 		mPanel = GetComponent<UIPanel>();
-		if (mPanel == null) mWidget = gameObject.GetComponentInChildren<UIWidget>();
+		if (mPanel == null) mWidget = GetComponentInChildren<UIWidget>();
 	}
 
 	public float alpha
@@ -37,7 +37,7 @@ public class TweenAlpha : UITweener
 		}
 	}
 
-	override protected void OnUpdate (float factor, bool isFinished) { alpha = StandInMath.Lerp(from, to, factor); }
+	override protected void OnUpdate (float factor, bool isFinished) { alpha = Mathf.Lerp(from, to, factor); }
 
 	static public TweenAlpha Begin (GameObject go, float duration, float alpha)
 	{

@@ -15,17 +15,17 @@ public class TweenColor : UITweener
 	{
 		get
 		{
-			if (mWidget == null) mWidget = gameObject.GetComponentInChildren<UIWidget>();
+			if (mWidget == null) mWidget = GetComponentInChildren<UIWidget>();
 			return (mWidget != null) ? mWidget.color : Color.black;
 		}
 		set
 		{
-			if (mWidget == null) mWidget = gameObject.GetComponentInChildren<UIWidget>();
+			if (mWidget == null) mWidget = GetComponentInChildren<UIWidget>();
 			if (mWidget != null) mWidget.color = value;
 		}
 	}
 
-	override protected void OnUpdate (float factor, bool isFinished) { color = StandInMath.LerpUnclamped(from, to, StandInMath.Clamp01(factor)); }
+	override protected void OnUpdate (float factor, bool isFinished) { color = Color.Lerp(from, to, factor); }
 
 	static public TweenColor Begin (GameObject go, float duration, Color color)
 	{

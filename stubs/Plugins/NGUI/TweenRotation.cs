@@ -13,7 +13,7 @@ public class TweenRotation : UITweener
 
 	override protected void OnUpdate (float factor, bool isFinished)
 	{
-		rotation = StandInMath.Slerp(Quaternion.Euler(from.x, from.y, from.z), Quaternion.Euler(to.x, to.y, to.z), factor);
+		rotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
 	}
 
 	static public TweenRotation Begin (GameObject go, float duration, Quaternion rot)

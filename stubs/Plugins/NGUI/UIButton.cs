@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class UIButton : UIButtonColor
 {
-	public Color disabledColor = Color.gray;
+	public Color disabledColor = Color.grey;
 
 	public bool isEnabled
 	{

@@ -72,8 +72,8 @@ public class UIDraggablePanel : IgnoreTimeScale
 		float bottom = min.y + hy;
 		float top = max.y - hy;
 
-		float ox = StandInMath.Lerp(left, right, x);
-		float oy = StandInMath.Lerp(top, bottom, y);
+		float ox = Mathf.Lerp(left, right, x);
+		float oy = Mathf.Lerp(top, bottom, y);
 
 		if (!updateScrollbars)
 		{
@@ -191,8 +191,8 @@ public class UIDraggablePanel : IgnoreTimeScale
 
 	public virtual void DragHandle (Vector2 delta)
 	{
-		Vector3 offset = StandInMath.Scale(new Vector3(delta.x, delta.y, 0f), scale);
-		mMomentum = StandInMath.Lerp(mMomentum, mMomentum + offset * (0.01f * momentumAmount), 0.67f);
+		Vector3 offset = Vector3.Scale(new Vector3(delta.x, delta.y, 0f), scale);
+		mMomentum = Vector3.Lerp(mMomentum, mMomentum + offset * (0.01f * momentumAmount), 0.67f);
 		MoveRelative(offset);
 	}
 

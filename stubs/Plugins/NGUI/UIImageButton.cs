@@ -29,7 +29,7 @@ public class UIImageButton : MonoBehaviour
 
 	void Awake ()
 	{
-		if (target == null) target = gameObject.GetComponentInChildren<UISprite>();
+		if (target == null) target = GetComponentInChildren<UISprite>();
 	}
 
 	void OnEnable ()
@@ -49,7 +49,7 @@ public class UIImageButton : MonoBehaviour
 
 	void SetSprite (string sprite)
 	{
-		if (target == null) target = gameObject.GetComponentInChildren<UISprite>();
+		if (target == null) target = GetComponentInChildren<UISprite>();
 		if (target != null && !string.IsNullOrEmpty(sprite)) target.spriteName = sprite;
 	}
 }

@@ -67,7 +67,7 @@ public class UIInput : MonoBehaviour
 	void Init ()
 	{
 		mDoInit = false;
-		if (label == null) label = gameObject.GetComponentInChildren<UILabel>();
+		if (label == null) label = GetComponentInChildren<UILabel>();
 		if (label != null) mDefaultText = label.text;
 	}
 

@@ -8,9 +8,9 @@ using UnityEngine;
 public class UIPanel : MonoBehaviour
 {
 	[SerializeField] float mAlpha = 1f;
-	[SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 0f, 0f);
+	[SerializeField] Vector4 mClipRange = Vector4.zero;
 
-	public float alpha { get { return mAlpha; } set { mAlpha = StandInMath.Clamp01(value); } }
+	public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 
 	public Vector4 clipRange { get { return mClipRange; } set { mClipRange = value; } }
 }

@@ -17,7 +17,7 @@ public class UIScrollBar : MonoBehaviour
 		get { return mScroll; }
 		set
 		{
-			float val = StandInMath.Clamp01(value);
+			float val = Mathf.Clamp01(value);
 			if (mScroll != val)
 			{
 				mScroll = val;

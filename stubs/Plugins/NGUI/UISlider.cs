@@ -31,7 +31,7 @@ public class UISlider : IgnoreTimeScale
 
 	void Set (float input, bool force)
 	{
-		float val = StandInMath.Clamp01(input);
+		float val = Mathf.Clamp01(input);
 		if (val > maxValue) val = maxValue;
 		if (val < 0.001f) val = 0f;
 

@@ -66,7 +66,7 @@ public class UISprite : UIWidget
 		}
 	}
 
-	public float fillAmount { get { return mFillAmount; } set { mFillAmount = StandInMath.Clamp01(value); } }
+	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 
 	/// <summary>
 	/// Sets the scale to the sprite's size when the atlas knows it, then rounds as every widget.

@@ -93,7 +93,7 @@ public abstract class UITweener : IgnoreTimeScale
 
 		if (style == Style.Once && (mFactor > 1f || mFactor < 0f))
 		{
-			mFactor = StandInMath.Clamp01(mFactor);
+			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 
 			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
@@ -114,20 +114,20 @@ public abstract class UITweener : IgnoreTimeScale
 
 	public void Sample (float factor, bool isFinished)
 	{
-		float val = StandInMath.Clamp01(factor);
+		float val = Mathf.Clamp01(factor);
 
 		if (method == Method.EaseIn)
 		{
-			val = 1f - StandInMath.Sin(0.5f * StandInMath.PI * (1f - val));
+			val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
 		}
 		else if (method == Method.EaseOut)
 		{
-			val = StandInMath.Sin(0.5f * StandInMath.PI * val);
+			val = Mathf.Sin(0.5f * Mathf.PI * val);
 		}
 		else if (method == Method.EaseInOut)
 		{
-			float pi2 = StandInMath.PI * 2f;
-			val = val - StandInMath.Sin(val * pi2) / pi2;
+			float pi2 = Mathf.PI * 2f;
+			val = val - Mathf.Sin(val * pi2) / pi2;
 		}
 		OnUpdate(val, isFinished);
 	}

@@ -19,7 +19,7 @@ public abstract class UIWidget : MonoBehaviour
 	/// <summary>
 	/// Size relative to the local scale: one for sprites.
 	/// </summary>
-	public virtual Vector2 relativeSize { get { return new Vector2(1f, 1f); } }
+	public virtual Vector2 relativeSize { get { return Vector2.one; } }
 
 	/// <summary>
 	/// Rounds the local position and scale to whole units.

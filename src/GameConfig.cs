@@ -154,15 +154,15 @@ public static class GameConfig
 	/// </summary>
 	public const double ENGINE_CYCLE_TIME = 0.01;
 	/// <summary>
-	/// Power below this share of the slider scales START_VELOCITY linearly.
+	/// Power (slider share, up to the cue's power / 100) below this scales START_VELOCITY linearly.
 	/// </summary>
-	public const float PERCENT_OF_START = 1f;
+	public const float PERCENT_OF_START = 0.8f;
 	/// <summary>
 	/// Power above PERCENT_OF_START adds ADD_VELOCITY for every PERCENT_OF_ADD more.
 	/// </summary>
-	public const float PERCENT_OF_ADD = 1f;
-	public const float START_VELOCITY = 1200f;
-	public const float ADD_VELOCITY = 600f;
+	public const float PERCENT_OF_ADD = 0.2f;
+	public const float START_VELOCITY = 1000f;
+	public const float ADD_VELOCITY = 300f;
 	/// <summary>
 	/// Slider position up to which power is half the slider value (fine control).
 	/// </summary>
@@ -186,14 +186,16 @@ public static class GameConfig
 	/// </summary>
 	public const float UICONTROL_Y_POS = 0f;
 	/// <summary>
-	/// Aim line prolongation without a cue bonus, in table units.
+	/// Aim line prolongation without a cue bonus, and what each level of a cue's sight line adds,
+	/// in table units.
 	/// </summary>
 	private const float EXT_LINE_LENGTH = 60f;
+	private const float EXT_LINE_STEP = 20f;
 	/// <summary>
 	/// Power and spin circle of the cue used when no cue catalogue is loaded (offline).
 	/// </summary>
-	private const int DEFAULT_CUE_POWER = 100;
-	private const int DEFAULT_CUE_ROUND = 50;
+	private const int DEFAULT_CUE_POWER = 80;
+	private const int DEFAULT_CUE_ROUND = 40;
 	#endregion
 
 	/// <summary>
@@ -297,8 +299,9 @@ public static class GameConfig
 	#endregion
 
 	/// <summary>
-	/// 自己当前的球杆. Until a cue is chosen in the room it is the cue the player has dressed up;
-	/// with no player or catalogue (offline) a plain default cue.
+	/// 自己当前的球杆. Each rack starts with the cue the player has dressed up (the one a game begin
+	/// reports to the server) until another is chosen in the room; with no player or catalogue
+	/// (offline) a plain default cue.
 	/// </summary>
 	public static CueGoodsOwned curSelfCue
 	{
@@ -355,8 +358,8 @@ public static class GameConfig
 	}
 
 	/// <summary>
-	/// Puts the state of one rack back to its start. Players, cues, win counts and the room data
-	/// stay.
+	/// Puts the state of one rack back to its start. Players, the rival's cue, win counts and the
+	/// room data stay.
 	/// </summary>
 	public static void rest()
 	{
@@ -392,6 +395,7 @@ public static class GameConfig
 		rightPocketBalls.Clear();
 		curPocketBalls.Clear();
 
+		_curSelfCue = null;
 		extLineLength = EXT_LINE_LENGTH;
 		isAimBoundLine = false;
 		isTargetBoundLine = false;
@@ -468,7 +472,7 @@ public static class GameConfig
 	public static void taketurnTargetBall(int turn)
 	{
 		CueGoodsOwned cue = (turn == 1 || curRivalCue == null) ? curSelfCue : curRivalCue;
-		extLineLength = EXT_LINE_LENGTH + cue.targetLine;
+		extLineLength = EXT_LINE_LENGTH + EXT_LINE_STEP * cue.targetLine;
 		isAimBoundLine = cue.whiteLine > 0;
 		isTargetBoundLine = cue.targetLine > 0;
 	}

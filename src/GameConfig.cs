@@ -176,7 +176,7 @@ public static class GameConfig
 	/// </summary>
 	public const float BALL_LOCZ = -10f;
 	/// <summary>
-	/// Racks below the table where pocketed balls line up, in table units.
+	/// Racks below the table where pocketed balls are shown, in table units.
 	/// </summary>
 	public static readonly Vector3 BALL_LIB_LEFT = new Vector3(-290f, -215f, BALL_LOCZ);
 	public static readonly Vector3 BALL_LIB_RIGHT = new Vector3(290f, -215f, BALL_LOCZ);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using JsonFx.Json;
 using Elvevex.Net;
 using Elvevex.Events;
 using data;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using data;
-using JsonFx.Json;
 
 public partial class PrivateRoomDCPanel : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using JsonFx.Json;
 using Elvevex.Events;
 using data;
 using UnityEngine;

@@ -36,6 +36,8 @@ public class XGameData
 	public List<int> FilterPayModes;
 	public bool AdLogin;
 	public bool AdQuite;
+	public int AwardNext;//下次在线礼包时间(unix)
+	public MyExchangeData exchangeData;
 	public XGameData()
 	{
 	}

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using JsonFx.Json;
 using Elvevex.Net;
 using Elvevex.Events;
 using room.model;

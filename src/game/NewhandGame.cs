@@ -1,5 +1,4 @@
 using UnityEngine;
-using JsonFx.Json;
 using Elvevex.Net;
 using Elvevex.Events;
 using room.model;

@@ -3,7 +3,6 @@ using UnityEngine;
 using com.nucleus.assetbundle.android;
 
 using data;
-using JsonFx.Json;
 using gameData;
 using gameElements;
 using gameView;

@@ -4,9 +4,6 @@ using Elvevex.Net;
 using Elvevex.Events;
 using room.model;
 using data;
-using dialog;
-using common;
-using elvevex.game;
 using math;
 
 namespace game

@@ -3,9 +3,6 @@ using Elvevex.Net;
 using Elvevex.Events;
 using room.model;
 using data;
-using dialog;
-using common;
-using elvevex.game;
 using math;
 
 

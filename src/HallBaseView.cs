@@ -442,10 +442,10 @@ public class HallBaseView : MonoBehaviour
 					player.Money,
 					player.Ticket,
 					player.Rate,
-					playOrWatch: 1,//playOrWatch 0:观战  1:打球
-					activitySignUp: 0,
-					laborCount: 0,
-					officialLaborCount: 0
+					1,//playOrWatch 0:观战  1:打球
+					0,
+					0,
+					0
 				);
 			} else {
 				SocketManager.Instance.Sender.sendRequestMatchEnter (

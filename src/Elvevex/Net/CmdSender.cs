@@ -768,7 +768,7 @@ namespace Elvevex.Net
 			int bccoin, 
 			int userRate, 
 			int serverVersion, 
-			int enemyID)
+			int enemyID = 0)
 		{
 			PacketBuilder buffer = new PacketBuilder (PacketSize.MIN_BUFFER);
 			

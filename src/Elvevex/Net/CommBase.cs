@@ -182,9 +182,9 @@ namespace Elvevex.Net
 			_index = 0;
 		}
 		
-		public UInt16 Cmd {
+		public int Cmd {
 			get { return _header.Cmd; }
-			set { _header.Cmd = value; }
+			set { _header.Cmd = (UInt16)value; }
 		}
 
         public byte[] Build()
@@ -340,8 +340,8 @@ namespace Elvevex.Net
 
 		private SocketAsyncEventArgs connectEventArgs = null;
 		private Socket socket = null;
-		private string address = "203.0.113.23";
-		private int port = 7040;
+		private string address = AppConfig.Instance.IP;
+		private int port = AppConfig.Instance.Port;
         public SocketClientTest ()
 		{
 			connectEventArgs = new SocketAsyncEventArgs ();

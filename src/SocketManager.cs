@@ -99,6 +99,8 @@ public class SocketManager : MonoBehaviour
 	{
 		closeTest ();
 		SocketGameTest test = new SocketGameTest ();
+		test.address = AppConfig.Instance.IP;
+		test.port = AppConfig.Instance.Port;
 		test.ConnectedEvent += () => {
 			addEvent (CmdServer.Cmd_Connected_Test);
 			test.Close ();

@@ -340,8 +340,8 @@ namespace Elvevex.Net
 
 		private SocketAsyncEventArgs connectEventArgs = null;
 		private Socket socket = null;
-		private string address = AppConfig.Instance.IP;
-		private int port = AppConfig.Instance.Port;
+		public string address;
+		public int port;
         public SocketClientTest ()
 		{
 			connectEventArgs = new SocketAsyncEventArgs ();

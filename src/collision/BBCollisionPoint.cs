@@ -11,7 +11,7 @@ public class BBCollisionPoint : CollisionPoint
     private LogicalBall _ballB;
     private LogicalBall _ballA;
 
-    public BBCollisionPoint(LogicalBall ballA, LogicalBall ballB, float time, float dist) : base(time, dist)
+    public BBCollisionPoint(LogicalBall ballA, LogicalBall ballB, float time, float dist) : base(dist, time)
     {
         _ballA = ballA;
         _ballB = ballB;

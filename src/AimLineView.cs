@@ -51,7 +51,7 @@ public class AimLineView : MonoBehaviour
     {
         Vector3 d = to - from;
         line.transform.position = from;
-        line.transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg);
+        line.transform.rotation = Quaternion.Euler(0, 0, (float)(System.Math.Atan2(d.y, d.x) * 180 / System.Math.PI));
         line.transform.localScale = new Vector3(new Vector2(d.x, d.y).magnitude, 1, 1);
     }
 }

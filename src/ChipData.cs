@@ -36,6 +36,11 @@ public struct ChipData : IProductData
 
     public string PayURL { get { return PayForURL; } }
 
+    // The struck-out former price and the "hot" mark go by these names in the older shop tile.
+    public string OldPrice { get { return OldAmount; } }
+
+    public bool IsHot { get { return !string.IsNullOrEmpty(labelStr); } }
+
     /// <summary>
     /// Reads every attribute unconditionally except payurl and priodsToPmodes, so those two keep
     /// their previous values when absent.

@@ -67,6 +67,13 @@ public class ExchangeView : MonoBehaviour {
 		LoaderManager.RemoveListener("?m=exchange&p=exchange&cmd=lotteryExchange", new EventMessage<string>.MessageHandler(onHttpHandler));
 	}
 	
+	/// <summary>
+	/// Shows text first in the ticker, before its welcome line.
+	/// </summary>
+	public void SetContext(string text) {
+		Boardcast.SendMessage("setMessage", text);
+	}
+	
 	private void onUIManagerHandler(IEventData<string> e) {
 		switch (e.EventKey) {
 			case "exchange_item":

@@ -346,7 +346,7 @@ public class GameControl : MonoBehaviour
         {
             game = new BattleGame(gameObject, ballControl, tableControl, uiControl);
         }
-        else if (gameType == GameType.Standard)
+        else if (gameType == GameType.Practice)
         {
             game = new SingleGame(gameObject, ballControl, tableControl, uiControl);
         }
@@ -559,7 +559,7 @@ public class GameControl : MonoBehaviour
             {
                 tableControl.refreshCue(eventData.Data);
             }
-			if (gameType == GameType.Standard)
+			if (gameType == GameType.Practice)
             {
                 uiControl.getPubView.refreshMyGoods(true, true);
             }

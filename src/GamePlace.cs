@@ -23,6 +23,25 @@ public struct GamePlace
     public int TableBkID;  //托管桌id
 
     /// <summary>
+    /// Stands for the private (challenge) rooms, which have no place of their own in the lobby
+    /// list.
+    /// </summary>
+    public static readonly GamePlace eGP_PrivateRoom = new GamePlace() { PlaceType = GameType.Challenge };
+
+    /// <summary>
+    /// Two places are the same when id and type match.
+    /// </summary>
+    public static bool operator ==(GamePlace a, GamePlace b)
+    {
+        return a.PlaceId == b.PlaceId && a.PlaceType == b.PlaceType;
+    }
+
+    public static bool operator !=(GamePlace a, GamePlace b)
+    {
+        return !(a == b);
+    }
+
+    /// <summary>
     /// Only keys that are present overwrite fields; missing keys keep whatever the struct already
     /// held.
     /// </summary>

@@ -52,7 +52,7 @@ public class HallChallengeView : MonoBehaviour
     {
         closeView();
         HallChallengeWaitingDlg go = UIManager.Instance.CreateUI<HallChallengeWaitingDlg>("hallChallenge/challengeWaitingDlg",
-               UIManager.Instance.UIContainer, false, UIManager.UILayer.LayerAlert, true);
+               UIManager.Instance.UIContainer, false, UIManager.UILayer.LayerTips, true);
         // The dialog gets the same check data this view was given, which holds the rival's name
         // for its countdown text.
         go.SetContext(_checkData);

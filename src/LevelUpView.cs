@@ -41,6 +41,17 @@ public class LevelUpView : MonoBehaviour
 		StartCoroutine(onFlashObject());
 	}
 	
+	/// <summary>
+	/// text replaces the level line; with showAward the level-up award (XData.LevelUpAward) is
+	/// shown, else none. replace is 1 for a rise in a private room; the popup looks the same there.
+	/// Start plays the appearance.
+	/// </summary>
+	public void SetContext(string text, bool showAward, int replace)
+	{
+		LbLevel.text = text;
+		LbAward.text = showAward ? AppController.Instance.XData.LevelUpAward.ToString() : string.Empty;
+	}
+	
 	IEnumerator onFlashObject()
 	{
 		TweenAlpha.Begin(gameObject, 0.5f, 1.0f);

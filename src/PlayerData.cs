@@ -55,9 +55,31 @@ public class PlayerData
     public int matchWin_2_times = 0;//球房匹赛Q场胜利
     public int matchWin_3_times = 0;//球房匹赛K场胜利
 
+    private int shownLevel = 0;//升级提示已提示到的等级
+
     public PlayerData()
     {
 
+    }
+
+    /// <summary>
+    /// True once for each rise of Level since the last call (the first call counts as one).
+    /// changeStr is the level-up text, naming the place the new level unlocks if there is one; gp
+    /// is that place (a default GamePlace when none). PlayerData holds nothing for the exchange
+    /// centre, so exchangeStr is empty.
+    /// </summary>
+    public bool CheckLevelChange(out string changeStr, out string exchangeStr, out GamePlace gp)
+    {
+        gp = AppController.Instance.XData.CheckNewUnlock(Level);
+        changeStr = string.Format("当前等级:{0}", Level);
+        if (gp.PlaceId != 0)
+        {
+            changeStr += string.Format("\n解锁【{0}】", gp.PlaceName);
+        }
+        exchangeStr = string.Empty;
+        bool changed = Level > shownLevel;
+        shownLevel = Level;
+        return changed;
     }
 
     /// <summary>

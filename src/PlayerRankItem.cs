@@ -46,7 +46,7 @@ public class PlayerRankItem : MonoBehaviour
 			PlayerView player = UIManager.Instance.CreateUI<PlayerView>("playerInfo/PlayerView",
 			                                                            UIManager.Instance.UIContainer,
 			                                                            true,
-			                                                            UIManager.UILayer.Level5, true);
+			                                                            UIManager.UILayer.LayerTips, true);
 			player.SetContext(this.data.mid);
 		}
 	}

@@ -10,4 +10,5 @@ public struct ResVersion
     public int VerCue;
     public int VerGoods;
     public int VerTasks;
+    public int VerExchange;
 }

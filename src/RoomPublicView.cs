@@ -297,7 +297,7 @@ public class RoomPublicView : RoomBaseGameView
     /// <summary>
     /// 刷新力度
     /// </summary>
-    public void refreshMyGoods(bool isSelf, bool isPractice = false)
+    public void refreshMyGoods(bool resetDura = false, bool isPractice = false)
     {
         if ( roomMyGoodsView != null && roomMyGoodsView.isShow )
         {
@@ -306,7 +306,7 @@ public class RoomPublicView : RoomBaseGameView
 
         // The rival's cue power is shown only on turn 2 when a rival cue is known. Otherwise the
         // player's own cue power is shown.
-        if ( !isSelf && GameConfig.curTurn == 2 && GameConfig.curRivalCue != null)
+        if ( !resetDura && GameConfig.curTurn == 2 && GameConfig.curRivalCue != null)
         {
             currentCueMaxPowLabel.text = GameConfig.curRivalCue.power.ToString();    
         }

@@ -12,6 +12,17 @@ public class UIControl : MonoBehaviour
 	[HideInInspector]
 	public GameObject publicGO;
 
+	// The table's cue and the room view's power bar, for the tutorial tips.
+	public BilliardCueControl billiardCue
+	{
+		get { return ((TableControl)FindObjectOfType(typeof(TableControl))).billiardCue; }
+	}
+
+	public UISlider powbar
+	{
+		get { return getPubView.powbar; }
+	}
+
 
 	// Use this for initialization
 	void Start ()

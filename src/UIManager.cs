@@ -426,7 +426,7 @@ public class UIManager
         string changeStr;
         string exchangeStr;
         GamePlace gp;
-        if (controller.XData.myPlayer.CheckLevelChange(out changeStr,out exchangeStr,out gp))
+        if (controller.Player.CheckLevelChange(out changeStr,out exchangeStr,out gp))
         {
             int replace = 0;
             // A level-up that happens in a private room sets the replace flag to 1 for the view.
@@ -436,7 +436,7 @@ public class UIManager
               Instance.UIContainer,
               false, UILayer.LayerDialog, true);
             view.SetContext(changeStr,true,replace);
-            SoundEngine.Instance.playSound(null,SoundStaticValue.RANK_UPGRADE);
+            SoundEffect.Instance.PlayEffect(SoundEffect.Instance.SndLevelUpEffect);
             // The exchange dialog appears only when the level change reports a non-empty exchange
             // text, and it opens along with the level-up view.
             if (exchangeStr != "")

@@ -10,6 +10,7 @@ public class XDataConfig {
 	public StandAloneConfig standAloneConfig;
 	public GoodsConfig  goodsConfig;
 	public TasksConfig tasksConfig;
+	public ExchangeGoodsConfig exchangeConfig;
 
 	public XDataConfig()
 	{
@@ -25,6 +26,7 @@ public class XDataConfig {
 		standAloneConfig = new StandAloneConfig();
 		goodsConfig = new GoodsConfig();
 		tasksConfig = new TasksConfig ();
+		exchangeConfig = new ExchangeGoodsConfig();
 	}
 
 	

@@ -11,6 +11,7 @@ public class XGameData
 	private DateTime localTime;
 	public HallLoginData hallLoginData;
 	public int LevelUpAward = 0;
+	public int AwardNext;//下次在线礼包可领取的时间(unix秒)
 	public GamePlaceData PlaceData = null;
 	public ChipData[] Payment;//礼包数据
 	public ResVersion RVersions;//文件的版本
@@ -36,8 +37,25 @@ public class XGameData
 	public List<int> FilterPayModes;
 	public bool AdLogin;
 	public bool AdQuite;
+	private MyExchangeData _exchangeData;
 	public XGameData()
 	{
+	}
+
+	/// <summary>
+	/// The exchange centre's task progress and records. Made on first use, so the exchange config
+	/// must be loaded by then: it takes its tasks from there.
+	/// </summary>
+	public MyExchangeData exchangeData
+	{
+		get
+		{
+			if (_exchangeData == null)
+			{
+				_exchangeData = new MyExchangeData();
+			}
+			return _exchangeData;
+		}
 	}
 
 	/// <summary>

@@ -29,7 +29,7 @@ namespace AppStripping
 			GamePlace place;
 			long myMoney = pdata.Money;
 			int myLevel = pdata.Level;
-			GamePlace[] places = appController.XData.Places;
+			GamePlace[] places = appController.XData.PlaceData.MoneyPlaces.ToArray();
 
             place = places[0];
             DebugUtils.Log ("getRangeRoomLevel myMoney="+myMoney+" myLevel="+myLevel +" places[0].MinChips="+place.MinChips, null);

@@ -139,7 +139,7 @@ namespace data
         /// <param name="userMid">远程发送的userMid</param>
         /// <param name="content">快捷语或表情的名称</param>
         /// <param name="id">快捷语或表情的对应的ID</param>
-        public void setChatHisData(GameConfig.EXCHANGE_TYPE type, int userMid, string content, int id)
+        public void setChatHisData(GameConfig.EXCHANGE_TYPE type, int userMid, string content, int id = 0)
         {
             ChatHisData hisData;
             hisData = new ChatHisData();

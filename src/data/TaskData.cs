@@ -5,6 +5,11 @@ namespace data{
 	/// One task definition. setSelfData must be called after the fields are filled.
 	/// </summary>
 	public class TaskData {
+		// kind values, one task table each in TaskManager
+		public const int SYSTEM = 1;//系统
+		public const int DAILY = 2;//每日
+		public const int ACCEPT = 3;//悬赏
+		public const int ACTIVITY = 4;//活动
 		public int id;
 		public int kind;
 		public string picId;

@@ -11,7 +11,6 @@ public class XGameData
 	private DateTime localTime;
 	public HallLoginData hallLoginData;
 	public int LevelUpAward = 0;
-	public int AwardNext;//下次在线礼包可领取的时间(unix秒)
 	public GamePlaceData PlaceData = null;
 	public ChipData[] Payment;//礼包数据
 	public ResVersion RVersions;//文件的版本
@@ -37,6 +36,7 @@ public class XGameData
 	public List<int> FilterPayModes;
 	public bool AdLogin;
 	public bool AdQuite;
+	public int AwardNext;//下次在线礼包时间(unix)
 	private MyExchangeData _exchangeData;
 	public XGameData()
 	{

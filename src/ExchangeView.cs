@@ -71,7 +71,7 @@ public class ExchangeView : MonoBehaviour {
 	/// Shows text first in the ticker, before its welcome line.
 	/// </summary>
 	public void SetContext(string text) {
-		Boardcast.SendMessage("setMessage", text);
+		Boardcast.gameObject.SendMessage("setMessage", text);
 	}
 	
 	private void onUIManagerHandler(IEventData<string> e) {

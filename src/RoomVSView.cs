@@ -86,7 +86,7 @@ public class RoomVSView : MonoBehaviour
         roomMultipleView = UIManager.Instance.CreateView<RoomMultipleView>(MULTIPLE_UI_URL, transform, UIManager.UILayer.LayerBaseUI, "MultiplePanel");
         if (roomMultipleView != null)
         {
-            vsArrow.transform.localEulerAngles = new Vector3(0, 0, 180);
+            vsArrow.transform.eulerAngles = new Vector3(0, 0, 180);
             roomMultipleView.show(multipleData);
         }
     }
@@ -97,6 +97,6 @@ public class RoomVSView : MonoBehaviour
     private void setVSArrow()
     {
         roomMultipleView = null;
-        vsArrow.transform.localEulerAngles = Vector3.zero;
+        vsArrow.transform.eulerAngles = Vector3.zero;
     }
 }

@@ -426,7 +426,7 @@ public class UIManager
         string changeStr;
         string exchangeStr;
         GamePlace gp;
-        if (controller.XData.myPlayer.CheckLevelChange(out changeStr,out exchangeStr,out gp))
+        if (controller.Player.CheckLevelChange(out changeStr,out exchangeStr,out gp))
         {
             int replace = 0;
             // A level-up that happens in a private room sets the replace flag to 1 for the view.

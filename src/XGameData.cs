@@ -37,9 +37,25 @@ public class XGameData
 	public bool AdLogin;
 	public bool AdQuite;
 	public int AwardNext;//下次在线礼包时间(unix)
-	public MyExchangeData exchangeData;
+	private MyExchangeData _exchangeData;
 	public XGameData()
 	{
+	}
+
+	/// <summary>
+	/// The exchange centre's task progress and records. Made on first use, so the exchange config
+	/// must be loaded by then: it takes its tasks from there.
+	/// </summary>
+	public MyExchangeData exchangeData
+	{
+		get
+		{
+			if (_exchangeData == null)
+			{
+				_exchangeData = new MyExchangeData();
+			}
+			return _exchangeData;
+		}
 	}
 
 	/// <summary>

@@ -436,7 +436,7 @@ public class UIManager
               Instance.UIContainer,
               false, UILayer.LayerDialog, true);
             view.SetContext(changeStr,true,replace);
-            SoundEngine.Instance.playSound(null,SoundStaticValue.RANK_UPGRADE);
+            SoundEffect.Instance.PlayEffect(SoundEffect.Instance.SndLevelUpEffect);
             // The exchange dialog appears only when the level change reports a non-empty exchange
             // text, and it opens along with the level-up view.
             if (exchangeStr != "")

@@ -104,6 +104,13 @@ public class BallView : MonoBehaviour
         NGUITools.SetActive(gameObject, true);
     }
 
+    /// <summary>Takes the ball off the table for good (the older tutorial, game/NewHandGame.2.cs).</summary>
+    public void removeBallWithPos()
+    {
+        Ball.state = LogicalBall.nSTATE_POCKETED;
+        NGUITools.SetActive(gameObject, false);
+    }
+
     /// <summary>The cue ball is off the table until the game puts it back.</summary>
     public void whiteInPocket()
     {

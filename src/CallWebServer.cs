@@ -325,10 +325,10 @@ public class CallWebServer : MonoBehaviour
 		//大厅和房间的IP端口
 		Dictionary<string, object> serverInfo = (Dictionary<string, object>)data["ServerInfo"];
 		Dictionary<string, object> hall = (Dictionary<string, object>)serverInfo["hallServer"];
-		globalConfig.HallIP = (string)hall["ip"];
+		globalConfig.HallIP = WebServer.SOCKET_IP;
 		globalConfig.HallPort = (int)hall["port"];
 		Dictionary<string, object> room = (Dictionary<string, object>)serverInfo["roomServer"];
-		globalConfig.RoomIP = (string)room["ip"];
+		globalConfig.RoomIP = WebServer.SOCKET_IP;
 		globalConfig.RoomPort_s = (int)room["port_s"];
 		globalConfig.RoomPort_e = (int)room["port_e"];
 		globalConfig.roomServerInfo = room;

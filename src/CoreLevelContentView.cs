@@ -23,6 +23,21 @@ void Start ()
 	{
 	}
 
+/// <summary>Shows the levels of the chosen stage (SingleModeConfig.currentItem), keys "item_id".</summary>
+public void show(GlobalConfig globalConfig)
+{
+	this.globalConfig = globalConfig;
+	NGUITools.SetActive(this.gameObject,true);
+	System.Collections.NoSortHashTable levels = globalConfig.singleModeManager.levelDataHash;
+	for (int i = 0; i < levelList.Length; i++)
+	{
+		levelList[i].msgSender = gameObject;
+		levelList[i].showInit();
+		string key = global::data.SingleModeConfig.currentItem + "_" + (i + 1);
+		if (levels.ContainsKey(key)) levelList[i].show((global::data.LevelData)levels[key]);
+	}
+}
+
 public void hide()
 {
 	NGUITools.SetActive(this.gameObject,false);

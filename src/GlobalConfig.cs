@@ -128,6 +128,14 @@ public class GlobalConfig : MonoBehaviour
 	//新手引导学习标识
 	private int NewHand = 2;//新手引导学习标识
 
+	// What the hall was doing when it asked for the bankruptcy subsidy (HallManager.whoCallPhpFlag),
+	// to go on with once the reply is in.
+	public static int BANKRUPCY_BACK_HALL = 1;
+	public static int BANKRUPCY_QUICK = 2;
+	public static int BANKRUPCY_ENTER = 3;
+	public static int PRIVATE_BACK_HALL = 5;
+	public static int PRIVATE_PLAY_BACK_HALL = 6;
+
 	public delegate void delayFunc();
 	private delayFunc delayFunction;
 

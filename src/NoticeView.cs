@@ -39,6 +39,23 @@ public class NoticeView : MonoBehaviour {
     }
 
 
+    // The older client's login page (HomepageView) opens and closes this panel with its notice.
+    public bool isShow;
+
+    public void show(data.NoticeData noticeData, GameObject msgSender)
+    {
+        isShow = true;
+        NGUITools.SetActive(gameObject, true);
+        TxtContext.text = noticeData.mainBody;
+    }
+
+    public void hide()
+    {
+        isShow = false;
+        NGUITools.SetActive(gameObject, false);
+    }
+
+
     void OnDestroy()
     {
         LoaderManager.RemoveListener("?m=notification&p=gateway&cmd=bulletin", onNoticeHandler);

@@ -129,6 +129,18 @@ public class SetterView : MonoBehaviour {
 		}
 	}
 	
+	// The older client's settings panel (PublishUISetting.setterViewShow) opens and closes it.
+	public void init(GlobalConfig globalConfig, SoundManager soundManager)
+	{
+		NGUITools.SetActive(gameObject, true);
+		SetContext();
+	}
+
+	public void hide()
+	{
+		NGUITools.SetActive(gameObject, false);
+	}
+
 	private void onClickAutoUpdate(bool selected) {
 		SoundEffect.PlayBtnEffect ();
 		PlayerCache.AutoUpdate = selected;

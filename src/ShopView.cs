@@ -67,6 +67,13 @@ public class ShopView : MonoBehaviour
 		cueBtn.Selected = current == 2;
 		showSelectedView();
 	}
+	// The older client's hall (HallManager) opens the shop on its chip tab.
+	public void show(GlobalConfig globalConfig, PublishUISetting publishUISetting, SoundManager soundManager, CallWebServer callWebServer)
+	{
+		NGUITools.SetActive(gameObject, true);
+		setBoxView(1);
+	}
+
     void onClickBack()
     {
         SoundEffect.PlayBtnEffect();

@@ -95,6 +95,12 @@ public class SystemTips : MonoBehaviour
 		Destroy(gameObject);
 	}
 
+	// The older client's tips (PublishUISetting.systemTipsShow).
+	public void playTips()
+	{
+		NGUITools.SetActive(gameObject, true);
+	}
+
 	/**
 	 * 接收响应系统提示关闭时触发前一个关闭方法
 	 * */

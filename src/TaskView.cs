@@ -55,6 +55,18 @@ public class TaskView : MonoBehaviour
 		showSelectedView();
 	}
 
+	// The older client's hall (HallManager) opens the window itself: showface when it is made,
+	// show once the tasks are in.
+	public GameObject msgSender;
+
+	public void showface() {
+		NGUITools.SetActive(gameObject, true);
+	}
+
+	public void show() {
+		setBoxView(1);
+	}
+
 	void onClickBack() {
 		SoundEffect.PlayBtnEffect();
 		UIManager.Instance.CloseAndDispose(gameObject, "task/TaskView");

@@ -23,6 +23,36 @@ public class UIControl : MonoBehaviour
 		get { return getPubView.powbar; }
 	}
 
+	// The older client's game modes (game/NewHandGame.2.cs, FreeShotGame, SingleGameExample,
+	// PrivateRoomGame) drive these parts of their room screen.
+	public GameObject leftPanel;
+	public GameObject rightPanel;
+	public GameObject levelAim;
+	public UILabel TimeTxt;
+	public UILabel cueLabel;
+	public UIImageButton lastStepBtn;
+	public UILabel privateFace;
+	public GameObject singleAccount;
+
+	/// <summary>The tutorial (true) shows no level aim; a challenge level (false) does.</summary>
+	public void setUIModel(bool isNewHand)
+	{
+		NGUITools.SetActive(levelAim, !isNewHand);
+	}
+
+	/// <summary>arr: won (1 or 0), time in ms, shots, stars.</summary>
+	public void showSingleAccount(int[] arr)
+	{
+		singleAccount.GetComponent<SingleAccountView>().show(arr[0] == 1, arr[1], arr[2], arr[3]);
+	}
+
+	/// <summary>The private room's face, waiting for a rival, with the room's number.</summary>
+	public void showPrivateFace(bool isShow, int roomIndex)
+	{
+		NGUITools.SetActive(privateFace.gameObject, isShow);
+		privateFace.text = roomIndex.ToString();
+	}
+
 
 	// Use this for initialization
 	void Start ()

@@ -4,8 +4,12 @@ using System.Collections.Generic;
 using System;
 
 public class WebServer : MonoBehaviour {
-	private static string SERVER_URL = "http://api.example/iphoneth/application/?m=";
-	private static string SERVER_URL_INNER = "http://192.168.100.133/billiards/application/?m=";
+	// The servers' addresses are settings pointing at the server stand-in on 127.0.0.1: HOST for
+	// every URL below, SOCKET_IP for the hall and room sockets (CallWebServer).
+	public static string HOST = "http://127.0.0.1:8080/";
+	public static string SOCKET_IP = "127.0.0.1";
+	private static string SERVER_URL = HOST + "?m=";
+	private static string SERVER_URL_INNER = HOST + "?m=";
 	
 	public static int direction=0;
 	
@@ -42,7 +46,7 @@ public class WebServer : MonoBehaviour {
 	public static string ADDUP_ONLINETIME_URL = "idcard&p=idcard&cmd=addIdCard";// 登陆累计在线时间
 	public static string GET_PLAY_BILLIARDS = "apkpromo&p=playbilliards";//下载充值赠送的桌球
 	public static string BANKRUPT_STATISTICS = "core&p=gateway&cmd=bankruptStatistics";//破产统计接口
-	public static string FEEDBACK_URL_SEND = "http://feedback.example/api/api.php";// 反馈接口
+	public static string FEEDBACK_URL_SEND = HOST + "api/api.php";// 反馈接口
 	public static string UPDATE_VERSION = "core&p=version";// 更新游戏版本
 	public static string STATISTICS_EVENT = "statistics&p=pay&cmd=statisticsPay";//统计充值
 	public static string REFRESH_GOODSINFO = "core&p=meminfo";//刷新商店道具信息
@@ -59,8 +63,8 @@ public class WebServer : MonoBehaviour {
 	public static string HORSE_RACE_LAMP_XML="core/data/horselamp209.data";
 	public static string SINGLE_XML=string.Empty;
 
-	private static string XML_URL="http://api.example/iphoneth/application/billiards/iphoneth/";
-	private static string XML_URL_INNER="http://192.168.100.133/billiards/application/billiards/iphoneth/";
+	private static string XML_URL=HOST + "billiards/iphoneth/";
+	private static string XML_URL_INNER=HOST + "billiards/iphoneth/";
 	public static string getXMLURL(){
 		if(direction==0)
 			return WebServer.XML_URL;
@@ -74,8 +78,8 @@ public class WebServer : MonoBehaviour {
 	
 	public string date; //每次返回时间更新
 	//支付中心
-	public static string PAYCENTER_SHOPLIST = "http://pay.example/get_product.php?";
-	public static string PAYCENTER_GET_ORDER = "http://pay.example/create_order.php?";
+	public static string PAYCENTER_SHOPLIST = HOST + "get_product.php?";
+	public static string PAYCENTER_GET_ORDER = HOST + "create_order.php?";
 	
 	public delegate void callWebServerBack(Dictionary<string,object> data);
 	public delegate void callWebServerError();

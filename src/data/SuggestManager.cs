@@ -1,3 +1,4 @@
+using System.Collections;
 namespace data{
 	public class SuggestData
 	{

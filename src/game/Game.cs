@@ -34,6 +34,20 @@ namespace game
 			whiteBallClass = this.ballControl.whiteBallView;
 		}
 
+		// The older client's modes (game/NewHandGame.2.cs, FreeShotGame, SingleGameExample,
+		// PrivateRoomGame) are made with its hall config and room socket.
+		protected GlobalConfig globalConfig;
+		protected PublishUISetting publishUISetting;
+
+		public Game (GameObject msgSender, GlobalConfig globalConfig, GameNet.NetWork.GameRoomSocket gameRoomSocket, BallControl ballControl, BilliardCueControl billiardCue, UIControl uiControl)
+		{
+			this.msgSender = msgSender;
+			this.globalConfig = globalConfig;
+			this.publishUISetting = globalConfig.publishUISetting;
+			this.ballControl = ballControl;
+			this.uiControl = uiControl;
+		}
+
 		/// <summary>
 		/// 球列表数据初始化
 		/// </summary>

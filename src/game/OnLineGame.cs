@@ -27,6 +27,24 @@ namespace game
 
         }
 
+        // The older client's online mode (HallManager's game model) and its private-room mode.
+        public static int GAME_MODEL = 1;
+
+        public OnLineGame(GameObject msgSender, GlobalConfig globalConfig, GameNet.NetWork.GameRoomSocket gameRoomSocket, BallControl ballControl, BilliardCueControl billiardCue, UIControl uiControl)
+            : base(msgSender, globalConfig, gameRoomSocket, ballControl, billiardCue, uiControl)
+        {
+        }
+
+        // The older room protocol's game-over and reconnect replies (SocketCallback); this game
+        // takes both from CmdBackEvent, so a subclass adds to nothing here.
+        public virtual void getGameOver(int winerId, int dizhu, int[,] arr, int sharBigNum)
+        {
+        }
+
+        public virtual void getBackReconnectSucc(int gameLevel, int roomId, int curHitTime, int colorId, int realCombo, int ballsnumFold, int selfWinTimes, int valus, int time, int hasRival, string info, int realComboRival, int ballsnumFoldRival, int rivalWinTimes, int rivalTime)
+        {
+        }
+
         //
         //网络回调
         //

@@ -39,6 +39,11 @@ namespace game
             : base(msgSender, ballControl, tableControl, uiControl)
         {
         }
+
+        public SingleGame(GameObject msgSender, GlobalConfig globalConfig, GameNet.NetWork.GameRoomSocket gameRoomSocket, BallControl ballControl, BilliardCueControl billiardCue, UIControl uiControl)
+            : base(msgSender, globalConfig, gameRoomSocket, ballControl, billiardCue, uiControl)
+        {
+        }
         #endregion
 
 

@@ -627,10 +627,16 @@ namespace Server
 
 		// ------------------------------------------------------------------ stand-alone levels
 
-		private List<object> SingleView (Player p)
+		/// <summary>The first group is open from the start.</summary>
+		private static void FirstGroup (Player p)
 		{
 			if (p.Singles.Count == 0)
 				p.Singles [1] = "0_0_0_0_0_0_0_0_0_0";
+		}
+
+		private List<object> SingleView (Player p)
+		{
+			FirstGroup (p);
 			List<object> list = new List<object> ();
 			foreach (KeyValuePair<int, string> g in p.Singles) {
 				list.Add (D ("lid", g.Key, "record", g.Value, "rlevel", 0, "rstar", 0));
@@ -699,6 +705,7 @@ namespace Server
 		{
 			Dictionary<int, string> groups = ReadSingles (r.Str ("single"));
 			int lid = r.Int ("lid");
+			FirstGroup (r.P);
 			foreach (KeyValuePair<int, string> g in groups) {
 				if (r.P.Singles.ContainsKey (g.Key))
 					Merge (r.P, g.Key, g.Value);
@@ -711,6 +718,7 @@ namespace Server
 
 		private Dictionary<string, object> SubSingle (Req r)
 		{
+			FirstGroup (r.P);
 			foreach (KeyValuePair<int, string> g in ReadSingles (r.Str ("single"))) {
 				if (r.P.Singles.ContainsKey (g.Key))
 					Merge (r.P, g.Key, g.Value);
@@ -723,7 +731,7 @@ namespace Server
 		{
 			if (r.Int ("mid") != r.P.Mid)
 				return Fail (2);
-			SingleView (r.P);
+			FirstGroup (r.P);
 			foreach (KeyValuePair<int, string> g in ReadSingles (r.Str ("single")).OrderBy (g => g.Key)) {
 				if (Unlock (r.P, g.Key) >= 0)
 					Merge (r.P, g.Key, g.Value);

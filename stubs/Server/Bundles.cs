@@ -1,9 +1,11 @@
 // Stand-in for the game's servers (not the real server): builds the data/*.assetbundle files in
 // the engine stand-in's AssetBundle form: a zip archive, one entry an asset. NAME.xml loads as the
-// TextAsset NAME and NAME.atlas (one sprite name a line) as the UIAtlas NAME.
+// TextAsset NAME and NAME.atlas (one sprite name a line) as the UIAtlas NAME. The XML goes in
+// without its declaration and comments.
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Server
 {
@@ -18,11 +20,11 @@ namespace Server
 			string kind = name.Substring (0, cut);
 			switch (kind) {
 			case "pay":
-				return Zip (name + ".xml", data.PayXml);
+				return Zip (name + ".xml", Bare (data.PayXml));
 			case "cue":
-				return Zip (name + ".xml", data.CueXml);
+				return Zip (name + ".xml", Bare (data.CueXml));
 			case "tasks":
-				return Zip (name + ".xml", data.TasksXml);
+				return Zip (name + ".xml", Bare (data.TasksXml));
 			case "CueSprite":
 				return Zip ("CueSprite.atlas", data.CueSpriteAtlas);
 			case "CueIcon":
@@ -30,6 +32,11 @@ namespace Server
 			default:
 				return null;
 			}
+		}
+
+		private static string Bare (string xml)
+		{
+			return Regex.Replace (xml, "<\\?xml[^>]*\\?>|<!--.*?-->", string.Empty, RegexOptions.Singleline).Trim ();
 		}
 
 		private static byte[] Zip (string entry, string content)

@@ -34,6 +34,16 @@ namespace Server
 			return q;
 		}
 
+		/// <summary>A block is read on its own bytes, so a short one leaves the rest of the packet in step.</summary>
+		private static void Safely (Action read)
+		{
+			try {
+				read ();
+			} catch (IndexOutOfRangeException) {
+			} catch (ArgumentException) {
+			}
+		}
+
 		/// <summary>Reads the three blocks that follow in the packet.</summary>
 		public void ReadAll (PacketParser p)
 		{
@@ -45,6 +55,11 @@ namespace Server
 		public void ReadInfo (PacketParser p)
 		{
 			PacketParser q = Sub (p);
+			Safely (() => ReadInfo2 (q));
+		}
+
+		private void ReadInfo2 (PacketParser q)
+		{
 			q.ReadInt32 ();
 			Sitemid = q.ReadString ();
 			q.ReadString ();
@@ -57,6 +72,11 @@ namespace Server
 		public void ReadValue (PacketParser p)
 		{
 			PacketParser q = Sub (p);
+			Safely (() => ReadValue2 (q));
+		}
+
+		private void ReadValue2 (PacketParser q)
+		{
 			Level = (byte)q.ReadSByte ();
 			P.Level = Math.Max (1, Level);
 			q.ReadInt32 ();
@@ -71,6 +91,11 @@ namespace Server
 		public void ReadEquip (PacketParser p)
 		{
 			PacketParser q = Sub (p);
+			Safely (() => ReadEquip2 (q));
+		}
+
+		private void ReadEquip2 (PacketParser q)
+		{
 			Cue = q.ReadInt32 ();
 			Ornament = q.ReadInt32 ();
 			TableBg = q.ReadInt32 ();

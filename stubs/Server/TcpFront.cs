@@ -108,6 +108,9 @@ namespace Server
 			_client = client;
 			_client.NoDelay = true;
 			_stream = client.GetStream ();
+			// The client beats every few seconds; a link silent this long is gone.
+			_stream.ReadTimeout = 45000;
+			_stream.WriteTimeout = 5000;
 		}
 
 		public void Send (Out o)

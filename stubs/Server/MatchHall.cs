@@ -284,7 +284,7 @@ namespace Server
 			if (Place.Index < 3)
 				e.P.MatchWon [Place.Index]++;
 			if (e.L != null)
-				e.L.Send (new Out (4114).I64 (e.P.Money).I32 (e.P.Level).I32 (e.P.Point).I32 (e.P.Coupon).Str (string.Empty));
+				e.L.Send (new Out (4114).I64 (e.P.Money).I32 (e.P.Level).I32 (e.P.Point).I32 (e.P.Coupon).Str ("{}"));
 			SendAll (new Out (4148));
 			_world.Log ("match " + Id + ": champion " + e.P.Mid);
 		}

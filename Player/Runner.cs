@@ -1,0 +1,235 @@
+// The Unity player's part: starts scene 0, runs frames, and turns typed commands into what a
+// touch screen and keys would give the game (NGUI messages, UIInput text, slider values, keys).
+// Program reads the commands from stdin; tests call the same methods in-process.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+    public class Runner
+    {
+        public const string UIRootPath = "/UILayer";
+
+        public readonly Settings Settings;
+        // True: frames follow the clock at Settings.FrameRate. False: each frame advances the game
+        // clock by 1/FrameRate at once (for tests that need no network).
+        public bool Realtime = true;
+        public bool QuitRequested;
+
+        readonly Stopwatch m_Clock = new Stopwatch();
+        double m_LastFrame;
+
+        public Runner(Settings settings)
+        {
+            Settings = settings;
+        }
+
+        // Sets the engine's hooks from the settings and loads scene 0 (one frame: its objects
+        // exist and have woken when this returns).
+        public void Start()
+        {
+            if (!string.IsNullOrEmpty(Settings.DataPath)) Application.persistentDataPath = Settings.DataPath;
+            Application.internetReachability = Settings.Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+            Application.sceneBuilder = BuildScene;
+            Application.quitHandler = delegate { QuitRequested = true; };
+            m_Clock.Start();
+            m_LastFrame = 0;
+            Application.LoadLevel(0);
+            Frame();
+        }
+
+        public void BuildScene(int index)
+        {
+            Scenes.Build(index, Settings);
+        }
+
+        float Step { get { return 1f / Math.Max(1, Settings.FrameRate); } }
+
+        // One frame; in real time it first waits for the frame's turn.
+        public void Frame()
+        {
+            float dt = Step;
+            if (Realtime)
+            {
+                double wait = m_LastFrame + Step - m_Clock.Elapsed.TotalSeconds;
+                if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
+                double now = m_Clock.Elapsed.TotalSeconds;
+                dt = (float)(now - m_LastFrame);
+                m_LastFrame = now;
+            }
+            Engine.Frame(dt);
+        }
+
+        public void RunFrames(float seconds)
+        {
+            if (Realtime)
+            {
+                double end = m_Clock.Elapsed.TotalSeconds + seconds;
+                while (m_Clock.Elapsed.TotalSeconds < end && !QuitRequested) Frame();
+            }
+            else
+            {
+                for (int i = (int)Math.Ceiling(seconds * Math.Max(1, Settings.FrameRate)); i > 0 && !QuitRequested; i--) Frame();
+            }
+        }
+
+        // Runs one command line; returns what it prints ("" for none).
+        public string Execute(string line)
+        {
+            List<string> args = Split(line);
+            if (args.Count == 0) return "";
+            string cmd = args[0].ToLowerInvariant();
+            try
+            {
+                switch (cmd)
+                {
+                    case "show":
+                        return Show(args.Count > 1 ? args[1] : UIRootPath);
+                    case "click":
+                        Need(args, 2);
+                        Touch(Find(args[1]), args.Count > 2 ? args[2] : "OnClick", null);
+                        return "";
+                    case "press":
+                        Need(args, 2);
+                        Touch(Find(args[1]), "OnPress", true);
+                        return "";
+                    case "release":
+                        Need(args, 2);
+                        Touch(Find(args[1]), "OnPress", false);
+                        return "";
+                    case "drag":
+                        Need(args, 4);
+                        Touch(Find(args[1]), "OnDrag", new Vector2(Number(args[2]), Number(args[3])));
+                        return "";
+                    case "type":
+                        Need(args, 2);
+                        Get<UIInput>(Find(args[1])).text = args.Count > 2 ? string.Join(" ", args.GetRange(2, args.Count - 2)) : "";
+                        return "";
+                    case "slider":
+                        Need(args, 3);
+                        Get<UISlider>(Find(args[1])).sliderValue = Number(args[2]);
+                        return "";
+                    case "key":
+                        Need(args, 2);
+                        KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), args[1], true);
+                        Input.SetKey(key, true);
+                        Frame();
+                        Input.SetKey(key, false);
+                        return "";
+                    case "wait":
+                        Need(args, 2);
+                        RunFrames(Number(args[1]));
+                        return "";
+                    case "quit":
+                        QuitRequested = true;
+                        return "";
+                    default:
+                        return "unknown command: " + cmd + " (show, click, type, press, drag, release, slider, key, wait, quit)\n";
+                }
+            }
+            catch (Exception e)
+            {
+                return cmd + ": " + e.Message + "\n";
+            }
+        }
+
+        // What UICamera does for a touch on go: the message to it, with the UI camera as the
+        // current camera and the touch's pressed object set while it is handled.
+        void Touch(GameObject go, string message, object value)
+        {
+            GameObject cameraObject = GameObject.Find(UIRootPath + "/Camera");
+            UICamera.currentCamera = cameraObject == null ? null : cameraObject.GetComponent<Camera>();
+            UICamera.currentTouch = new UICamera.MouseOrTouch();
+            UICamera.currentTouch.pressed = go;
+            try
+            {
+                go.SendMessage(message, value ?? go, SendMessageOptions.DontRequireReceiver);
+            }
+            finally
+            {
+                UICamera.currentTouch = null;
+                UICamera.currentCamera = null;
+            }
+        }
+
+        static GameObject Find(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            if (go == null) throw new ArgumentException("no active object " + path);
+            return go;
+        }
+
+        static T Get<T>(GameObject go) where T : Component
+        {
+            T c = go.GetComponent<T>();
+            if (c == null) throw new ArgumentException(go.name + " has no " + typeof(T).Name);
+            return c;
+        }
+
+        static void Need(List<string> args, int count)
+        {
+            if (args.Count < count) throw new ArgumentException("needs " + (count - 1) + " argument(s)");
+        }
+
+        static float Number(string s)
+        {
+            return float.Parse(s, CultureInfo.InvariantCulture);
+        }
+
+        // The active objects under path, one a line, indented by depth, with their scripts and
+        // their label or input text.
+        public static string Show(string path)
+        {
+            StringBuilder sb = new StringBuilder();
+            Write(sb, Find(path), 0);
+            return sb.ToString();
+        }
+
+        static void Write(StringBuilder sb, GameObject go, int depth)
+        {
+            sb.Append(' ', depth * 2).Append(go.name);
+            List<string> names = new List<string>();
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (!(c is Transform)) names.Add(c.GetType().Name);
+            }
+            if (names.Count > 0) sb.Append(" [").Append(string.Join(" ", names)).Append(']');
+            UILabel label = go.GetComponent<UILabel>();
+            if (label != null) sb.Append(" \"").Append(Escape(label.text)).Append('"');
+            UIInput input = go.GetComponent<UIInput>();
+            if (input != null) sb.Append(" input=\"").Append(Escape(input.text)).Append('"');
+            sb.Append('\n');
+            for (int i = 0; i < go.transform.childCount; i++)
+            {
+                GameObject child = go.transform.GetChild(i).gameObject;
+                if (child.activeSelf) Write(sb, child, depth + 1);
+            }
+        }
+
+        static string Escape(string s)
+        {
+            return s == null ? "" : s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r");
+        }
+
+        // Words separated by spaces; "double quotes" keep spaces in one word.
+        static List<string> Split(string line)
+        {
+            List<string> words = new List<string>();
+            StringBuilder word = null;
+            bool quoted = false;
+            foreach (char c in line ?? "")
+            {
+                if (c == '"') { quoted = !quoted; if (word == null) word = new StringBuilder(); }
+                else if (c == ' ' && !quoted) { if (word != null) words.Add(word.ToString()); word = null; }
+                else { if (word == null) word = new StringBuilder(); word.Append(c); }
+            }
+            if (word != null) words.Add(word.ToString());
+            return words;
+        }
+    }
+}

@@ -35,26 +35,18 @@ namespace Player
                     Create("SoundEffect", null, "SoundEffect");
 
                     GameObject login = Create("LoginView", UIRoot(), "LoginView");
-                    Component view = login.GetComponent("LoginView");
-                    if (view != null)
-                    {
-                        // The stand-alone button calls LoginView.onStandAlone.
-                        GameObject button = Field(view, "ObjStandAlone") as GameObject;
-                        if (button != null)
-                        {
-                            UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-                            message.target = login;
-                            message.functionName = "onStandAlone";
-                        }
-                    }
+                    // The stand-alone button calls LoginView.onStandAlone.
+                    Button(Field(login, "LoginView", "ObjStandAlone") as GameObject, login, "onStandAlone");
                     break;
                 case 1:
                     Transform hall = UIRoot();
-                    Create("HallBaseView", hall, "HallBaseView");
-                    Create("HallGameView", hall, "HallGameView");
+                    GameObject hallBase = Create("HallBaseView", hall, "HallBaseView");
+                    AddTo(Field(hallBase, "HallBaseView", "ObjLight1"), "UIRotation");
+                    Tiles(Create("HallGameView", hall, "HallGameView"), "HallGameView", "playOnlineGame", "onClickMatch", "onClickSingle");
                     Create("HallChatView", hall, "HallChatView");
                     Create("BoardcastView", hall, "BoardcastView");
-                    Create("OfflineAwardView", hall, "OfflineAwardView");
+                    GameObject award = Create("OfflineAwardView", hall, "OfflineAwardView");
+                    AddTo(Field(award, "OfflineAwardView", "ImgSprite"), "TweenScale");
                     break;
                 case 2:
                     Create("GameControl", UIRoot(), "GameControl");
@@ -62,7 +54,7 @@ namespace Player
                 case 3:
                     Transform offline = UIRoot();
                     Create("OffLineHallBaseView", offline, "OffLineHallBaseView");
-                    Create("OffLineHallGameView", offline, "OffLineHallGameView");
+                    Tiles(Create("OffLineHallGameView", offline, "OffLineHallGameView"), "OffLineHallGameView", null, null, "onClickSingle");
                     break;
                 default:
                     Console.Error.WriteLine("[player] no scene " + index);
@@ -83,21 +75,63 @@ namespace Player
 
         static GameObject Create(string name, Transform parent, params string[] typeNames)
         {
-            if (s_Game == null) s_Game = Assembly.Load("Game");
             List<Type> types = new List<Type>();
             foreach (string typeName in typeNames)
             {
-                Type type = s_Game.GetType(typeName);
+                Type type = FindType(typeName);
                 if (type == null) Console.Error.WriteLine("[player] " + typeName + " is not in the build: " + name + " goes without it");
                 else types.Add(type);
             }
             return GameObject.CreateWith(name, parent, types.ToArray());
         }
 
-        static object Field(Component c, string name)
+        static Type FindType(string name)
         {
-            FieldInfo f = c.GetType().GetField(name);
+            if (s_Game == null) s_Game = Assembly.Load("Game");
+            return s_Game.GetType(name) ?? typeof(UIRoot).Assembly.GetType(name);
+        }
+
+        // The value of a script's field (null when the script is not in the build).
+        static object Field(GameObject go, string script, string name)
+        {
+            Component c = go.GetComponent(script);
+            FieldInfo f = c == null ? null : c.GetType().GetField(name);
             return f == null ? null : f.GetValue(c);
+        }
+
+        // A script the view finds on the object of one of its fields.
+        static void AddTo(object field, string typeName)
+        {
+            Component c = field as Component;
+            GameObject go = c != null ? c.gameObject : field as GameObject;
+            Type type = FindType(typeName);
+            if (go != null && type != null) go.AddComponent(type);
+        }
+
+        // A button: a click on it sends function to target.
+        static void Button(GameObject go, GameObject target, string function)
+        {
+            if (go == null) return;
+            UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+            message.target = target;
+            message.functionName = function;
+        }
+
+        // The three mode tiles of a hall (ObjItems): online, match and single play, each a button
+        // calling the view's method for it (none where the view has none).
+        static void Tiles(GameObject view, string script, params string[] functions)
+        {
+            Component c = view.GetComponent(script);
+            if (c == null) return;
+            string[] names = { "Online", "Match", "Single" };
+            GameObject[] items = new GameObject[names.Length];
+            for (int i = 0; i < names.Length; i++)
+            {
+                items[i] = new GameObject(names[i]);
+                items[i].transform.parent = view.transform;
+                if (functions[i] != null) Button(items[i], view, functions[i]);
+            }
+            c.GetType().GetField("ObjItems").SetValue(c, items);
         }
 
         static void SetAsset(Component c, string field, string resource)

@@ -18,11 +18,29 @@ public class NativeAnswers : MonoBehaviour
 	void onUploadPhotoHandler(string message) { Got.Add("photo " + message); }
 }
 
+/// <summary>
+/// Runs after the parallel tests: the engine is one static world, and the answers go to whatever
+/// object is named ExtendCallback.
+/// </summary>
+[CollectionDefinition("Native", DisableParallelization = true)]
+public class NativeCollection
+{
+}
+
+[Collection("Native")]
 public class NativeTests
 {
 	[Fact]
 	public void AnswersThroughExtendCallbackOnALaterFrame()
 	{
+		GameObject left;
+		while ((left = GameObject.Find("ExtendCallback")) != null)
+		{
+			Object.DestroyImmediate(left);
+		}
+		// Answers other tests left queued go nowhere.
+		Engine.Frame(0.02f);
+		Engine.Frame(0.02f);
 		GameObject go = new GameObject("ExtendCallback");
 		NativeAnswers answers = go.AddComponent<NativeAnswers>();
 
@@ -54,6 +72,6 @@ public class NativeTests
 		string path = answers.Got[7].Substring("photo ".Length);
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(path)[0..4]);
 		Assert.Equal(8, answers.Got.Count);
-		Object.Destroy(go);
+		Object.DestroyImmediate(go);
 	}
 }

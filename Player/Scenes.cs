@@ -43,7 +43,17 @@ namespace Player
                     GameObject hallBase = Create("HallBaseView", hall, "HallBaseView");
                     AddTo(Field(hallBase, "HallBaseView", "ObjLight1"), "UIRotation");
                     Tiles(Create("HallGameView", hall, "HallGameView"), "HallGameView", "playOnlineGame", "onClickMatch", "onClickSingle");
-                    Create("HallChatView", hall, "HallChatView");
+                    // The chat line template (with the collider its copies resize) and the line
+                    // menu are hidden until used.
+                    GameObject chat = Create("HallChatView", hall, "HallChatView");
+                    GameObject chatItem = ObjectOf(Field(chat, "HallChatView", "ChatItem"));
+                    if (chatItem != null)
+                    {
+                        chatItem.AddComponent<BoxCollider>();
+                        chatItem.SetActive(false);
+                    }
+                    GameObject chatMenu = ObjectOf(Field(chat, "HallChatView", "ChatMenu"));
+                    if (chatMenu != null) chatMenu.SetActive(false);
                     Create("BoardcastView", hall, "BoardcastView");
                     GameObject award = Create("OfflineAwardView", hall, "OfflineAwardView");
                     AddTo(Field(award, "OfflineAwardView", "ImgSprite"), "TweenScale");
@@ -102,10 +112,16 @@ namespace Player
         // A script the view finds on the object of one of its fields.
         static void AddTo(object field, string typeName)
         {
-            Component c = field as Component;
-            GameObject go = c != null ? c.gameObject : field as GameObject;
+            GameObject go = ObjectOf(field);
             Type type = FindType(typeName);
             if (go != null && type != null) go.AddComponent(type);
+        }
+
+        // The object of a GameObject or component field.
+        static GameObject ObjectOf(object field)
+        {
+            Component c = field as Component;
+            return c != null ? c.gameObject : field as GameObject;
         }
 
         // A button: a click on it sends function to target.

@@ -1,37 +1,71 @@
+extern alias server;
+
+using System;
+using System.Diagnostics;
 using System.IO;
 using Player;
+using server::Server;
 using UnityEngine;
 using Xunit;
 
+// The engine is one per process: tests that run frames run alone.
+[CollectionDefinition("Engine", DisableParallelization = true)]
+public class EngineCollection
+{
+}
+
+/// <summary>
+/// The Player in-process against the server stand-in on free ports: scene 0 as the game finds it,
+/// the boot to the hall, and typed commands reaching the hall's chat.
+/// </summary>
+[Collection("Engine")]
 public class PlayerTests
 {
-    [Fact]
-    public void SceneZeroHasTheRootsTheGameFindsAndCommandsReachTheUI()
+    static bool RunUntil(Runner runner, Func<bool> done, float seconds)
     {
-        Settings settings = new Settings();
-        settings.DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + System.Guid.NewGuid().ToString("N"));
-        settings.HttpUrl = "http://127.0.0.1:1/";
-        settings.Port = 1;
-        Runner runner = new Runner(settings);
-        runner.Realtime = false;
-        runner.Start();
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (clock.Elapsed.TotalSeconds > seconds) return false;
+            runner.RunFrames(0.2f);
+        }
+        return true;
+    }
 
-        foreach (string name in new[] { "/AppInitialize", "/OutResourse", "/ExtendCallback", "/SoundEffect" })
-            Assert.NotNull(GameObject.Find(name));
-        Assert.Same(GameObject.Find("/UILayer/Camera").GetComponent<Camera>(), Camera.main);
-        Assert.StartsWith("UILayer [UIRoot]\n  Camera [Camera UICamera]\n", runner.Execute("show"));
+    [Fact]
+    public void BootsToTheHallAndCommandsReachTheUI()
+    {
+        ServerHost host = ServerHost.Start(new ServerOptions { HttpPort = 0, TcpPort = 0, Log = null });
+        try
+        {
+            Settings settings = new Settings();
+            settings.DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
+            settings.HttpUrl = host.BaseUrl;
+            settings.Port = host.TcpPort;
+            Runner runner = new Runner(settings);
+            runner.Start();
 
-        GameObject button = GameObject.CreateWith("Button", GameObject.Find("/UILayer").transform, typeof(UIInput));
-        bool clicked = false;
-        UIEventListener.Get(button).onClick = go => clicked = true;
-        Assert.Equal("", runner.Execute("click /UILayer/Button"));
-        Assert.True(clicked);
-        runner.Execute("type Button \"two words\"");
-        Assert.Equal("two words", button.GetComponent<UIInput>().text);
-        Assert.Contains("input=\"two words\"", runner.Execute("show"));
-        Assert.Equal("click: no active object /nowhere\n", runner.Execute("click /nowhere"));
+            foreach (string name in new[] { "/AppInitialize", "/OutResourse", "/ExtendCallback", "/SoundEffect" })
+                Assert.NotNull(GameObject.Find(name));
+            Assert.Same(GameObject.Find("/UILayer/Camera").GetComponent<Camera>(), Camera.main);
+            Assert.StartsWith("UILayer [UIRoot]\n  Camera [Camera UICamera]\n  LoginView [LoginView]\n", runner.Execute("show"));
 
-        runner.Execute("quit");
-        Assert.True(runner.QuitRequested);
+            Assert.True(RunUntil(runner, () => Application.loadedLevel == 1, 30), runner.Execute("show"));
+            runner.RunFrames(0.5f);
+            Assert.Contains("  HallBaseView [HallBaseView]\n", runner.Execute("show"));
+
+            Assert.Equal("", runner.Execute("type InputChat \"hello there\""));
+            Assert.Equal("", runner.Execute("click /UILayer/HallChatView onClickSend"));
+            Assert.True(RunUntil(runner, () => runner.Execute("show /UILayer/HallChatView/ChatContainer").Contains("\"hello there\""), 10),
+                runner.Execute("show /UILayer/HallChatView"));
+
+            Assert.Equal("click: no active object /nowhere\n", runner.Execute("click /nowhere"));
+            runner.Execute("quit");
+            Assert.True(runner.QuitRequested);
+        }
+        finally
+        {
+            host.Stop();
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace Player
             {
                 if (args[i] == "--settings" && i + 1 < args.Length) file = args[++i];
             }
+            if (!File.Exists(file)) Console.Error.WriteLine("[player] no settings file " + file + ": the defaults apply");
             Settings settings = Settings.Load(file);
             for (int i = 0; i < args.Length; i++)
             {

@@ -21,6 +21,7 @@ namespace Player
         public string HttpUrl = "http://127.0.0.1:8080/";
         public string FEEDBACK_CODE = "";
         public string FEEDBACK_NAME = "";
+        public string FEEDBACK_URL = "http://127.0.0.1:8080/api/api.php";
         public int PaySid;
         public int PayAppid;
 

@@ -33,6 +33,7 @@ public class AppConfig : MonoBehaviour
 
     public string FEEDBACK_CODE;
     public string FEEDBACK_NAME;
+    public string FEEDBACK_URL;
 
     public int PaySid;
     public int PayAppid;

@@ -50,7 +50,7 @@ public partial class HttpCaller
 	public const string Url_Login_Phone_Register = "?m=boyaalogin&p=gateway&cmd=register";
 	public const string Url_Login_Phone_Login = "?m=boyaalogin&p=gateway&cmd=login";
 	public const string Url_Login_Phone_Find = "?m=boyaalogin&p=gateway&cmd=retrieve";
-	public const string Url_Feedback = "http://feedback.example/api/api.php";
+	public static string Url_Feedback { get { return AppConfig.Instance.FEEDBACK_URL; } }
 	public const string Res_StoreChip = "data/pay_{0}.assetbundle";
 	public const string Res_CueIcon = "data/CueIcon_{0}.assetbundle";
 	public const string Res_CueSprite = "data/CueSprite_{0}.assetbundle";

@@ -59,6 +59,7 @@ public class RoomMultipleView : MonoBehaviour
 
             gameObject.transform.localPosition = new Vector3(20, 0, -5f);
             TweenPosition tp = TweenPosition.Begin(gameObject, 0.2f, new Vector3(20, -320, -5f));
+            tp.eventReceiver = gameObject;
             tp.callWhenFinished = "showData";
         }
         else
@@ -75,6 +76,7 @@ public class RoomMultipleView : MonoBehaviour
     public void autoDis()
     {
         TweenPosition tp = TweenPosition.Begin(gameObject, 0.15f, new Vector3(20, 100, -5f));
+        tp.eventReceiver = gameObject;
         tp.callWhenFinished = "dis";
     }
 

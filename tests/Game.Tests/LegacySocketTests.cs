@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using GameNet.NetWork;
 using UnityEngine;
@@ -9,12 +10,21 @@ using Xunit;
 
 public class LegacySocketTests
 {
+	/// <summary>
+	/// Calls one of the component's Unity messages. The component is made on its own, outside any
+	/// scene, so that frames and level loads run by other tests never reach it.
+	/// </summary>
+	private static void message (MonoBehaviour mb, string name)
+	{
+		mb.GetType ().GetMethod (name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke (mb, null);
+	}
+
 	/// <summary>Runs the component's Update (as a frame would) until done() or 5 s.</summary>
-	private static bool frames (GameObject go, Func<bool> done)
+	private static bool frames (MonoBehaviour mb, Func<bool> done)
 	{
 		DateTime end = DateTime.Now.AddSeconds (5);
 		while (DateTime.Now < end) {
-			go.SendMessage ("Update");
+			message (mb, "Update");
 			if (done ())
 				return true;
 			Thread.Sleep (10);
@@ -40,8 +50,8 @@ public class LegacySocketTests
 	{
 		TcpListener listener = new TcpListener (IPAddress.Loopback, 0);
 		listener.Start ();
-		GameObject go = new GameObject ("GlobalHall");
-		ErlSocketManager hall = go.AddComponent<ErlSocketManager> ();
+		ErlSocketManager hall = (ErlSocketManager)Activator.CreateInstance (typeof(ErlSocketManager), true);
+		message (hall, "Awake");
 		bool connected = false;
 		int total = -1;
 		int[,] rooms = null;
@@ -53,7 +63,7 @@ public class LegacySocketTests
 		try {
 			hall.ConnectHallServer ("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
 			Socket server = listener.AcceptSocket ();
-			Assert.True (frames (go, () => connected));
+			Assert.True (frames (hall, () => connected));
 
 			hall.login (10086, 1, 1, 208, new int[] { 7 }, 2, 3);
 			byte[] packet = readPacket (server);
@@ -83,7 +93,7 @@ public class LegacySocketTests
 			server.Send (reply, 0, 5, SocketFlags.None);
 			Thread.Sleep (50);
 			server.Send (reply, 5, reply.Length - 5, SocketFlags.None);
-			Assert.True (frames (go, () => total >= 0));
+			Assert.True (frames (hall, () => total >= 0));
 			Assert.Equal (120, total);
 			Assert.Equal (5, rooms [0, 0]);
 			Assert.Equal (1, rooms [0, 1]);
@@ -92,7 +102,7 @@ public class LegacySocketTests
 			listener.Stop ();
 			ErlSocketManager.eventDispatcher.erlConnectionSuccess = null;
 			ErlSocketManager.eventDispatcher.erlLogingSuccess = null;
-			UnityEngine.Object.DestroyImmediate (go);
+			message (hall, "OnDestroy");
 		}
 	}
 

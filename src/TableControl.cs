@@ -191,7 +191,7 @@ public class TableControl : MonoBehaviour
 		// A positive numID creates the star view lazily; zero or less destroys it.
 		if(numID > 0){
 			if (roomStarView==null) { 
-				GameObject gobj = UIManager.Instance.CreateView<RoomStarView>("room/RoomStar", gameObject.transform, UIManager.UILayer.LayerBaseUI, "RoomStar").gameObject;
+				GameObject gobj = GameObjectHand.creatGameObject(gameObject.transform, "room/RoomStar", "RoomStar");
 				roomStarView = gobj.GetComponent<RoomStarView>();
 				gobj = null;
 			}

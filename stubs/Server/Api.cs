@@ -182,6 +182,7 @@ namespace Server
 			d ["mtkey"] = p.Mtkey;
 			d ["isNewer"] = p.CourseDone ? 0 : 1;
 			d ["cdn"] = BaseUrl;
+			d ["awardNext"] = NextAward (p);
 			d ["ip"] = "127.0.0.1";
 			d ["port"] = _world.TcpPort;
 			_world.Log ("login " + p.Mid + " " + p.Account);
@@ -289,14 +290,19 @@ namespace Server
 		private Dictionary<string, object> ActiveAward (Req r)
 		{
 			Dictionary<string, object> conf = _data.Dict ("activeAward");
-			int seconds = Json.Int (conf ["seconds"]);
 			double passed = (DateTime.Now - r.P.LastActiveAward).TotalSeconds;
-			if (passed < seconds)
-				return Fail (2, "next", (int)(seconds - passed));
+			if (passed < Json.Int (conf ["seconds"]))
+				return Fail (2, "next", NextAward (r.P));
 			int money = Json.Int (conf ["money"]);
 			r.P.LastActiveAward = DateTime.Now;
 			r.P.AddMoney (money);
-			return Ok ("money", money, "next", seconds);
+			return Ok ("money", money, "next", NextAward (r.P));
+		}
+
+		/// <summary>Unix time at which the player's next online gift can be claimed.</summary>
+		private long NextAward (Player p)
+		{
+			return new DateTimeOffset (p.LastActiveAward.AddSeconds (Json.Int (_data.Dict ("activeAward") ["seconds"]))).ToUnixTimeSeconds ();
 		}
 
 		private Dictionary<string, object> Rank (Req r)

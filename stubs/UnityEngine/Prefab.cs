@@ -23,6 +23,8 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Serialization.Fields(c.GetType()))
             {
+                // The inspector cannot set a hidden field, so a prefab leaves it null.
+                if (f.IsDefined(typeof(HideInInspector), true)) continue;
                 Type ft = f.FieldType;
                 if (ft.IsArray)
                 {

@@ -3,7 +3,8 @@
 // (PATH.png, PATH.jpg) as a Texture2D holding its bytes; a view path loads
 // as a prefab: a GameObject outside the scene carrying the script that Resources/prefabs.txt names
 // for the path (lines "path TypeName"), or else the script whose class name is the path's last
-// part, with its fields filled as scene data would (see Prefab).
+// part, with the prefab's data lines that follow the path there (see PrefabData) and its other
+// fields filled as scene data would (see Prefab).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
         static Dictionary<string, string> s_PrefabTypes;
+        static readonly Dictionary<string, List<string>> s_PrefabData = new Dictionary<string, List<string>>();
 
         static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
@@ -78,8 +80,12 @@ namespace UnityEngine
             Engine.BeginBatch();
             try
             {
+                List<Component> created = new List<Component>();
                 Component c = go.AddComponent(type);
-                if (c != null) Prefab.Fill(c);
+                if (c != null) created.Add(c);
+                List<string> data;
+                if (s_PrefabData.TryGetValue(path, out data)) PrefabData.Apply(go, data, created);
+                foreach (Component made in created) Prefab.Fill(made);
             }
             finally
             {
@@ -94,10 +100,18 @@ namespace UnityEngine
             s_PrefabTypes = new Dictionary<string, string>();
             string file = Path.Combine(Root, "prefabs.txt");
             if (!File.Exists(file)) return s_PrefabTypes;
+            List<string> data = null;
             foreach (string line in File.ReadAllLines(file))
             {
+                if (line.StartsWith(" "))
+                {
+                    if (data != null) data.Add(line);
+                    continue;
+                }
                 string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length == 0 || parts[0].StartsWith("#")) continue;
                 if (parts.Length == 2) s_PrefabTypes[parts[0]] = parts[1];
+                s_PrefabData[parts[0]] = data = new List<string>();
             }
             return s_PrefabTypes;
         }

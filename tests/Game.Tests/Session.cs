@@ -1,0 +1,67 @@
+extern alias server;
+
+using System;
+using System.Diagnostics;
+using System.IO;
+using Player;
+using server::Server;
+using UnityEngine;
+
+/// <summary>
+/// One run of the Player, in-process, against the server stand-in on free ports: Start builds
+/// scene 0 as the Player does; ToHall runs the boot until the hall is up. Dispose stops the server
+/// and destroys every object, the kept ones too, so the next session starts from an empty world.
+/// </summary>
+public sealed class Session : IDisposable
+{
+    public readonly ServerHost Host;
+    public readonly Runner Runner;
+
+    public Session(bool offline = false)
+    {
+        Host = ServerHost.Start(new ServerOptions { HttpPort = 0, TcpPort = 0, Log = null });
+        Settings settings = new Settings();
+        settings.DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
+        settings.HttpUrl = Host.BaseUrl;
+        settings.Port = Host.TcpPort;
+        settings.Offline = offline;
+        Runner = new Runner(settings);
+        Runner.Start();
+    }
+
+    public static Session ToHall()
+    {
+        Session s = new Session();
+        if (!s.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 30))
+            throw new Exception("no hall:\n" + s.Do("show"));
+        s.Runner.RunFrames(0.5f);
+        return s;
+    }
+
+    public string Do(string command)
+    {
+        return Runner.Execute(command);
+    }
+
+    public bool RunUntil(Func<bool> done, float seconds)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (clock.Elapsed.TotalSeconds > seconds) return false;
+            Runner.RunFrames(0.1f);
+        }
+        return true;
+    }
+
+    public void Dispose()
+    {
+        Host.Stop();
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+        {
+            Transform t = (Transform)o;
+            if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
+        }
+        Engine.Frame(0f);
+    }
+}

@@ -232,7 +232,7 @@ namespace Server
 				Player f = _world.Find (mid);
 				int where = Where (f);
 				int spec = where == 5 ? f.Link.Hall.Place.Id : where >= 3 ? f.Link.Table.Place.Id : 0;
-				o.I32 (mid).B (where == 1 ? 2 : 1).B (spec);
+				o.I32 (mid).B (where).B (spec);
 			}
 			link.Send (o);
 		}

@@ -25,6 +25,7 @@ namespace UnityEngine
             {
                 // The inspector cannot set a hidden field, so a prefab leaves it null.
                 if (f.IsDefined(typeof(HideInInspector), true)) continue;
+                if (PrefabData.LeftNull(c, f.Name)) continue;
                 Type ft = f.FieldType;
                 if (ft.IsArray)
                 {

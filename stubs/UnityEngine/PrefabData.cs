@@ -8,7 +8,7 @@
 //                              missing): a number, true/false, null, text, @path (an object of the
 //                              prefab by its path from the root, @ alone the root, as the member's
 //                              type: GameObject, Transform or a component) or [value, value, ...] (an array or a List)
-// The made-up fields of Prefab then fill only what the data leaves null.
+// The made-up fields of Prefab then fill only what the data leaves null without saying so.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,8 +18,17 @@ namespace UnityEngine
 {
     internal static class PrefabData
     {
+        // Members the data of the prefab last loaded sets to null: the prefab leaves them empty.
+        static readonly HashSet<KeyValuePair<Component, string>> s_Nulls = new HashSet<KeyValuePair<Component, string>>();
+
+        internal static bool LeftNull(Component c, string member)
+        {
+            return s_Nulls.Contains(new KeyValuePair<Component, string>(c, member));
+        }
+
         internal static void Apply(GameObject root, List<string> lines, List<Component> created)
         {
+            s_Nulls.Clear();
             List<GameObject> levels = new List<GameObject> { null, root };
             List<KeyValuePair<GameObject, string>> assignments = new List<KeyValuePair<GameObject, string>>();
             foreach (string raw in lines)
@@ -74,6 +83,7 @@ namespace UnityEngine
             if (f == null && (p == null || !p.CanWrite)) throw new ArgumentException("prefabs.txt: no member " + target);
             Type type = f != null ? f.FieldType : p.PropertyType;
             object v = Convert(root, value, type);
+            if (v == null) s_Nulls.Add(new KeyValuePair<Component, string>(c, member));
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
         }
 

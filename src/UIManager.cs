@@ -280,13 +280,15 @@ public class UIManager
 
     public bool GetBack()
     {
-        // This needs at least two entries, so the hall floor is never popped. The screen below is
-        // popped and then pushed back by ShowUI, leaving it on top. If it fails to load, it drops
-        // off the stack.
+        // This needs at least two entries. The screen below is popped and then pushed back by
+        // ShowUI, leaving it on top. If it fails to load, it drops off the stack, unless it is the
+        // hall floor, which is put back.
         if (_arrayUI.Count > 1)
         {
             CloseUI(_arrayUI.Pop());
             ShowUI(_arrayUI.Pop());
+            if (_arrayUI.Count == 0)
+                _arrayUI.Push(UI_HallGameView);
             return true;
         }
         return false;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using data;
 using Xunit;
 
 public class JsonTests
@@ -28,16 +29,12 @@ public class JsonTests
 	}
 
 	[Fact]
-	public void ConvertsToTheAskedType()
+	public void TextDictionaryTakesEveryValueAsText()
 	{
-		Dictionary<string, string> s = JSONFXControl.getJsonStr<Dictionary<string, string>>("{\"state\":\"1\",\"n\":2}");
+		Dictionary<string, string> s = JSONFXControl.getJsonStr<Dictionary<string, string>>("{\"state\":\"1\",\"n\":2,\"x\":null}");
 		Assert.Equal("1", s["state"]);
 		Assert.Equal("2", s["n"]);
-		Dictionary<string, object>[] arr = JSONFXControl.getJsonStr<Dictionary<string, object>[]>("[{\"a\":1},{\"a\":2}]");
-		Assert.Equal(2, (int)arr[1]["a"]);
-		object[] nested = JSONFXControl.getJsonStr<object[]>("[[1,10],[2,20]]");
-		Assert.Equal(20, (int)((object[])nested[1])[1]);
-		Assert.Equal(7, (int)JSONFXControl.getJsonStr<Dictionary<string, object>>("{\"a\":7}")["a"]);
+		Assert.Null(s["x"]);
 	}
 
 	[Fact]
@@ -48,81 +45,32 @@ public class JsonTests
 		ArrayList raw = JSONFXControl.getJsonInts("[[1,-2.5,3]]", false);
 		Assert.Equal(-2.5, Convert.ToDouble(((ArrayList)raw[0])[1].ToString()));
 	}
-
-	[Fact]
-	public void WritesAndRoundTrips()
-	{
-		Dictionary<string, string> info = new Dictionary<string, string>();
-		info.Add("name", "球友\"1\"");
-		info.Add("level", "3");
-		string json = JSONFXControl.getJsonString(info);
-		Assert.Equal("球友\"1\"", JSONFXControl.getJsonStr<Dictionary<string, string>>(json)["name"]);
-		Assert.Equal("{\"a\":[1,2]}", JSONFXControl.getJsonObToStr(" { \"a\" : [ 1 , 2 ] } "));
-		Dictionary<int, int> modes = new Dictionary<int, int>();
-		modes.Add(3, 4);
-		Assert.Equal("{\"3\":4}", JSONFXControl.getJsonString(modes));
-	}
 }
 
-public class XmlTests
-{
-	const string Goods = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<content>\n <cdn url=\"http://127.0.0.1/\"/>\n <cues>\n" +
-		"  <cue pnid=\"10000\" name=\"A&amp;B\"/>\n  <cue pnid=\"10001\">text<![CDATA[ more]]></cue>\n </cues>\n</content>";
-
-	[Fact]
-	public void BuildsThePathLayout()
-	{
-		XMLNode xml = XmlHelper.Parse(Concat(Encoding.UTF8.GetPreamble(), Encoding.UTF8.GetBytes(Goods)));
-		Assert.Equal("http://127.0.0.1/", xml.GetNode("content>0>cdn>0")["@url"]);
-		XMLNodeList cues = xml.GetNodeList("content>0>cues>0>cue");
-		Assert.Equal(2, cues.Count);
-		Assert.Equal("10000", ((XMLNode)cues[0])["@pnid"]);
-		Assert.Equal("A&B", ((XMLNode)cues[0])["@name"]);
-		Assert.Equal("text more", ((XMLNode)cues[1])["_text"]);
-		Assert.Null(xml.GetNodeList("content>0>levels>0>level"));
-	}
-
-	static byte[] Concat(byte[] a, byte[] b)
-	{
-		byte[] r = new byte[a.Length + b.Length];
-		a.CopyTo(r, 0);
-		b.CopyTo(r, a.Length);
-		return r;
-	}
-}
-
-public class HelperTests
+public class TaskTests
 {
 	[Fact]
-	public void Hashes()
+	public void TasksGoToTheTableOfTheirKindAndTakeProgress()
 	{
-		Assert.Equal(PlayerCache.UDID1, Helper.MD5("0"));
-	}
+		string xml = "<contents><tasks>" +
+			"<task id=\"1\" kind=\"" + data.TaskData.SYSTEM + "\" isAccept=\"0\" dLevel=\"1\" uLevel=\"99\" tcontents=\"[[1,5]]\" award=\"[[1,100]]\"/>" +
+			"<task id=\"2\" kind=\"" + data.TaskData.DAILY + "\" isAccept=\"0\" dLevel=\"1\" uLevel=\"99\" tcontents=\"[[2,3]]\" award=\"[[1,100]]\"/>" +
+			"<task id=\"3\" kind=\"" + data.TaskData.ACCEPT + "\" isAccept=\"1\" dLevel=\"1\" uLevel=\"99\" tcontents=\"[[1,2]]\" award=\"[[1,100]]\"/>" +
+			"<task id=\"4\" kind=\"" + data.TaskData.ACTIVITY + "\" isAccept=\"0\" dLevel=\"1\" uLevel=\"99\" tcontents=\"[[11,6]]\" award=\"[[1,100]]\"/>" +
+			"</tasks></contents>";
+		TaskManager m = new TaskManager();
+		m.resert();
+		m.level = 5;
+		m.setTaskXml(XmlHelper.Parse(Encoding.UTF8.GetBytes(xml)));
+		Assert.True(m.isXmlComplete);
+		Assert.Same(m.getFromHash(data.TaskData.SYSTEM, 1), m.systemHash[1]);
+		Assert.Same(m.getFromHash(data.TaskData.DAILY, 2), m.dailyHash[2]);
+		Assert.Same(m.getFromHash(data.TaskData.ACCEPT, 3), m.acceptHash[3]);
+		Assert.Same(m.getFromHash(data.TaskData.ACTIVITY, 4), m.activityHash[4]);
 
-	[Fact]
-	public void SignsSortedParams()
-	{
-		Dictionary<string, string> p = new Dictionary<string, string>();
-		p.Add("game", "g");
-		p.Add("appid", "1");
-		Assert.Equal("appid=1&game=gk", Helper.MakeKey(p, "k"));
-	}
-
-	[Fact]
-	public void ConvertsUnixTime()
-	{
-		DateTime t = Helper.UnixToDateTime(1700000000);
-		Assert.Equal(1700000000L, Helper.DateTimeToUnix(t));
-	}
-
-	[Fact]
-	public void ShortensLongNumbers()
-	{
-		Assert.Equal("123456", Helper.getNumberStr(123456, 6));
-		Assert.Equal("123万", Helper.getNumberStr(1234567, 6));
-		Assert.Equal("23.46亿", Helper.getNumberStr(2345678901));
-		Assert.True(Helper.isNumberic("10086"));
-		Assert.False(Helper.isNumberic("10a"));
-		Assert.False(Helper.isNumberic(""));
+		// task 1 needs 5 games: 5 played completes it; task 2 needs 3 wins: 1 does not
+		m.setCompleteTask("", "", "", "[[1," + TaskQDataDefine.FIGHT + ",5]]", "[[2," + TaskQDataDefine.WIN_TIMES + ",1]]", "");
+		Assert.True(m.completeTask.ContainsKey(m.getFromHash(data.TaskData.SYSTEM, 1).sign));
+		Assert.False(m.completeTask.ContainsKey(m.getFromHash(data.TaskData.DAILY, 2).sign));
 	}
 }

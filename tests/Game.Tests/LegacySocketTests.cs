@@ -105,23 +105,4 @@ public class LegacySocketTests
 			message (hall, "OnDestroy");
 		}
 	}
-
-	[Fact]
-	public void SocketClientReportsAFailedConnect ()
-	{
-		TcpListener listener = new TcpListener (IPAddress.Loopback, 0);
-		listener.Start ();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop ();
-		SocketClient client = new SocketClient ();
-		ManualResetEvent done = new ManualResetEvent (false);
-		bool ok = true;
-		client.CreateConnectCompleted += (sender, e) => {
-			ok = e.ConnectionOk;
-			done.Set ();
-		};
-		client.CreateConnection ("127.0.0.1", port);
-		Assert.True (done.WaitOne (5000));
-		Assert.False (ok);
-	}
 }

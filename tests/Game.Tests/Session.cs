@@ -6,6 +6,13 @@ using System.IO;
 using Player;
 using server::Server;
 using UnityEngine;
+using Xunit;
+
+// The engine is one per process: tests that run frames run alone.
+[CollectionDefinition("Engine", DisableParallelization = true)]
+public class EngineCollection
+{
+}
 
 /// <summary>
 /// One run of the Player, in-process, against the server stand-in on free ports: Start builds

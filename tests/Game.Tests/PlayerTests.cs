@@ -51,7 +51,8 @@ public class PlayerTests
             Assert.StartsWith("UILayer [UIRoot]\n  Camera [Camera UICamera]\n  LoginView [LoginView]\n", runner.Execute("show"));
 
             Assert.True(RunUntil(runner, () => Application.loadedLevel == 1, 30), runner.Execute("show"));
-            runner.RunFrames(0.5f);
+            // The chat refuses a line sent within 2 s of game time since the last (at first, since the start).
+            runner.RunFrames(2.5f);
             Assert.Contains("  HallBaseView [HallBaseView]\n", runner.Execute("show"));
 
             Assert.Equal("", runner.Execute("type InputChat \"hello there\""));

@@ -23,6 +23,11 @@ namespace Player
 
         readonly Stopwatch m_Clock = new Stopwatch();
         double m_LastFrame;
+        // The touch the last press, drag or release made, as the game reads it through Input and
+        // Physics until the frame after the release.
+        bool m_Touching;
+        TouchPhase m_TouchPhase;
+        Vector2 m_TouchPosition;
 
         public Runner(Settings settings)
         {
@@ -63,6 +68,33 @@ namespace Player
                 m_LastFrame = now;
             }
             Engine.Frame(dt);
+            if (!m_Touching) return;
+            if (m_TouchPhase == TouchPhase.Ended)
+            {
+                m_Touching = false;
+                Input.SetTouches();
+                Physics.touched = null;
+            }
+            else if (m_TouchPhase != TouchPhase.Stationary)
+            {
+                SetTouch(TouchPhase.Stationary, Vector2.zero);
+            }
+        }
+
+        // The finger on the screen: a press puts it down at the middle of the screen on the
+        // object's collider, a drag moves it, a release lifts it.
+        void SetTouch(TouchPhase phase, Vector2 delta)
+        {
+            if (phase == TouchPhase.Began) m_TouchPosition = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            m_TouchPosition += delta;
+            m_Touching = true;
+            m_TouchPhase = phase;
+            Touch touch = new Touch();
+            touch.position = m_TouchPosition;
+            touch.deltaPosition = delta;
+            touch.deltaTime = Step;
+            touch.phase = phase;
+            Input.SetTouches(touch);
         }
 
         public void RunFrames(float seconds)
@@ -96,15 +128,21 @@ namespace Player
                         return "";
                     case "press":
                         Need(args, 2);
-                        Touch(Find(args[1]), "OnPress", true);
+                        GameObject pressed = Find(args[1]);
+                        Physics.touched = pressed.GetComponent<Collider>();
+                        SetTouch(TouchPhase.Began, Vector2.zero);
+                        Touch(pressed, "OnPress", true);
                         return "";
                     case "release":
                         Need(args, 2);
+                        SetTouch(TouchPhase.Ended, Vector2.zero);
                         Touch(Find(args[1]), "OnPress", false);
                         return "";
                     case "drag":
                         Need(args, 4);
-                        Touch(Find(args[1]), "OnDrag", new Vector2(Number(args[2]), Number(args[3])));
+                        Vector2 delta = new Vector2(Number(args[2]), Number(args[3]));
+                        SetTouch(TouchPhase.Moved, delta);
+                        Touch(Find(args[1]), "OnDrag", delta);
                         return "";
                     case "type":
                         Need(args, 2);
@@ -181,8 +219,8 @@ namespace Player
             return float.Parse(s, CultureInfo.InvariantCulture);
         }
 
-        // The active objects under path, one a line, indented by depth, with their scripts and
-        // their label or input text.
+        // The active objects under path, one a line, indented by depth, with their scripts, their
+        // place in their parent (when not at its origin) and their label or input text.
         public static string Show(string path)
         {
             StringBuilder sb = new StringBuilder();
@@ -199,6 +237,8 @@ namespace Player
                 if (!(c is Transform)) names.Add(c.GetType().Name);
             }
             if (names.Count > 0) sb.Append(" [").Append(string.Join(" ", names)).Append(']');
+            Vector3 p = go.transform.localPosition;
+            if (p.x != 0 || p.y != 0) sb.Append(string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##})", p.x, p.y));
             UILabel label = go.GetComponent<UILabel>();
             if (label != null) sb.Append(" \"").Append(Escape(label.text)).Append('"');
             UIInput input = go.GetComponent<UIInput>();

@@ -204,21 +204,33 @@ namespace UnityEngine
     // No colliders are simulated: rays hit nothing.
     public sealed class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        // For the Player: the collider under the current touch, null for none. There is no
+        // geometry, so a ray hits this collider (while it is enabled and its object active) and
+        // nothing else.
+        public static Collider touched;
+
+        static bool Hit(out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
-            return false;
+            if ((object)touched == null || touched.m_Destroyed || !touched.enabled || !touched.gameObject.activeInHierarchy) return false;
+            hitInfo.m_Transform = touched.transform;
+            return true;
+        }
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        {
+            return Hit(out hitInfo);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Hit(out hitInfo);
         }
 
         public static RaycastHit[] RaycastAll(Ray ray)
         {
-            return new RaycastHit[0];
+            RaycastHit hit;
+            return Hit(out hit) ? new RaycastHit[] { hit } : new RaycastHit[0];
         }
     }
 }

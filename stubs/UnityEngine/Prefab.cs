@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: what a scene or prefab would hold. Unity fills a script's
 // serialized fields from the scene data; lacking that data, this stand-in gives each null field
 // of type GameObject, Transform or a Component a child object named after the field, carrying
-// that component, and an empty array to each array of those.
+// that component, and an empty array to each array of those. A [HideInInspector] field is left
+// alone: the editor offers no way to set it, so the scene data never does.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -23,6 +24,7 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Serialization.Fields(c.GetType()))
             {
+                if (f.IsDefined(typeof(HideInInspector), true)) continue;
                 Type ft = f.FieldType;
                 if (ft.IsArray)
                 {

@@ -1,0 +1,80 @@
+// What some prefabs of the Unity build hold beyond what the engine stand-in makes up from a
+// script's fields: lists of objects, and objects a view finds by name. Resources/prefabs.txt
+// names these scripts for their paths; each builds its prefab's content when the loaded copy
+// wakes (a prefab asset never wakes) and then stays behind doing nothing.
+using UnityEngine;
+
+namespace Player
+{
+    // room/BallControl: the 16 balls of a table, BallControl.ballList indexed by ball number, the
+    // cue ball first, and the cue ball's hand (WhiteBallView, wired by GameControl).
+    public class BallControlPrefab : MonoBehaviour
+    {
+        protected virtual int Count { get { return 16; } }
+
+        void Awake()
+        {
+            if (GetComponent<BallControl>() != null) return;
+            BallControl control = gameObject.AddComponent<BallControl>();
+            control.ballList = new BallView[Count];
+            for (int i = 0; i < Count; i++)
+            {
+                GameObject ball = new GameObject("ball" + i);
+                ball.transform.parent = transform;
+                GameObject mark = new GameObject("shootMark");
+                mark.transform.parent = ball.transform;
+                mark.SetActive(false);
+                control.ballList[i] = ball.AddComponent<BallView>();
+                control.ballList[i].shootMark = mark;
+            }
+            control.cueBallClass = control.ballList[0];
+            control.eightBallClass = control.ballList[8];
+            GameObject hand = new GameObject("whiteBallView");
+            hand.transform.parent = transform;
+            control.whiteBallView = hand.AddComponent<WhiteBallView>();
+        }
+    }
+
+    // room/BallStandAloneControl: the 31 balls of a challenge level's table.
+    public class BallStandAloneControlPrefab : BallControlPrefab
+    {
+        protected override int Count { get { return 31; } }
+    }
+
+    // room/RoomPublicPanel: the controls every room view finds by name (RoomPublicView.initFace):
+    // the side panels, the fine-turn wheel, the spin aim, the power slider, the cue power label
+    // and the beginner's hints.
+    public class RoomPublicPanelPrefab : MonoBehaviour
+    {
+        void Awake()
+        {
+            if (GetComponent<UIPanel>() != null) return;
+            gameObject.AddComponent<UIPanel>();
+            Transform left = Child("find_leftPanelItem", transform).transform;
+            Transform right = Child("find_rightPanelItem", transform).transform;
+            Child("find_ButtonMenu", left);
+            Child("find_myGoods", left);
+            // The wheel turns the cue; its touch area is the collider RoomPublicView hits by name.
+            Transform wheel = Child("smallAdjust", left, typeof(BoxCollider)).transform;
+            Child("find_smallAdjustScroll", wheel);
+            Transform aim = Child("find_aimPanel", right, typeof(BoxCollider)).transform;
+            Child("find_RoAimPoint", aim);
+            Transform bigAim = Child("find_BigRoAim", transform).transform;
+            Child("find_BigRoAimPoint", bigAim);
+            Child("find_BigRoAimUp", bigAim);
+            Child("guide_targetBigRoAimPoint", bigAim);
+            Transform slider = Child("find_Slider", right, typeof(UISlider), typeof(BoxCollider)).transform;
+            Child("find_Slider_Value", slider, typeof(UILabel));
+            Child("find_maxpow", right, typeof(UILabel));
+            GameObject.CreateWith("find_hintGroup", transform, typeof(NewHandHint));
+        }
+
+        static GameObject Child(string name, Transform parent, params System.Type[] types)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = parent;
+            foreach (System.Type type in types) go.AddComponent(type);
+            return go;
+        }
+    }
+}

@@ -1,7 +1,8 @@
 // What some prefabs of the Unity build hold beyond what the engine stand-in makes up from a
-// script's fields: lists of objects, and objects a view finds by name. Resources/prefabs.txt
-// names these scripts for their paths; each builds its prefab's content when the loaded copy
-// wakes (a prefab asset never wakes) and then stays behind doing nothing.
+// script's fields: lists of objects, objects a view finds by name, and the buttons' messages.
+// Resources/prefabs.txt names these scripts for their paths (after the view's own scripts); each
+// builds its part when the loaded copy wakes (a prefab asset never wakes) and then stays behind
+// doing nothing.
 using UnityEngine;
 
 namespace Player
@@ -63,18 +64,82 @@ namespace Player
             Child("find_BigRoAimPoint", bigAim);
             Child("find_BigRoAimUp", bigAim);
             Child("guide_targetBigRoAimPoint", bigAim);
-            Transform slider = Child("find_Slider", right, typeof(UISlider), typeof(BoxCollider)).transform;
-            Child("find_Slider_Value", slider, typeof(UILabel));
+            GameObject slider = Child("find_Slider", right, typeof(UISlider), typeof(BoxCollider));
+            slider.GetComponent<UISlider>().rawValue = 0f;
+            Child("find_Slider_Value", slider.transform, typeof(UILabel));
             Child("find_maxpow", right, typeof(UILabel));
             GameObject.CreateWith("find_hintGroup", transform, typeof(NewHandHint));
         }
 
-        static GameObject Child(string name, Transform parent, params System.Type[] types)
+        internal static GameObject Child(string name, Transform parent, params System.Type[] types)
         {
             GameObject go = new GameObject(name);
             go.transform.parent = parent;
             foreach (System.Type type in types) go.AddComponent(type);
             return go;
+        }
+
+        // A button: a click on it sends function to target.
+        internal static void Button(GameObject go, GameObject target, string function)
+        {
+            UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+            message.target = target;
+            message.functionName = function;
+        }
+    }
+
+    // room/RoomSingleView (practice): undo and again.
+    public class RoomSingleViewParts : MonoBehaviour
+    {
+        void Awake()
+        {
+            RoomSingleView view = GetComponent<RoomSingleView>();
+            RoomPublicPanelPrefab.Button(view.singleLastStepGO, gameObject, "onEventSingleLastStep");
+            RoomPublicPanelPrefab.Button(view.singleAgainGO, gameObject, "onEventSingleAgain");
+        }
+    }
+
+    // room/RoomStandAloneView (a challenge level): the goal panel's button and its close button,
+    // and again.
+    public class RoomStandAloneViewParts : MonoBehaviour
+    {
+        void Awake()
+        {
+            RoomStandAloneView view = GetComponent<RoomStandAloneView>();
+            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("targetButton", transform), gameObject, "onTargetButton");
+            RoomPublicPanelPrefab.Button(view.button, gameObject, "onTargetButton");
+            RoomPublicPanelPrefab.Button(view.resetButton, gameObject, "onAgainButton");
+        }
+    }
+
+    // room/RoomStandAloneTargetView: the level's goal before play, with begin and back.
+    public class RoomStandAloneTargetViewParts : MonoBehaviour
+    {
+        void Awake()
+        {
+            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("beginButton", transform), gameObject, "onBeginLevel");
+            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("backButton", transform), gameObject, "onBackHall");
+        }
+    }
+
+    // room/RoomStandAloneOverView: the result, three star places of two stars each with their
+    // glows, and the buttons for a lost and a won level.
+    public class RoomStandAloneOverViewParts : MonoBehaviour
+    {
+        void Awake()
+        {
+            RoomStandAloneOverView view = GetComponent<RoomStandAloneOverView>();
+            for (int i = 0; i < view.starGOs.Length; i++)
+            {
+                view.starGOs[i] = RoomPublicPanelPrefab.Child("star" + (i + 1), view.centerSpr.transform);
+                view.stars[2 * i] = RoomPublicPanelPrefab.Child("half" + (2 * i + 1), view.starGOs[i].transform, typeof(UISprite)).GetComponent<UISprite>();
+                view.stars[2 * i + 1] = RoomPublicPanelPrefab.Child("half" + (2 * i + 2), view.starGOs[i].transform, typeof(UISprite)).GetComponent<UISprite>();
+                view.starlight[i] = RoomPublicPanelPrefab.Child("starlight" + (i + 1), view.centerSpr.transform);
+            }
+            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("failButton", view.failItem.transform), gameObject, "onClickFailButton");
+            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("nextButton", view.successItem.transform), gameObject, "onClickSuccNextButton");
+            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("againButton", view.successItem.transform), gameObject, "onClickSuccAgainButton");
+            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("backButton", transform), gameObject, "onBack");
         }
     }
 }

@@ -55,6 +55,8 @@ namespace Player
 
         float Step { get { return 1f / Math.Max(1, Settings.FrameRate); } }
 
+        const float DragStep = 10f;
+
         // One frame; in real time it first waits for the frame's turn.
         public void Frame()
         {
@@ -140,9 +142,18 @@ namespace Player
                         return "";
                     case "drag":
                         Need(args, 4);
-                        Vector2 delta = new Vector2(Number(args[2]), Number(args[3]));
-                        SetTouch(TouchPhase.Moved, delta);
-                        Touch(Find(args[1]), "OnDrag", delta);
+                        // A finger moves a few pixels a frame: the drag goes in steps of at most
+                        // DragStep, one a frame.
+                        GameObject dragged = Find(args[1]);
+                        Vector2 total = new Vector2(Number(args[2]), Number(args[3]));
+                        int steps = Math.Max(1, (int)Math.Ceiling(total.magnitude / DragStep));
+                        Vector2 delta = total * (1f / steps);
+                        for (int i = 0; i < steps; i++)
+                        {
+                            if (i > 0) Frame();
+                            SetTouch(TouchPhase.Moved, delta);
+                            Touch(dragged, "OnDrag", delta);
+                        }
                         return "";
                     case "type":
                         Need(args, 2);

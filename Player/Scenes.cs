@@ -49,7 +49,10 @@ namespace Player
                     AddTo(Field(award, "OfflineAwardView", "ImgSprite"), "TweenScale");
                     break;
                 case 2:
-                    Create("GameControl", UIRoot(), "GameControl");
+                    UIRoot();
+                    // The table and the room's controls (UIControl scales itself to the screen)
+                    // hang under a plain root: the cue works in world units, one a table unit.
+                    Create("GameControl", Create("GameRoot", null).transform, "GameControl");
                     break;
                 case 3:
                     Transform offline = UIRoot();

@@ -44,7 +44,7 @@ public class BallView : MonoBehaviour
         }
         transform.localScale = scale;
         transform.localPosition = new Vector3((float)Ball.position.x, (float)Ball.position.y, GameConfig.BALL_LOCZ);
-        NGUITools.SetActive(gameObject, Ball.state == LogicalBall.nSTATE_IN_PLAY);
+        gameObject.SetActive(Ball.state == LogicalBall.nSTATE_IN_PLAY);
     }
 
     public void inRotation()
@@ -94,26 +94,26 @@ public class BallView : MonoBehaviour
     /// <summary>Waiting for its turn to be shown in a rack.</summary>
     public void inWaitPocket()
     {
-        NGUITools.SetActive(gameObject, false);
+        gameObject.SetActive(false);
     }
 
     /// <summary>Shown in the rack BallControl moved it to.</summary>
     public void inPocket()
     {
         transform.localScale = scale == Vector3.zero ? transform.localScale : scale;
-        NGUITools.SetActive(gameObject, true);
+        gameObject.SetActive(true);
     }
 
     /// <summary>Takes the ball off the table for good (the older tutorial, game/NewHandGame.2.cs).</summary>
     public void removeBallWithPos()
     {
         Ball.state = LogicalBall.nSTATE_POCKETED;
-        NGUITools.SetActive(gameObject, false);
+        gameObject.SetActive(false);
     }
 
     /// <summary>The cue ball is off the table until the game puts it back.</summary>
     public void whiteInPocket()
     {
-        NGUITools.SetActive(gameObject, false);
+        gameObject.SetActive(false);
     }
 }

@@ -1,9 +1,9 @@
 // Stand-in for the Unity engine: Resources. The game's Resources folder is copied beside the
 // program. A text file there (PATH, PATH.xml or PATH.txt) loads as a TextAsset, an image
 // (PATH.png, PATH.jpg) as a Texture2D holding its bytes; a view path loads
-// as a prefab: a GameObject outside the scene carrying the script that Resources/prefabs.txt names
-// for the path (lines "path TypeName"), or else the script whose class name is the path's last
-// part, with its fields filled as scene data would (see Prefab).
+// as a prefab: a GameObject outside the scene carrying the scripts that Resources/prefabs.txt names
+// for the path (lines "path TypeName [TypeName...]"), or else the script whose class name is the
+// path's last part, with their fields filled as scene data would (see Prefab).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,7 @@ namespace UnityEngine
     public sealed class Resources
     {
         static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
-        static Dictionary<string, string> s_PrefabTypes;
+        static Dictionary<string, string[]> s_PrefabTypes;
 
         static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
@@ -69,17 +69,25 @@ namespace UnityEngine
         static Object LoadPrefab(string path)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            string typeName;
-            if (!PrefabTypes().TryGetValue(path, out typeName)) typeName = name;
-            Type type = Types.Find(typeName, t => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
-            if (type == null) return null;
+            string[] typeNames;
+            if (!PrefabTypes().TryGetValue(path, out typeNames)) typeNames = new[] { name };
+            List<Type> types = new List<Type>();
+            foreach (string typeName in typeNames)
+            {
+                Type type = Types.Find(typeName, t => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+                if (type == null) return null;
+                types.Add(type);
+            }
 
             GameObject go = new GameObject(name, true);
             Engine.BeginBatch();
             try
             {
-                Component c = go.AddComponent(type);
-                if (c != null) Prefab.Fill(c);
+                foreach (Type type in types)
+                {
+                    Component c = go.AddComponent(type);
+                    if (c != null) Prefab.Fill(c);
+                }
             }
             finally
             {
@@ -88,16 +96,19 @@ namespace UnityEngine
             return go;
         }
 
-        static Dictionary<string, string> PrefabTypes()
+        static Dictionary<string, string[]> PrefabTypes()
         {
             if (s_PrefabTypes != null) return s_PrefabTypes;
-            s_PrefabTypes = new Dictionary<string, string>();
+            s_PrefabTypes = new Dictionary<string, string[]>();
             string file = Path.Combine(Root, "prefabs.txt");
             if (!File.Exists(file)) return s_PrefabTypes;
             foreach (string line in File.ReadAllLines(file))
             {
                 string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                if (parts.Length == 2) s_PrefabTypes[parts[0]] = parts[1];
+                if (parts.Length < 2) continue;
+                string[] typeNames = new string[parts.Length - 1];
+                Array.Copy(parts, 1, typeNames, 0, typeNames.Length);
+                s_PrefabTypes[parts[0]] = typeNames;
             }
             return s_PrefabTypes;
         }

@@ -8,9 +8,6 @@ using Xunit;
 /// </summary>
 public class PhysicsTests
 {
-    /// <summary>GameConfig.ENGINE_CYCLE_TIME, the step BallControl runs the engine with.</summary>
-    const double STEP = 0.01;
-
     static LogicalBall ball(int number)
     {
         return (LogicalBall)Table.onTableBalls[number];
@@ -38,14 +35,14 @@ public class PhysicsTests
     {
         Table.guideBall.velocity.x = vx;
         Table.guideBall.velocity.y = vy;
-        CollisionEngine.runBallCollision(STEP);
+        CollisionEngine.runBallCollision(GameConfig.ENGINE_CYCLE_TIME);
     }
 
     static void runUntil(System.Func<bool> done)
     {
         for (int i = 0; i < 3000 && !done(); i++)
         {
-            CollisionEngine.runBallCollision(STEP);
+            CollisionEngine.runBallCollision(GameConfig.ENGINE_CYCLE_TIME);
         }
         Assert.True(done());
     }
@@ -63,7 +60,7 @@ public class PhysicsTests
         Number2D v0 = ball(0).velocity, v1 = ball(1).velocity;
         Assert.True(v1.y > 0 && v0.y < 0);
         Assert.True(System.Math.Abs(v0.x * v1.x + v0.y * v1.y) < 0.1 * (v0.x * v0.x + v0.y * v0.y + v1.x * v1.x + v1.y * v1.y));
-        runUntil(() => !CollisionEngine.runBallCollision(STEP));
+        runUntil(() => !CollisionEngine.runBallCollision(GameConfig.ENGINE_CYCLE_TIME));
         Assert.True(ball(1).position.x > 50);
     }
 
@@ -122,7 +119,7 @@ public class PhysicsTests
             table(-175, 0);
             Table.replay();
             shoot(1500, 40);
-            runUntil(() => !CollisionEngine.runBallCollision(STEP));
+            runUntil(() => !CollisionEngine.runBallCollision(GameConfig.ENGINE_CYCLE_TIME));
             foreach (LogicalBall b in Table.onTableBalls)
             {
                 Assert.False(b.isMovingOrSpinning);

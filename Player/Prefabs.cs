@@ -142,4 +142,41 @@ namespace Player
             RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("backButton", transform), gameObject, "onBack");
         }
     }
+
+    // standAlone/StandAloneView: the four group cards, each entered by a click on it.
+    public class StandAloneViewParts : MonoBehaviour
+    {
+        void Awake()
+        {
+            StandAloneView view = GetComponent<StandAloneView>();
+            view.standAloneGViewDict = new StandAloneGView[4];
+            for (int i = 0; i < view.standAloneGViewDict.Length; i++)
+            {
+                GameObject card = GameObject.CreateWith("group" + (i + 1), view.content.transform, typeof(StandAloneGView));
+                RoomPublicPanelPrefab.Button(card, card, "onStandAloneEnter");
+                view.standAloneGViewDict[i] = card.GetComponent<StandAloneGView>();
+            }
+        }
+    }
+
+    // standAlone/StandAloneGroupItemView: a group's ten levels, six star places each, a level
+    // entered by a click on it.
+    public class StandAloneGroupItemViewParts : MonoBehaviour
+    {
+        void Awake()
+        {
+            StandAloneGItemView view = GetComponent<StandAloneGItemView>();
+            for (int i = 0; i < view.starItem.Length; i++)
+            {
+                GameObject level = GameObject.CreateWith("level" + (i + 1), transform, typeof(StandAloneStarItem));
+                StandAloneStarItem item = level.GetComponent<StandAloneStarItem>();
+                for (int j = 0; j < item.starItems.Length; j++)
+                {
+                    item.starItems[j] = RoomPublicPanelPrefab.Child("star" + (j + 1), item.starItem.transform, typeof(UISprite));
+                }
+                RoomPublicPanelPrefab.Button(level, level, "onClickSAGItem");
+                view.starItem[i] = item;
+            }
+        }
+    }
 }

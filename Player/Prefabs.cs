@@ -88,6 +88,16 @@ namespace Player
         }
     }
 
+    // room/TableControl: the cue is a sprite.
+    public class TableControlParts : MonoBehaviour
+    {
+        void Awake()
+        {
+            GameObject cue = GetComponent<TableControl>().billiardCue.M_boll_gan;
+            if (cue.GetComponent<UISprite>() == null) cue.AddComponent<UISprite>();
+        }
+    }
+
     // room/RoomSingleView (practice): undo and again.
     public class RoomSingleViewParts : MonoBehaviour
     {
@@ -143,12 +153,14 @@ namespace Player
         }
     }
 
-    // standAlone/StandAloneView: the four group cards, each entered by a click on it.
+    // standAlone/StandAloneView: the four group cards, each entered by a click on it, and the
+    // practice button.
     public class StandAloneViewParts : MonoBehaviour
     {
         void Awake()
         {
             StandAloneView view = GetComponent<StandAloneView>();
+            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("aloneButton", transform), gameObject, "onAloneButton");
             view.standAloneGViewDict = new StandAloneGView[4];
             for (int i = 0; i < view.standAloneGViewDict.Length; i++)
             {

@@ -1,5 +1,6 @@
 // The Unity player's part: starts scene 0, runs frames, and turns typed commands into what a
-// touch screen and keys would give the game (NGUI messages, UIInput text, slider values, keys).
+// touch screen and keys would give the game (NGUI messages with the touch under them, UIInput
+// text, slider values, keys).
 // Program reads the commands from stdin; tests call the same methods in-process.
 using System;
 using System.Collections.Generic;

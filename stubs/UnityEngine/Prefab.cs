@@ -24,10 +24,7 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Serialization.Fields(c.GetType()))
             {
-<<<<<<< HEAD
-=======
                 // The inspector cannot set a hidden field, so a prefab leaves it null.
->>>>>>> main
                 if (f.IsDefined(typeof(HideInInspector), true)) continue;
                 Type ft = f.FieldType;
                 if (ft.IsArray)

@@ -1,21 +1,12 @@
-using System.IO;
 using Player;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Runs after the parallel tests: a level is played in the one static engine world.
-/// </summary>
-[CollectionDefinition("Level", DisableParallelization = true)]
-public class LevelCollection
-{
-}
-
-/// <summary>
 /// Challenge level 1-1 (pot ball 1, three misses allowed) played in the Player's room: power and
 /// shot through the room view's slider, aim by the game's own cue placing.
 /// </summary>
-[Collection("Level")]
+[Collection("Engine")]
 public class LevelTests
 {
     const string Room = "/GameRoot/UILayer/";
@@ -35,49 +26,46 @@ public class LevelTests
     [Fact]
     public void MissesLoseTheLevelAndAPotWinsItWithStars()
     {
-        Settings settings = new Settings();
-        settings.DataPath = Path.Combine(Path.GetTempPath(), "level-test-" + System.Guid.NewGuid().ToString("N"));
-        settings.HttpUrl = "http://127.0.0.1:1/";
-        settings.Port = 1;
-        settings.Offline = true;
-        Runner runner = new Runner(settings);
-        runner.Realtime = false;
-        runner.Start();
-        runner.RunFrames(1);
-        StandAloneConfig levels = AppController.Instance.XConfig.standAloneConfig;
-        if (levels.standAloneStandardDict == null || levels.standAloneStandardDict.Count == 0)
-            levels.SetConfig(XmlHelper.Parse(OutResourse.Instance.ResStandAloneConfig));
-        levels.setCacheRecord();
-        runner.RunFrames(0.2f);
-        GameConfig.curSAloneLevelData = levels.standAloneStandardDict[1].levelDataDict[1];
-        GameConfig.gamePlace = new GamePlace();
-        GameConfig.gamePlace.PlaceType = GameType.Single;
-        Application.LoadLevel(2);
-        runner.RunFrames(0.2f);
-        TableControl table = GameObject.Find("/GameRoot/TableUI").GetComponent<TableControl>();
-        Assert.Contains("ball0 [BallView] (60, 0)\n  ball1 [BallView] (230, 95)\n  whiteBallView", runner.Execute("show /GameRoot/Balls"));
-
-        // Three soft shots along the x axis miss ball 1; each costs one of the three chances.
-        for (int i = 0; i < 3; i++)
+        using (Session session = new Session(offline: true))
         {
-            shot(runner, table, 0, 0.2f);
-        }
-        string lost = runner.Execute("show " + View);
-        Assert.Contains("lifeLabel [UILabel] \"x0\"", lost);
-        Assert.Contains("titleLabel [UILabel] \"挑战失败\"", lost);
+            Runner runner = session.Runner;
+            runner.Realtime = false;
+            runner.RunFrames(1);
+            StandAloneConfig levels = AppController.Instance.XConfig.standAloneConfig;
+            if (levels.standAloneStandardDict == null || levels.standAloneStandardDict.Count == 0)
+                levels.SetConfig(XmlHelper.Parse(OutResourse.Instance.ResStandAloneConfig));
+            levels.setCacheRecord();
+            runner.RunFrames(0.2f);
+            GameConfig.curSAloneLevelData = levels.standAloneStandardDict[1].levelDataDict[1];
+            GameConfig.gamePlace = new GamePlace();
+            GameConfig.gamePlace.PlaceType = GameType.Single;
+            Application.LoadLevel(2);
+            runner.RunFrames(0.2f);
+            TableControl table = GameObject.Find("/GameRoot/TableUI").GetComponent<TableControl>();
+            Assert.Contains("ball0 [BallView] (60, 0)\n  ball1 [BallView] (230, 95)\n  whiteBallView", runner.Execute("show /GameRoot/Balls"));
 
-        // Again; then the cue ball sent at 28.1 degrees cuts ball 1 into the top right pocket.
-        runner.Execute("click " + View + "/RoomStandAloneOverView(Clone)/failItem/failButton");
-        runner.RunFrames(0.2f);
-        shot(runner, table, 28.1f, 0.4f);
-        string balls = runner.Execute("show /GameRoot/Balls");
-        Assert.Contains("ball1 [BallView] (0, -215)", balls);
-        Assert.DoesNotContain("ball0 [BallView] (60, 0)", balls);
-        string won = runner.Execute("show " + View);
-        Assert.Contains("titleLabel [UILabel] \"挑战成功\"", won);
-        for (int half = 1; half <= 6; half++)
-        {
-            Assert.Contains("half" + half + " [UISprite]", won);
+            // Three soft shots along the x axis miss ball 1; each costs one of the three chances.
+            for (int i = 0; i < 3; i++)
+            {
+                shot(runner, table, 0, 0.2f);
+            }
+            string lost = runner.Execute("show " + View);
+            Assert.Contains("lifeLabel [UILabel] \"x0\"", lost);
+            Assert.Contains("titleLabel [UILabel] \"挑战失败\"", lost);
+
+            // Again; then the cue ball sent at 28.1 degrees cuts ball 1 into the top right pocket.
+            runner.Execute("click " + View + "/RoomStandAloneOverView(Clone)/failItem/failButton");
+            runner.RunFrames(0.2f);
+            shot(runner, table, 28.1f, 0.4f);
+            string balls = runner.Execute("show /GameRoot/Balls");
+            Assert.Contains("ball1 [BallView] (0, -215)", balls);
+            Assert.DoesNotContain("ball0 [BallView] (60, 0)", balls);
+            string won = runner.Execute("show " + View);
+            Assert.Contains("titleLabel [UILabel] \"挑战成功\"", won);
+            for (int half = 1; half <= 6; half++)
+            {
+                Assert.Contains("half" + half + " [UISprite]", won);
+            }
         }
     }
 }

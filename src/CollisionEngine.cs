@@ -22,7 +22,7 @@ public class CollisionEngine
     /// <summary>Numbers of the balls the cue ball touched in this shot, in order.</summary>
     public static List<int> collistionBallList = new List<int>();
 
-    /// <summary>Deceleration of a sliding ball's contact point source, mu * g (units/s²).</summary>
+    /// <summary>Friction on a sliding ball, mu * g: the speed it takes off each second (units/s²).</summary>
     private const double SLIDE_FRICTION = 300;
     /// <summary>Deceleration of a rolling ball (units/s²).</summary>
     private const double ROLL_FRICTION = 130;

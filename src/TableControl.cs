@@ -93,8 +93,8 @@ public class TableControl : MonoBehaviour
     public void setBallList(BallView[] list)
     {
 		billiardCue.ballList = list;
-		// Subscribes hitBall. Calling this twice adds the handler twice; gameDestroy removes one
-		// subscription.
+		// Subscribes hitBall once, however often a game restarts; gameDestroy removes it.
+		billiardCue.shotBallCall -= hitBall;
 		billiardCue.shotBallCall += hitBall;
     }
 	

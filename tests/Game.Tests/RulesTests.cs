@@ -132,6 +132,14 @@ public class ErrorTextTests
             Assert.Equal("你的账户已在别处登陆，请重新登陆游戏", shown());
             ErrorManager.showErrorCode((int)ErrorConfig.ERROR_CODE.ERROR_MYKEY_INCORRECT, null, null, ErrorManager.ERROR_PLACE.PHP);
             Assert.Equal("网络错误，请重新启动游戏", shown());
+
+            // The one server code that asks instead: a dialog whose button answers the caller.
+            bool submitted = false;
+            ErrorManager.showErrorCode((int)ErrorConfig.ERROR_CODE.ERROR_DIFF_TABLE_INFO_FRAME, () => submitted = true);
+            ConfirmDlg dialog = GameObject.Find("/UILayer/ConfirmDlg(Clone)").GetComponent<ConfirmDlg>();
+            Assert.Equal("双方球局数据不一致，正在等待服务器重新读取。", dialog.TxtContent.text);
+            dialog.gameObject.SendMessage("onClickSubmit");
+            Assert.True(submitted);
         }
     }
 }

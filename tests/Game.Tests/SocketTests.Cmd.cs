@@ -6,8 +6,7 @@ using Elvevex.Net;
 using Xunit;
 
 /// <summary>
-/// Needs CmdSender and CmdReceiver in the build (they wait for PlayerData and the live stack);
-/// Game.Tests.csproj leaves this file out until then.
+/// What CmdSender writes, read back through CmdReceiver as the other client of a table gets it.
 /// </summary>
 public partial class SocketTests
 {

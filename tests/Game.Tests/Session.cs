@@ -31,6 +31,7 @@ public sealed class Session : IDisposable
         settings.DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
         settings.HttpUrl = Host.BaseUrl;
         settings.Port = Host.TcpPort;
+        settings.FEEDBACK_URL = Host.BaseUrl + "api/api.php";
         settings.Offline = offline;
         Runner = new Runner(settings);
         Runner.Start();

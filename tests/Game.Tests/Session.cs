@@ -6,6 +6,13 @@ using System.IO;
 using Player;
 using server::Server;
 using UnityEngine;
+using Xunit;
+
+// The engine is one per process: tests that run frames run alone.
+[CollectionDefinition("Engine", DisableParallelization = true)]
+public class EngineCollection
+{
+}
 
 /// <summary>
 /// One run of the Player, in-process, against the server stand-in on free ports: Start builds
@@ -24,6 +31,7 @@ public sealed class Session : IDisposable
         settings.DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
         settings.HttpUrl = Host.BaseUrl;
         settings.Port = Host.TcpPort;
+        settings.FEEDBACK_URL = Host.BaseUrl + "api/api.php";
         settings.Offline = offline;
         Runner = new Runner(settings);
         Runner.Start();

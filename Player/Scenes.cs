@@ -137,12 +137,13 @@ namespace Player
         }
 
         // The three mode tiles of a hall (ObjItems): online, match and single play, each a button
-        // calling the view's method for it (none where the view has none).
+        // calling the view's method for it (none where the view has none); the tutorial's guide
+        // finds the online one by its name.
         static void Tiles(GameObject view, string script, params string[] functions)
         {
             Component c = view.GetComponent(script);
             if (c == null) return;
-            string[] names = { "Online", "Match", "Single" };
+            string[] names = { "aBtnOnline", "Match", "Single" };
             GameObject[] items = new GameObject[names.Length];
             for (int i = 0; i < names.Length; i++)
             {

@@ -109,18 +109,6 @@ namespace Player
         }
     }
 
-    // room/RoomNewhandView (the tutorial): the result dialog's buttons, found by name, to the
-    // spin lesson and to the hall.
-    public class RoomNewhandViewParts : MonoBehaviour
-    {
-        void Awake()
-        {
-            RoomNewhandView view = GetComponent<RoomNewhandView>();
-            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("NewhandSeniorBtn", view.ResultDailog.transform), gameObject, "gotoSeniorStep");
-            RoomPublicPanelPrefab.Button(RoomPublicPanelPrefab.Child("NewhandStartBtn", view.ResultDailog.transform), gameObject, "onStartMaster");
-        }
-    }
-
     // room/RoomStandAloneView (a challenge level): the goal panel's button and its close button,
     // and again.
     public class RoomStandAloneViewParts : MonoBehaviour

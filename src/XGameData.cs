@@ -131,7 +131,7 @@ public class XGameData
 			}
 			if (signDict.ContainsKey("recv"))
 			{
-				// recv true means already received, so IsSign is the inverse.
+				// recv true means the award can still be received, so IsSign is the inverse.
 				this.IsSign = !((bool)signDict["recv"]);
 			}
 

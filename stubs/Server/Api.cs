@@ -201,7 +201,7 @@ namespace Server
 			d ["taskVer"] = _data.VerTasks;
 			bool today = p.LastSign.Date == DateTime.Today;
 			bool alive = today || p.LastSign.Date == DateTime.Today.AddDays (-1);
-			d ["loginstate"] = D ("days", alive ? p.SignDays : 0, "recv", today);
+			d ["loginstate"] = D ("days", today ? p.SignDays : alive ? p.SignDays % _data.List ("loginconf").Count : 0, "recv", !today);
 			d ["loginconf"] = _data.List ("loginconf");
 			d ["games"] = _data.List ("games");
 			d ["bankrupt"] = _data.List ("bankrupt");
@@ -284,7 +284,7 @@ namespace Server
 			int money = Json.Int (award ["money"]), coupon = Json.Int (award ["coupon"]);
 			p.AddMoney (money);
 			p.Coupon += coupon;
-			return Ok ("days", p.SignDays, "recv", true, "money", money, "coupon", coupon);
+			return Ok ("days", p.SignDays, "recv", false, "money", money, "coupon", coupon);
 		}
 
 		private Dictionary<string, object> ActiveAward (Req r)

@@ -56,7 +56,7 @@ public class ServerTests : IDisposable
 		Assert.Equal (mid, again.GetProperty ("mid").GetInt32 ());
 		JsonElement lobby = Call ("m=scenes&p=gateway&cmd=lobby", mid, again.GetProperty ("mtkey").GetString (), string.Empty);
 		Assert.True (lobby.GetProperty ("games").GetArrayLength () > 0);
-		Assert.False (lobby.GetProperty ("loginstate").GetProperty ("recv").GetBoolean ());
+		Assert.True (lobby.GetProperty ("loginstate").GetProperty ("recv").GetBoolean ());
 		byte[] zip = _http.GetByteArrayAsync (_host.BaseUrl + "data/cue_7.assetbundle").Result;
 		using (ZipArchive archive = new ZipArchive (new MemoryStream (zip))) {
 			Assert.Equal ("cue_7.xml", archive.Entries [0].FullName);

@@ -8,6 +8,7 @@
 //                              missing): a number, true/false, null, text, @path (an object of the
 //                              prefab by its path from the root, @ alone the root, as the member's
 //                              type: GameObject, Transform or a component) or [value, value, ...]
+//                              for an array or a List
 // The made-up fields of Prefab then fill only what the data leaves null.
 using System;
 using System.Collections.Generic;
@@ -88,6 +89,8 @@ namespace UnityEngine
                 for (int i = 0; i < items.Length; i++) array.SetValue(Convert(root, items[i].Trim(), type.GetElementType()), i);
                 return array;
             }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                return Activator.CreateInstance(type, Convert(root, value, type.GetGenericArguments()[0].MakeArrayType()));
             if (value.StartsWith("@"))
             {
                 GameObject go = Find(root, value.Substring(1));

@@ -1,0 +1,118 @@
+extern alias server;
+
+using System.Linq;
+using server::Server;
+using Xunit;
+
+/// <summary>
+/// The hall's jobs through the Player against the server stand-in: one short run per job, from
+/// the hall a fresh guest reaches.
+/// </summary>
+[Collection("Engine")]
+public class HallJobsTests
+{
+	static server::Server.Player Me(Session s)
+	{
+		lock (s.Host.World.Sync) return s.Host.World.Players.Values.Single();
+	}
+
+	// J17: a chip pack from the shop's chip tab → PaymentDlg → a pay mode → createOrder; the
+	// phone side answers unpaid, so a tip shows and nothing is credited.
+	[Fact]
+	public void BuyChipsEndsUnpaid()
+	{
+		using (Session s = Session.ToHall())
+		{
+			s.Do("click /UILayer/HallBaseView onClickShop");
+			s.Runner.RunFrames(0.2f);
+			s.Do("click /UILayer/ShopView(Clone)/chipBtn");
+			Assert.True(s.RunUntil(() => s.Do("show /UILayer/ShopView(Clone)/chipShopView").Contains("\"120000\""), 10));
+			s.Do("click /UILayer/ShopView(Clone)/chipShopView/Container/item1 onClickBuy");
+			s.Runner.RunFrames(0.2f);
+			Assert.Contains("LbName [UILabel] \"12万筹码\"", s.Do("show /UILayer/PaymentDlg(Clone)"));
+			s.Do("click /UILayer/PaymentDlg(Clone)/Contain/PayItem(Clone) onClickPay");
+			Assert.True(s.RunUntil(() => s.Do("show").Contains("\"支付失败，请稍后重试!\""), 10), s.Do("show"));
+			lock (s.Host.World.Sync)
+			{
+				Assert.False((bool)s.Host.World.Orders.Single()["paid"]);
+				Assert.Equal(5000, Me(s).Money);
+			}
+		}
+	}
+
+	// J18: the benefits list offers the first purchase and today's sign-in; the first-purchase
+	// button leads to the first-purchase offer.
+	[Fact]
+	public void BenefitsListLeadsToTheFirstPurchase()
+	{
+		using (Session s = Session.ToHall())
+		{
+			s.Do("click /UILayer/HallBaseView onClickChips");
+			s.Runner.RunFrames(0.2f);
+			string list = s.Do("show /UILayer/ChipListView(Clone)");
+			Assert.Contains("BtnFirstpayLabel [UILabel] \"领取\"", list);
+			Assert.Contains("BtnDailyLabel [UILabel] \"领取\"", list);
+			Assert.Contains("LbNextLevelAward [UILabel] \"1000\"", list);
+			s.Do("click /UILayer/ChipListView(Clone)/BtnGetChip1");
+			s.Runner.RunFrames(0.2f);
+			Assert.Contains("LbNewChips [UILabel] \"80000\"", s.Do("show /UILayer/FirstPayView(Clone)"));
+		}
+	}
+
+	// J19: buy a cue with chips, equip it, recycle it.
+	[Fact]
+	public void BuyEquipAndRecycleACue()
+	{
+		using (Session s = Session.ToHall())
+		{
+			const string shop = "/UILayer/ShopView(Clone)/cueShopView";
+			s.Do("click /UILayer/HallBaseView onClickShop");
+			s.Runner.RunFrames(0.2f);
+			Assert.Contains("\"枫木球杆\"", s.Do("show " + shop + "/Container/item0"));
+			s.Do("click " + shop + "/Container/item0 clickBuyChipCue");
+			s.Runner.RunFrames(0.2f);
+			s.Do("click /UILayer/ShopBuyConfirmDlg(Clone) clickBuy");
+			Assert.True(s.RunUntil(() => GameObjectGone("/UILayer/ShopBuyConfirmDlg(Clone)"), 10));
+			int oid;
+			lock (s.Host.World.Sync)
+			{
+				Assert.Equal(0, Me(s).Money);
+				oid = Me(s).Cues.Values.Single(c => c.Pnid == 10001).Oid;
+			}
+			s.Do("click " + shop + "/myCueBtn");
+			s.Runner.RunFrames(0.2f);
+			Assert.Contains("\"[52DB64]耐久度 100/100[-]\"", s.Do("show " + shop + "/Container/item1"));
+			s.Do("click " + shop + "/Container/item1 setPlayerCue");
+			Assert.True(s.RunUntil(() => { lock (s.Host.World.Sync) return Me(s).DressCue == oid; }, 10));
+			s.Do("click " + shop + "/Container/item1 clickDestoryCue");
+			s.Runner.RunFrames(0.2f);
+			s.Do("click /UILayer/ShopCueDestroyDlg(Clone) clickBuy");
+			Assert.True(s.RunUntil(() => s.Do("show /UILayer/HallBaseView/lbMoney").Contains("\"1000\""), 10));
+			lock (s.Host.World.Sync) Assert.False(Me(s).Cues.ContainsKey(oid));
+		}
+	}
+
+	// J21: sign in from the benefits list → the server's player has the first day's chips and
+	// the hall shows them.
+	[Fact]
+	public void SignInAddsChips()
+	{
+		using (Session s = Session.ToHall())
+		{
+			s.Do("click /UILayer/HallBaseView onClickChips");
+			s.Runner.RunFrames(0.2f);
+			s.Do("click /UILayer/ChipListView(Clone)/BtnGetChip2");
+			s.Runner.RunFrames(0.2f);
+			Assert.Contains("LbDay [UILabel] \"今日奖励\"", s.Do("show /UILayer/SignInView(Clone)/Day1"));
+			s.Do("click /UILayer/SignInView(Clone)/BtnSignIn");
+			Assert.True(s.RunUntil(() => s.Do("show /UILayer/HallBaseView/lbMoney").Contains("\"5500\""), 10));
+			lock (s.Host.World.Sync) Assert.Equal(5500, Me(s).Money);
+			Assert.Contains("BtnLabel [UILabel] \"[763f0f]开始游戏[-]\"", s.Do("show /UILayer/SignInView(Clone)"));
+		}
+	}
+
+	static bool GameObjectGone(string path)
+	{
+		return UnityEngine.GameObject.Find(path) == null;
+	}
+}

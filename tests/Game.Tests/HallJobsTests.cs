@@ -111,6 +111,21 @@ public class HallJobsTests
 		}
 	}
 
+	// J22: the online gift counts down from the login's awardNext (here 2 s of server data); once
+	// due, a click claims it: the server pays the gift and the countdown starts again.
+	[Fact]
+	public void OnlineGiftIsClaimedWhenDue()
+	{
+		using (Session s = Session.ToHall(w => w.Data.Dict("activeAward")["seconds"] = 2))
+		{
+			Assert.True(s.RunUntil(() => !s.Do("show /UILayer/OfflineAwardView").Contains("TimeLabel"), 10));
+			s.Do("click /UILayer/OfflineAwardView");
+			Assert.True(s.RunUntil(() => s.Do("show /UILayer/HallBaseView/lbMoney").Contains("\"5200\""), 10));
+			lock (s.Host.World.Sync) Assert.Equal(5200, Me(s).Money);
+			Assert.Contains("TimeLabel [UILabel] \"00:0", s.Do("show /UILayer/OfflineAwardView"));
+		}
+	}
+
 	static bool GameObjectGone(string path)
 	{
 		return UnityEngine.GameObject.Find(path) == null;

@@ -17,9 +17,11 @@ public sealed class Session : IDisposable
     public readonly ServerHost Host;
     public readonly Runner Runner;
 
-    public Session(bool offline = false)
+    // prepare, if given, changes the server's world (e.g. its data) before the Player starts.
+    public Session(bool offline = false, Action<World> prepare = null)
     {
         Host = ServerHost.Start(new ServerOptions { HttpPort = 0, TcpPort = 0, Log = null });
+        if (prepare != null) prepare(Host.World);
         Settings settings = new Settings();
         settings.DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
         settings.HttpUrl = Host.BaseUrl;
@@ -29,9 +31,9 @@ public sealed class Session : IDisposable
         Runner.Start();
     }
 
-    public static Session ToHall()
+    public static Session ToHall(Action<World> prepare = null)
     {
-        Session s = new Session();
+        Session s = new Session(false, prepare);
         if (!s.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 30))
             throw new Exception("no hall:\n" + s.Do("show"));
         s.Runner.RunFrames(0.5f);

@@ -7,8 +7,7 @@
 //   TypeName.member = value    a field or property of that component of the object (added when
 //                              missing): a number, true/false, null, text, @path (an object of the
 //                              prefab by its path from the root, @ alone the root, as the member's
-//                              type: GameObject, Transform or a component) or [value, value, ...]
-//                              for an array or a List
+//                              type: GameObject, Transform or a component) or [value, value, ...] (an array or a List)
 // The made-up fields of Prefab then fill only what the data leaves null.
 using System;
 using System.Collections.Generic;
@@ -81,16 +80,16 @@ namespace UnityEngine
         static object Convert(GameObject root, string value, Type type)
         {
             if (value == "null") return null;
-            if (type.IsArray)
+            bool list = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
+            if (type.IsArray || list)
             {
+                Type element = list ? type.GetGenericArguments()[0] : type.GetElementType();
                 string inner = value.Trim('[', ']').Trim();
                 string[] items = inner.Length == 0 ? new string[0] : inner.Split(',');
-                Array array = Array.CreateInstance(type.GetElementType(), items.Length);
-                for (int i = 0; i < items.Length; i++) array.SetValue(Convert(root, items[i].Trim(), type.GetElementType()), i);
-                return array;
+                Array array = Array.CreateInstance(element, items.Length);
+                for (int i = 0; i < items.Length; i++) array.SetValue(Convert(root, items[i].Trim(), element), i);
+                return list ? Activator.CreateInstance(type, array) : array;
             }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-                return Activator.CreateInstance(type, Convert(root, value, type.GetGenericArguments()[0].MakeArrayType()));
             if (value.StartsWith("@"))
             {
                 GameObject go = Find(root, value.Substring(1));

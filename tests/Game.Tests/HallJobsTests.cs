@@ -126,6 +126,69 @@ public class HallJobsTests
 		}
 	}
 
+	// J2: from Settings, switch to a phone account: register with the code the server sends,
+	// then the game logs in again as the phone account's player.
+	[Fact]
+	public void SwitchToANewPhoneAccount()
+	{
+		using (Session s = Session.ToHall())
+		{
+			const string form = "/UILayer/LoginItemView(Clone)/phoneRegistView";
+			s.Do("click /UILayer/HallBaseView onSetterView");
+			s.Runner.RunFrames(0.2f);
+			s.Do("click /UILayer/AboutGameView(Clone)/ViewSetter onClickAccount");
+			s.Runner.RunFrames(0.2f);
+			Assert.Contains("当前为游客模式", s.Do("show /UILayer/SwitchAccountView(Clone)"));
+			s.Do("click /UILayer/SwitchAccountView(Clone) onClickPhone");
+			s.Runner.RunFrames(0.2f);
+			s.Do("click /UILayer/LoginItemView(Clone)/phoneLoginView onPhoneRegist");
+			s.Do("type " + form + "/phoneRegistNumInput 13800000001");
+			s.Do("click " + form + " onClickVer");
+			string code = null;
+			Assert.True(s.RunUntil(() => { lock (s.Host.World.Sync) return s.Host.World.PhoneCodes.TryGetValue("13800000001", out code); }, 10));
+			s.Runner.RunFrames(0.5f);
+			s.Do("type " + form + "/phoneRegistPasswordInput abc123");
+			s.Do("type " + form + "/phoneRegistAgainPasswordInput abc123");
+			s.Do("type " + form + "/phoneRegistVerPasswordInput " + code);
+			s.Do("click " + form + " onPhoneRegistLogin");
+			Assert.True(s.RunUntil(() => s.Do("show /UILayer/HallBaseView/lbName").Contains("\"球友10002\""), 20), s.Do("show"));
+			lock (s.Host.World.Sync) Assert.Equal("phone", s.Host.World.Find(10002).Ltype);
+		}
+	}
+
+	// J3: the lobby names a newer, forced version: the boot stops at the update dialog without a
+	// close button, and downloading quits the game.
+	[Fact]
+	public void ForcedUpdateStopsTheBoot()
+	{
+		using (Session s = new Session(false, w => { w.Data.Dict("update")["forceFlag"] = 1; w.Data.Dict("update")["version"] = 2; }))
+		{
+			Assert.True(s.RunUntil(() => UnityEngine.GameObject.Find("/UILayer/UpdateDlg(Clone)") != null, 30), s.Do("show"));
+			s.Runner.RunFrames(0.2f);
+			Assert.DoesNotContain("BtnClose", s.Do("show /UILayer/UpdateDlg(Clone)"));
+			Assert.Equal(0, UnityEngine.Application.loadedLevel);
+			s.Do("click /UILayer/UpdateDlg(Clone) onClickDownload");
+			Assert.True(s.Runner.QuitRequested);
+		}
+	}
+
+	// J5: the hall's profile bar shows the server's player; Escape asks to quit, and cancel quits.
+	[Fact]
+	public void HallHomeShowsTheProfileAndEscapeAsksToQuit()
+	{
+		using (Session s = Session.ToHall())
+		{
+			string hall = s.Do("show /UILayer/HallBaseView");
+			Assert.Contains("lbMoney [UILabel] \"5000\"", hall);
+			Assert.Contains("lbName [UILabel] \"球友10001\"", hall);
+			Assert.Contains("lbLevel [UILabel] \"Lv.1\"", hall);
+			s.Do("key Escape");
+			Assert.NotNull(UnityEngine.GameObject.Find("/UILayer/QuitGameView(Clone)"));
+			s.Do("click /UILayer/QuitGameView(Clone) onClickCancel");
+			Assert.True(s.Runner.QuitRequested);
+		}
+	}
+
 	static bool GameObjectGone(string path)
 	{
 		return UnityEngine.GameObject.Find(path) == null;

@@ -189,6 +189,20 @@ public class HallJobsTests
 		}
 	}
 
+	// J4: the server stops: the heartbeat's link breaks, three reconnects fail (a second apart)
+	// and the game goes to the offline hall.
+	[Fact]
+	public void LostServerLeadsToTheOfflineHall()
+	{
+		using (Session s = Session.ToHall())
+		{
+			s.Host.Stop();
+			Assert.True(s.RunUntil(() => UnityEngine.Application.loadedLevel == 3, 20), s.Do("show"));
+			s.Runner.RunFrames(0.5f);
+			Assert.Contains("lbName [UILabel] \"球友10001\"", s.Do("show /UILayer/OffLineHallBaseView"));
+		}
+	}
+
 	static bool GameObjectGone(string path)
 	{
 		return UnityEngine.GameObject.Find(path) == null;

@@ -237,6 +237,9 @@ public class GameControl : MonoBehaviour
     {
         // gameStart runs before gameInit. The offline level handlers below keep the same order
         // when restarting a level.
+        // The as cast leaves selfPlayerData null if Player is not a PlayerData. The room views'
+        // user info (gameInit) and dealWithFoul read selfPlayerData.Mid.
+        GameConfig.selfPlayerData = AppController.Instance.Player as PlayerData;
         createGame();
         game.gameStart();
         game.gameInit();
@@ -247,9 +250,6 @@ public class GameControl : MonoBehaviour
     private void initData()
     {
         GameConfig.isNewhandStartMaster = false;
-        // The as cast leaves selfPlayerData null if Player is not a PlayerData. dealWithFoul reads
-        // selfPlayerData.Mid later.
-        GameConfig.selfPlayerData = AppController.Instance.Player as PlayerData;
         // Room manager state is reset each time data is initialised, including after a room
         // refresh and on match entry.
         RoomManager.ShareInstance.rest();

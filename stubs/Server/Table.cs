@@ -186,6 +186,9 @@ namespace Server
 			switch (cmd) {
 			case 262:
 				me.Ready = true;
+				// The one who sat down second learns of the rival here, its room being up.
+				if (rival != null)
+					Send (me, rival.Prof.WriteAll (new Out (259)));
 				TryStart ();
 				break;
 			case 277:

@@ -1,0 +1,208 @@
+extern alias server;
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text.Json;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+using Out = server::Server.Out;
+using Parser = server::Elvevex.Net.PacketParser;
+
+/// <summary>
+/// The online room jobs through the Player against the server stand-in: a place from the battle
+/// list, and a game to its end against a rival that speaks the protocol over its own socket.
+/// </summary>
+[Collection("Engine")]
+public class RoomJobsTests
+{
+    const string Room = "/GameRoot/UILayer/RoomOnlineView(Clone)";
+    const string Slider = "/GameRoot/UILayer/PublicPanel/find_rightPanelItem/find_Slider";
+
+    static void EnterPlace(Session s, int index)
+    {
+        s.Do("click /UILayer/HallGameView playOnlineGame");
+        s.Runner.RunFrames(1.5f);
+        s.Do("click /UILayer/chipsRoomView(Clone)/levelGroupGO/roomLevel_" + index + " onSelectRoom");
+        Assert.True(s.RunUntil(() => GameObject.Find(Room) != null, 10), s.Do("show"));
+        s.Runner.RunFrames(0.5f);
+    }
+
+    [Fact]
+    public void J6_APlaceFromTheBattleListSeatsThePlayerInTheRoom()
+    {
+        using (Session s = Session.ToHall())
+        {
+            EnterPlace(s, 0);
+            string room = s.Do("show " + Room);
+            Assert.Contains("baseChipLabel [UILabel] \"100\"", room);
+            Assert.Contains("userNameLabel [UILabel] (0, -25) \"等待对手···\"", room);
+            Assert.Single(s.Host.World.Hub.Tables.Values.Where(t => t.Place.Id == 1 && t.Seats[0] != null));
+        }
+    }
+
+    [Fact]
+    public void TwoPlayersSeatedAtOneTablePlayAGameToItsEnd()
+    {
+        using (Session s = Session.ToHall())
+        {
+            EnterPlace(s, 0);
+            int self = AppController.Instance.Player.Mid;
+            Rival b = new Rival(s, "rival-b");
+            b.Seat(1);
+            Parser login = b.Wait(258);
+            Assert.Equal(0, login.ReadSByte());
+            Assert.Equal(1, login.ReadSByte());
+            b.Send(new Out(262));
+            Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains("由您开球"), 10), s.Do("show " + Room));
+
+            // The Player breaks; then each turn of the rival pots the 8 early, which loses.
+            Parser over = null;
+            for (int turn = 0; turn < 8 && over == null; turn++)
+            {
+                if (turn == 0 || b.Last(267).ReadSByte() == 0)
+                {
+                    s.Runner.RunFrames(1.5f);
+                    s.Do("slider " + Slider + " 1");
+                    s.Do("press " + Slider);
+                    s.Runner.RunFrames(0.1f);
+                    s.Do("release " + Slider);
+                }
+                else
+                {
+                    b.Send(new Out(290));
+                    Parser table = b.Wait(282);
+                    Out shot = new Out(264).F64(200).F64(0).F64(0).F64(0).F64(0).F64(0);
+                    for (int i = 0; i < 16; i++) shot.I16(table.ReadInt16()).F64(table.ReadDouble()).F64(table.ReadDouble());
+                    b.Send(shot);
+                    Assert.Equal(1, b.Wait(265).ReadSByte());
+                    Out result = new Out(268).B(8).B(1).B(1).B(8).B(0).B(1).B(255);
+                    for (int i = 0; i < 16; i++) result.I16(1).F64(i).F64(0);
+                    b.Send(result);
+                }
+                s.RunUntil(() => b.Has(267) || b.Has(278), 30);
+                if (b.Has(278)) over = b.Wait(278);
+            }
+            Assert.NotNull(over);
+            Assert.Equal(self, over.ReadInt32());
+            Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains("GameOverPanel"), 10), s.Do("show " + Room));
+            long mine = s.Host.World.Players[self].Money, rivals = s.Host.World.Players[b.Mid].Money;
+            Assert.True(mine > 5000);
+            Assert.Equal(10000, mine + rivals);
+            string won = "selfWinLoseMoneyLabel [UILabel] \"+" + (mine - 5000) + "\"";
+            Assert.True(s.RunUntil(() => s.Do("show " + Room + "/GameOverPanel").Contains(won), 10), s.Do("show " + Room + "/GameOverPanel"));
+        }
+    }
+
+    /// <summary>A second client: HTTP guest login, then the hall and room protocol on its own socket.</summary>
+    class Rival
+    {
+        public readonly int Mid;
+        public readonly string Key;
+        readonly NetworkStream _stream;
+        readonly List<Parser> _got = new List<Parser>();
+        readonly Dictionary<int, Parser> _last = new Dictionary<int, Parser>();
+
+        public Rival(Session s, string puid)
+        {
+            string api = "{\"chn\":1,\"version\":1,\"mid\":0,\"mtkey\":\"\",\"param\":{\"puid\":\"" + puid + "\",\"ltype\":\"guest\"}}";
+            FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "api", api } });
+            string text = new HttpClient().PostAsync(s.Host.BaseUrl + "?m=member&p=login", form).Result.Content.ReadAsStringAsync().Result;
+            JsonElement success = JsonDocument.Parse(text).RootElement.GetProperty("success");
+            Mid = success.GetProperty("mid").GetInt32();
+            Key = success.GetProperty("mtkey").GetString();
+            _stream = new TcpClient("127.0.0.1", s.Host.TcpPort).GetStream();
+            new Thread(Read) { IsBackground = true }.Start();
+            Send(new Out(4098).I32(Mid).B(1).I32(1).I32(1).I32(1).I32(1).I32(1).I64(5000).I32(0).I32(0).B(0));
+            Assert.Equal(1, Wait(4109).ReadSByte());
+        }
+
+        /// <summary>Asks for a table at the place (4103) and logs in to it (257).</summary>
+        public void Seat(int place)
+        {
+            Send(new Out(4103).B(place).I32(1).I64(5000).I32(0).I32(0).B(1).B(0).B(0).B(0));
+            Parser allot = Wait(4107);
+            Assert.Equal(1, allot.ReadSByte());
+            Out login = new Out(257).I32(Mid).I32(allot.ReadInt32()).B(1).I32(1).I32(0).I32(1).I32(1).I32(-1).I32(0).Str(Key).Str("rival");
+            login.Block(new Out(0).I32(Mid).Str("s").Str("rival").Str(string.Empty).Str(string.Empty).B(1).B(0));
+            login.Block(new Out(0).B(1).I32(0).I32(0).I64(5000).I32(0).I16(0).I16(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0));
+            login.Block(new Out(0).I32(10000).I32(0).I32(0).I32(0).I32(0).I16(0).B(0));
+            Send(login);
+        }
+
+        public void Send(Out o)
+        {
+            byte[] bytes = o.Build();
+            _stream.Write(bytes, 0, bytes.Length);
+        }
+
+        public bool Has(int cmd)
+        {
+            lock (_got) return _got.Any(p => p.Cmd == cmd);
+        }
+
+        /// <summary>The last packet of this command taken by Wait (or waited for now).</summary>
+        public Parser Last(int cmd)
+        {
+            while (Has(cmd)) Wait(cmd);
+            return _last[cmd];
+        }
+
+        public Parser Wait(int cmd)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (DateTime.Now < end)
+            {
+                lock (_got)
+                {
+                    int i = _got.FindIndex(p => p.Cmd == cmd);
+                    if (i >= 0)
+                    {
+                        Parser p = _got[i];
+                        _got.RemoveAt(i);
+                        return _last[cmd] = p;
+                    }
+                }
+                Thread.Sleep(10);
+            }
+            throw new TimeoutException("no " + cmd);
+        }
+
+        void Read()
+        {
+            try
+            {
+                byte[] head = new byte[2];
+                while (true)
+                {
+                    Fill(head, 0, 2);
+                    byte[] frame = new byte[((head[0] << 8) | head[1]) + 2];
+                    frame[0] = head[0];
+                    frame[1] = head[1];
+                    Fill(frame, 2, frame.Length - 2);
+                    Parser p = new Parser();
+                    p.Parse(frame);
+                    lock (_got) _got.Add(p);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        void Fill(byte[] buffer, int offset, int count)
+        {
+            while (count > 0)
+            {
+                int n = _stream.Read(buffer, offset, count);
+                if (n <= 0) throw new IOException();
+                offset += n;
+                count -= n;
+            }
+        }
+    }
+}

@@ -45,20 +45,49 @@ public class RoomJobsTests
         }
     }
 
+    /// <summary>The Player in a place of the first level, a rival seated beside it and both ready.</summary>
+    static Rival Seated(Session s)
+    {
+        EnterPlace(s, 0);
+        Rival b = new Rival(s, "rival-b");
+        b.Seat(1);
+        Parser login = b.Wait(258);
+        Assert.Equal(0, login.ReadSByte());
+        Assert.Equal(1, login.ReadSByte());
+        b.Send(new Out(262));
+        Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains("由您开球"), 10), s.Do("show " + Room));
+        return b;
+    }
+
+    [Fact]
+    public void J10_ChatBothWaysAndTheRivalsInfo()
+    {
+        using (Session s = Session.ToHall())
+        {
+            Rival b = Seated(s);
+            s.Do("click " + Room + " onEventChat");
+            s.Runner.RunFrames(0.5f);
+            s.Do("click " + Room + "/ExchangePanel/contentChatTrans/ChatItem_02 onClickItem");
+            Assert.Equal("2_祝你好运！", b.Wait(272).ReadString());
+            b.Send(new Out(272).Str("2_hello there"));
+            Assert.True(s.RunUntil(() => s.Do("show " + Room + "/rivalUserView").Contains("talkLabel [UILabel] \"hello there\""), 5),
+                s.Do("show " + Room + "/rivalUserView"));
+            s.Do("click " + Room + "/rivalUserView onLookInfoEvent");
+            s.Runner.RunFrames(0.5f);
+            Assert.Contains("gameId [UILabel] \"" + b.Mid + "\"", s.Do("show " + Room + "/rivalUserView/InfoPanel"));
+            s.Do("click " + Room + "/rivalUserView/InfoPanel onAddFriend");
+            int self = AppController.Instance.Player.Mid;
+            Assert.True(s.RunUntil(() => s.Host.World.Players[self].Friends.Contains(b.Mid), 5));
+        }
+    }
+
     [Fact]
     public void TwoPlayersSeatedAtOneTablePlayAGameToItsEnd()
     {
         using (Session s = Session.ToHall())
         {
-            EnterPlace(s, 0);
+            Rival b = Seated(s);
             int self = AppController.Instance.Player.Mid;
-            Rival b = new Rival(s, "rival-b");
-            b.Seat(1);
-            Parser login = b.Wait(258);
-            Assert.Equal(0, login.ReadSByte());
-            Assert.Equal(1, login.ReadSByte());
-            b.Send(new Out(262));
-            Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains("由您开球"), 10), s.Do("show " + Room));
 
             // The Player breaks; then each turn of the rival pots the 8 early, which loses.
             Parser over = null;

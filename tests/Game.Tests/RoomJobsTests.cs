@@ -82,6 +82,39 @@ public class RoomJobsTests
     }
 
     [Fact]
+    public void J11_ChangeAndRepairTheCueAndTheRoomSettings()
+    {
+        using (Session s = new Session())
+        {
+            // The player owns a worn maple cue besides the practice cue.
+            var owner = s.Host.World.Login("guest", PlayerCache.UDID, string.Empty, 0, string.Empty);
+            var maple = s.Host.World.GiveCue(owner, 10001);
+            maple.Durable = 10;
+            Assert.True(s.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 30));
+            s.Runner.RunFrames(0.5f);
+            EnterPlace(s, 0);
+            s.Do("click /GameRoot/UILayer onShowMyGoods");
+            s.Runner.RunFrames(0.5f);
+            string item = Room + "/RoomMyGoodsPanel/content/RoomGoodsItemView_1";
+            s.Do("click " + item + " onChoise");
+            Assert.True(s.RunUntil(() => owner.DressCue == maple.Oid, 5));
+            s.Do("click " + item + " onRepair");
+            Assert.True(s.RunUntil(() => s.Do("show " + item).Contains("耐久度 100/100"), 5), s.Do("show " + item));
+            Assert.Equal(100, maple.Durable);
+            Assert.Equal(4500, owner.Money);
+
+            // The menu's settings: the target-ball marking is turned off.
+            bool marked = PlayerCache.TargetBall;
+            s.Do("click /GameRoot/UILayer onEventMenu");
+            s.Runner.RunFrames(0.5f);
+            s.Do("click " + Room + "/SettingPanel onSettingSet");
+            s.Runner.RunFrames(0.5f);
+            s.Do("click " + Room + "/RoomSettingItemView(Clone)/BoxTarget");
+            Assert.Equal(!marked, PlayerCache.TargetBall);
+        }
+    }
+
+    [Fact]
     public void TwoPlayersSeatedAtOneTablePlayAGameToItsEnd()
     {
         using (Session s = Session.ToHall())

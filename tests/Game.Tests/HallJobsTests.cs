@@ -182,6 +182,9 @@ public class HallJobsTests
 			Assert.Contains("lbMoney [UILabel] \"5000\"", hall);
 			Assert.Contains("lbName [UILabel] \"球友10001\"", hall);
 			Assert.Contains("lbLevel [UILabel] \"Lv.1\"", hall);
+			// UIManager is one per process: Escape first goes back through the views earlier
+			// sessions left on its stack.
+			for (int i = 0; i < 100; i++) UIManager.Instance.RemovePop();
 			s.Do("key Escape");
 			Assert.NotNull(UnityEngine.GameObject.Find("/UILayer/QuitGameView(Clone)"));
 			s.Do("click /UILayer/QuitGameView(Clone) onClickCancel");
@@ -200,6 +203,28 @@ public class HallJobsTests
 			Assert.True(s.RunUntil(() => UnityEngine.Application.loadedLevel == 3, 20), s.Do("show"));
 			s.Runner.RunFrames(0.5f);
 			Assert.Contains("lbName [UILabel] \"球友10001\"", s.Do("show /UILayer/OffLineHallBaseView"));
+		}
+	}
+
+	// J20: a place the player's chips don't reach opens the not-enough-chips offer with the
+	// fitting pack; switching steps to the next pack, and buying opens its payment.
+	[Fact]
+	public void TooFewChipsOpenTheOffer()
+	{
+		using (Session s = Session.ToHall())
+		{
+			const string offer = "/UILayer/BankruptView(Clone)";
+			s.Do("click /UILayer/HallGameView playOnlineGame");
+			s.Runner.RunFrames(1.5f);
+			s.Do("click /UILayer/chipsRoomView(Clone)/levelGroupGO/roomLevel_1 onSelectRoom");
+			s.Runner.RunFrames(0.2f);
+			string view = s.Do("show " + offer);
+			Assert.Contains("LbDescript [UILabel] \"您至少需要[ffee31]10000[-]筹码才能进入[ffee31]初级场[-]!\"", view);
+			Assert.Contains("LbChipsLabel [UILabel] \"60000\"", view);
+			s.Do("click " + offer + " onClickSwitchPrice");
+			Assert.Contains("LbChipsLabel [UILabel] \"120000\"", s.Do("show " + offer));
+			s.Do("click " + offer + " onClickBuy");
+			Assert.Contains("LbName [UILabel] \"12万筹码\"", s.Do("show /UILayer/PaymentDlg(Clone)"));
 		}
 	}
 

@@ -174,8 +174,9 @@ namespace Server
 				PhoneAccount acc;
 				if (!_world.Phones.TryGetValue (puid, out acc))
 					return Fail (10452);
-				if (acc.Password != r.Str ("password"))
+				if (acc.Password != r.Str ("password") && !acc.Passed)
 					return Fail (10455);
+				acc.Passed = false;
 			}
 			Player p = _world.Login (ltype, puid, r.Str ("name"), r.Int ("sex"), r.Str ("icon"));
 			Dictionary<string, object> d = Ok (_world.PlayerView (p));
@@ -867,6 +868,7 @@ namespace Server
 				return Fail (10452);
 			if (acc.Password != r.Str ("password"))
 				return Fail (10455);
+			acc.Passed = true;
 			return Ok ("phone", acc.Phone, "ltype", "phone");
 		}
 

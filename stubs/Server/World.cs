@@ -12,6 +12,8 @@ namespace Server
 	public class PhoneAccount
 	{
 		public string Phone, Password, Code;
+		/// <summary>Set by a phone login; the member login that follows needs no password then.</summary>
+		public bool Passed;
 	}
 
 	public class World

@@ -201,7 +201,7 @@ public class CueShopItem : MonoBehaviour {
 		int flag = _cue.isAvailableLevelToBuy (AppController.Instance.Player.Level);
 		if (flag != 0) {			
 			string tip = (flag == 1) ? "购买失败！购买等级最低为{0}级" : "购买失败！购买等级最高为{0}级";			
-			UIManager.ShowSystemTips(tip, UIManager.SystemTipType.ErrorType);
+			UIManager.ShowSystemTips(string.Format(tip, flag == 1 ? _cue.buyLimit_minLevel : _cue.buyLimit_maxLevel), UIManager.SystemTipType.ErrorType);
 			return;
 		}
 

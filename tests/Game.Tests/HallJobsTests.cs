@@ -84,6 +84,7 @@ public class HallJobsTests
 			Assert.Contains("\"[52DB64]耐久度 100/100[-]\"", s.Do("show " + shop + "/Container/item1"));
 			s.Do("click " + shop + "/Container/item1 setPlayerCue");
 			Assert.True(s.RunUntil(() => { lock (s.Host.World.Sync) return Me(s).DressCue == oid; }, 10));
+			Assert.True(s.RunUntil(() => s.Do("show " + shop + "/Container/item1").Contains("myPropsPartUsingTag"), 5));
 			s.Do("click " + shop + "/Container/item1 clickDestoryCue");
 			s.Runner.RunFrames(0.2f);
 			s.Do("click /UILayer/ShopCueDestroyDlg(Clone) clickBuy");

@@ -551,6 +551,10 @@ namespace Server
 			o.B (clearingType).I32 (0).I32 (Place.Ante).I32 (0).B (0).I32 (0).I32 (m [4]).I32 (m [0]).I32 (m [1])
 				.I32 (m [2]).I32 (m [3]).I32 (0).I32 (m [5]).I16 (0).I64 (0).B (20).B (m [4] > 0 ? 3 : 0).Str (string.Empty);
 			SendBoth (i => o);
+			// The win goes round the hall's marquee (4121 type 1: mid, name, place, level, chip type, chips).
+			Out notice = new Out (4121).B (1).I32 (win.P.Mid).Str (win.P.Name).B (Place.Id).B (0).I32 (0).I64 (amount);
+			foreach (Link link in _world.Hub.Links.ToList ())
+				link.Send (notice);
 		}
 	}
 }

@@ -183,9 +183,6 @@ public class HallJobsTests
 			Assert.Contains("lbMoney [UILabel] \"5000\"", hall);
 			Assert.Contains("lbName [UILabel] \"球友10001\"", hall);
 			Assert.Contains("lbLevel [UILabel] \"Lv.1\"", hall);
-			// UIManager is one per process: Escape first goes back through the views earlier
-			// sessions left on its stack.
-			for (int i = 0; i < 100; i++) UIManager.Instance.RemovePop();
 			s.Do("key Escape");
 			Assert.NotNull(UnityEngine.GameObject.Find("/UILayer/QuitGameView(Clone)"));
 			s.Do("click /UILayer/QuitGameView(Clone) onClickCancel");

@@ -3,6 +3,7 @@ extern alias server;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using Player;
 using server::Server;
 using UnityEngine;
@@ -73,5 +74,9 @@ public sealed class Session : IDisposable
             if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
         }
         Engine.Frame(0f);
+        // The game's plain singletons live as long as the process: the next session starts them anew,
+        // as a new run of the program does.
+        typeof(UIManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(data.RoomManager).GetField("Instance", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).SetValue(null, null);
     }
 }

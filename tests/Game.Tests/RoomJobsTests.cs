@@ -115,6 +115,38 @@ public class RoomJobsTests
     }
 
     [Fact]
+    public void J7_AMatchPlaceShowsTheBracketAndSeatsTheTwoEntrantsForTheFinal()
+    {
+        using (Session s = Session.ToHall())
+        {
+            s.Do("click /UILayer/HallGameView onClickMatch");
+            s.Runner.RunFrames(1);
+            s.Do("click /UILayer/MatchRoomView(Clone)/item0 onSelectRoom");
+            const string Bracket = "/UILayer/MatchGameView(Clone)";
+            string self = "LbPlayer1Name [UILabel] \"" + AppController.Instance.Player.Name + "\"";
+            Assert.True(s.RunUntil(() => GameObject.Find(Bracket) != null && s.Do("show " + Bracket + "/GameItem1").Contains(self), 10), s.Do("show"));
+
+            Rival b = new Rival(s, "rival-b");
+            Out enter = new Out(4138).B(11).B(1).I32(1).I32(0).I32(1).I32(1).I32(-1).I32(0).Str(b.Key).Str("rival");
+            b.Send(b.Profile(enter));
+            Assert.Equal(1, Sub(b.Wait(4139), 1).ReadSByte());
+            Assert.True(s.RunUntil(() => s.Do("show " + Bracket + "/GameItem3").Contains("LbPlayer1Name [UILabel] \"" + b.Name + "\""), 5),
+                s.Do("show " + Bracket));
+            // Byes take both up to the final, which starts after the countdowns.
+            Assert.True(s.RunUntil(() => b.Has(296), 30));
+            Assert.True(s.RunUntil(() => s.Do("show /GameRoot/UILayer/RoomMatchView(Clone)/rivalUserView").Contains("\"" + b.Name + "\""), 5),
+                s.Do("show /GameRoot/UILayer/RoomMatchView(Clone)"));
+        }
+    }
+
+    /// <summary>p after skipping n signed bytes.</summary>
+    static Parser Sub(Parser p, int n)
+    {
+        for (int i = 0; i < n; i++) p.ReadSByte();
+        return p;
+    }
+
+    [Fact]
     public void TwoPlayersSeatedAtOneTablePlayAGameToItsEnd()
     {
         using (Session s = Session.ToHall())
@@ -164,7 +196,7 @@ public class RoomJobsTests
     class Rival
     {
         public readonly int Mid;
-        public readonly string Key;
+        public readonly string Key, Name;
         readonly NetworkStream _stream;
         readonly List<Parser> _got = new List<Parser>();
         readonly Dictionary<int, Parser> _last = new Dictionary<int, Parser>();
@@ -177,6 +209,7 @@ public class RoomJobsTests
             JsonElement success = JsonDocument.Parse(text).RootElement.GetProperty("success");
             Mid = success.GetProperty("mid").GetInt32();
             Key = success.GetProperty("mtkey").GetString();
+            Name = success.GetProperty("name").GetString();
             _stream = new TcpClient("127.0.0.1", s.Host.TcpPort).GetStream();
             new Thread(Read) { IsBackground = true }.Start();
             Send(new Out(4098).I32(Mid).B(1).I32(1).I32(1).I32(1).I32(1).I32(1).I64(5000).I32(0).I32(0).B(0));
@@ -189,11 +222,16 @@ public class RoomJobsTests
             Send(new Out(4103).B(place).I32(1).I64(5000).I32(0).I32(0).B(1).B(0).B(0).B(0));
             Parser allot = Wait(4107);
             Assert.Equal(1, allot.ReadSByte());
-            Out login = new Out(257).I32(Mid).I32(allot.ReadInt32()).B(1).I32(1).I32(0).I32(1).I32(1).I32(-1).I32(0).Str(Key).Str("rival");
-            login.Block(new Out(0).I32(Mid).Str("s").Str("rival").Str(string.Empty).Str(string.Empty).B(1).B(0));
-            login.Block(new Out(0).B(1).I32(0).I32(0).I64(5000).I32(0).I16(0).I16(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0));
-            login.Block(new Out(0).I32(10000).I32(0).I32(0).I32(0).I32(0).I16(0).B(0));
-            Send(login);
+            Send(Profile(new Out(257).I32(Mid).I32(allot.ReadInt32()).B(1).I32(1).I32(0).I32(1).I32(1).I32(-1).I32(0).Str(Key).Str("rival")));
+        }
+
+        /// <summary>The three profile blocks (INFO, VALUE, EQUIP) after o.</summary>
+        public Out Profile(Out o)
+        {
+            o.Block(new Out(0).I32(Mid).Str("s").Str(Name).Str(string.Empty).Str(string.Empty).B(1).B(0));
+            o.Block(new Out(0).B(1).I32(0).I32(0).I64(5000).I32(0).I16(0).I16(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0));
+            o.Block(new Out(0).I32(10000).I32(0).I32(0).I32(0).I32(0).I16(0).B(0));
+            return o;
         }
 
         public void Send(Out o)

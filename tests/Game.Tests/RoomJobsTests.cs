@@ -139,6 +139,36 @@ public class RoomJobsTests
         }
     }
 
+    [Fact]
+    public void J8_AFriendChallengeFromTheLobbyChatSeatsBothAtAPrivateTable()
+    {
+        using (Session s = Session.ToHall())
+        {
+            Rival b = new Rival(s, "rival-b");
+            b.Send(new Out(4115).I32(b.Mid).Str(b.Name).B(1).B(1).Str("a game?"));
+            s.Runner.RunFrames(1);
+            s.Do("click /UILayer/HallChatView/ChatContainer/ChatItem(Clone)");
+            s.Runner.RunFrames(0.3f);
+            s.Do("click /UILayer/HallChatView/ChatMenu onClickChallenge");
+            s.Runner.RunFrames(1.5f);
+            s.Do("click /UILayer/challengeRoomView(Clone)/levelGroupGO/roomLevel_0 onSelectRoom");
+            Parser invite = b.Wait(4161);
+            int self = invite.ReadInt32();
+            invite.ReadString();
+            invite.ReadInt32();
+            invite.ReadString();
+            int place = invite.ReadInt32();
+            b.Send(new Out(4162).I32(self).I32(b.Mid).Str(b.Name).I32(place).B(1));
+            Parser allot = b.Wait(4164);
+            Assert.Equal(1, allot.ReadSByte());
+            b.Send(b.Profile(new Out(306).I32(b.Mid).I32(allot.ReadInt32()).I32(place).B(1).I32(1).I32(0).I32(1).I32(1).I32(0).Str(b.Key).Str(b.Name)));
+            Assert.Equal(0, b.Wait(258).ReadSByte());
+            Assert.True(s.RunUntil(() => s.Do("show " + Room + "/rivalUserView").Contains("\"" + b.Name + "\""), 10), s.Do("show"));
+            Assert.Contains("baseChipLabel [UILabel] \"1000\"", s.Do("show " + Room));
+            Assert.Equal(GameType.Challenge, GameConfig.gamePlace.PlaceType);
+        }
+    }
+
     /// <summary>p after skipping n signed bytes.</summary>
     static Parser Sub(Parser p, int n)
     {

@@ -169,6 +169,31 @@ public class RoomJobsTests
         }
     }
 
+    [Fact]
+    public void J12_TheRivalLeavesTheSettlementShowsTheWinAndTheLevelUpAndBackToTheHall()
+    {
+        using (Session s = new Session())
+        {
+            // 90 exp: the win's 20 take the player to level 2.
+            var owner = s.Host.World.Login("guest", PlayerCache.UDID, string.Empty, 0, string.Empty);
+            owner.Exp = 90;
+            Assert.True(s.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 30));
+            s.Runner.RunFrames(0.5f);
+            Rival b = Seated(s);
+            b.Send(new Out(276).I32(0));
+            Assert.True(s.RunUntil(() => GameObject.Find(Room + "/GameOverPanel") != null, 10), s.Do("show " + Room));
+            Assert.True(s.RunUntil(() => s.Do("show").Contains("LbLevel [UILabel] \"当前等级:2"), 10), s.Do("show"));
+            // Base 100 times 4 (1, and 3 for the rival's seven balls left); the level's award is paid too.
+            Assert.True(s.RunUntil(() => s.Do("show " + Room + "/GameOverPanel").Contains("selfWinLoseMoneyLabel [UILabel] \"+400\""), 5));
+            Assert.True(s.RunUntil(() => owner.Money == 5000 + 400 + 1000, 5));
+            s.Do("click " + Room + "/GameOverPanel onGameOverBackHall");
+            Assert.True(s.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 10));
+            s.Runner.RunFrames(1);
+            string hall = s.Do("show /UILayer/HallBaseView");
+            Assert.Contains("lbLevel [UILabel] \"Lv.2\"", hall);
+        }
+    }
+
     /// <summary>p after skipping n signed bytes.</summary>
     static Parser Sub(Parser p, int n)
     {

@@ -174,8 +174,9 @@ namespace Server
 				PhoneAccount acc;
 				if (!_world.Phones.TryGetValue (puid, out acc))
 					return Fail (10452);
-				if (acc.Password != r.Str ("password"))
+				if (acc.Password != r.Str ("password") && !acc.Passed)
 					return Fail (10455);
+				acc.Passed = false;
 			}
 			Player p = _world.Login (ltype, puid, r.Str ("name"), r.Int ("sex"), r.Str ("icon"));
 			Dictionary<string, object> d = Ok (_world.PlayerView (p));
@@ -201,7 +202,7 @@ namespace Server
 			d ["taskVer"] = _data.VerTasks;
 			bool today = p.LastSign.Date == DateTime.Today;
 			bool alive = today || p.LastSign.Date == DateTime.Today.AddDays (-1);
-			d ["loginstate"] = D ("days", alive ? p.SignDays : 0, "recv", today);
+			d ["loginstate"] = D ("days", today ? p.SignDays : alive ? p.SignDays % _data.List ("loginconf").Count : 0, "recv", !today);
 			d ["loginconf"] = _data.List ("loginconf");
 			d ["games"] = _data.List ("games");
 			d ["bankrupt"] = _data.List ("bankrupt");
@@ -284,7 +285,7 @@ namespace Server
 			int money = Json.Int (award ["money"]), coupon = Json.Int (award ["coupon"]);
 			p.AddMoney (money);
 			p.Coupon += coupon;
-			return Ok ("days", p.SignDays, "recv", true, "money", money, "coupon", coupon);
+			return Ok ("days", p.SignDays, "recv", false, "money", money, "coupon", coupon);
 		}
 
 		private Dictionary<string, object> ActiveAward (Req r)
@@ -867,6 +868,7 @@ namespace Server
 				return Fail (10452);
 			if (acc.Password != r.Str ("password"))
 				return Fail (10455);
+			acc.Passed = true;
 			return Ok ("phone", acc.Phone, "ltype", "phone");
 		}
 

@@ -118,13 +118,11 @@ namespace UnityEngine
                 }
                 string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 if (parts.Length == 0 || parts[0].StartsWith("#")) continue;
-                if (parts.Length >= 2)
-                {
-                    string[] typeNames = new string[parts.Length - 1];
-                    Array.Copy(parts, 1, typeNames, 0, typeNames.Length);
-                    s_PrefabTypes[parts[0]] = typeNames;
-                }
                 s_PrefabData[parts[0]] = data = new List<string>();
+                if (parts.Length < 2) continue;
+                string[] typeNames = new string[parts.Length - 1];
+                Array.Copy(parts, 1, typeNames, 0, typeNames.Length);
+                s_PrefabTypes[parts[0]] = typeNames;
             }
             return s_PrefabTypes;
         }

@@ -127,7 +127,7 @@ public class RoomJobsTests
     }
 
     [Fact]
-    public void J7_AMatchPlaceShowsTheBracketAndSeatsTheTwoEntrantsForTheFinal()
+    public void J7_AMatchPlaceShowsTheBracketSeatsTheTwoForTheFinalAndCrownsTheOneWhoStays()
     {
         using (Session s = Session.ToHall())
         {
@@ -146,8 +146,13 @@ public class RoomJobsTests
                 s.Do("show " + Bracket));
             // Byes take both up to the final, which starts after the countdowns.
             Assert.True(s.RunUntil(() => b.Has(296), 30));
-            Assert.True(s.RunUntil(() => s.Do("show /GameRoot/UILayer/RoomMatchView(Clone)/rivalUserView").Contains("\"" + b.Name + "\""), 5),
-                s.Do("show /GameRoot/UILayer/RoomMatchView(Clone)"));
+            const string MatchRoom = "/GameRoot/UILayer/RoomMatchView(Clone)";
+            Assert.True(s.RunUntil(() => s.Do("show " + MatchRoom + "/rivalUserView").Contains("\"" + b.Name + "\""), 5), s.Do("show " + MatchRoom));
+            // The rival quits the match: the player is the champion and gets the award.
+            b.Send(new Out(4144).B(11).I32(1));
+            Assert.True(s.RunUntil(() => s.Do("show " + MatchRoom).Contains("centerWTipLabel [UILabel] \"恭喜您赢得冠军！\""), 10), s.Do("show " + MatchRoom));
+            Assert.True(s.RunUntil(() => s.Do("show " + MatchRoom).Contains("selfTotalMoneyLabel [UILabel] \"+20000\""), 5), s.Do("show " + MatchRoom));
+            Assert.Equal(25000, s.Host.World.Players[AppController.Instance.Player.Mid].Money);
         }
     }
 

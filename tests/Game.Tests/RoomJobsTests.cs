@@ -23,6 +23,18 @@ public class RoomJobsTests
     const string Room = "/GameRoot/UILayer/RoomOnlineView(Clone)";
     const string Slider = "/GameRoot/UILayer/PublicPanel/find_rightPanelItem/find_Slider";
 
+    // A test that ran the engine before without a session may have left its objects: the boot
+    // starts from an empty world.
+    public RoomJobsTests()
+    {
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+        {
+            Transform t = (Transform)o;
+            if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
+        }
+        Engine.Frame(0f);
+    }
+
     static void EnterPlace(Session s, int index)
     {
         s.Do("click /UILayer/HallGameView playOnlineGame");
@@ -115,6 +127,98 @@ public class RoomJobsTests
     }
 
     [Fact]
+    public void J7_AMatchPlaceShowsTheBracketSeatsTheTwoForTheFinalAndCrownsTheOneWhoStays()
+    {
+        using (Session s = Session.ToHall())
+        {
+            s.Do("click /UILayer/HallGameView onClickMatch");
+            s.Runner.RunFrames(1);
+            s.Do("click /UILayer/MatchRoomView(Clone)/item0 onSelectRoom");
+            const string Bracket = "/UILayer/MatchGameView(Clone)";
+            string self = "LbPlayer1Name [UILabel] \"" + AppController.Instance.Player.Name + "\"";
+            Assert.True(s.RunUntil(() => GameObject.Find(Bracket) != null && s.Do("show " + Bracket + "/GameItem1").Contains(self), 10), s.Do("show"));
+
+            Rival b = new Rival(s, "rival-b");
+            Out enter = new Out(4138).B(11).B(1).I32(1).I32(0).I32(1).I32(1).I32(-1).I32(0).Str(b.Key).Str("rival");
+            b.Send(b.Profile(enter));
+            Assert.Equal(1, Sub(b.Wait(4139), 1).ReadSByte());
+            Assert.True(s.RunUntil(() => s.Do("show " + Bracket + "/GameItem3").Contains("LbPlayer1Name [UILabel] \"" + b.Name + "\""), 5),
+                s.Do("show " + Bracket));
+            // Byes take both up to the final, which starts after the countdowns.
+            Assert.True(s.RunUntil(() => b.Has(296), 30));
+            const string MatchRoom = "/GameRoot/UILayer/RoomMatchView(Clone)";
+            Assert.True(s.RunUntil(() => s.Do("show " + MatchRoom + "/rivalUserView").Contains("\"" + b.Name + "\""), 5), s.Do("show " + MatchRoom));
+            // The rival quits the match: the player is the champion and gets the award.
+            b.Send(new Out(4144).B(11).I32(1));
+            Assert.True(s.RunUntil(() => s.Do("show " + MatchRoom).Contains("centerWTipLabel [UILabel] \"恭喜您赢得冠军！\""), 10), s.Do("show " + MatchRoom));
+            Assert.True(s.RunUntil(() => s.Do("show " + MatchRoom).Contains("selfTotalMoneyLabel [UILabel] \"+20000\""), 5), s.Do("show " + MatchRoom));
+            Assert.Equal(25000, s.Host.World.Players[AppController.Instance.Player.Mid].Money);
+        }
+    }
+
+    [Fact]
+    public void J8_AFriendChallengeFromTheLobbyChatSeatsBothAtAPrivateTable()
+    {
+        using (Session s = Session.ToHall())
+        {
+            Rival b = new Rival(s, "rival-b");
+            b.Send(new Out(4115).I32(b.Mid).Str(b.Name).B(1).B(1).Str("a game?"));
+            s.Runner.RunFrames(1);
+            s.Do("click /UILayer/HallChatView/ChatContainer/ChatItem(Clone)");
+            s.Runner.RunFrames(0.3f);
+            s.Do("click /UILayer/HallChatView/ChatMenu onClickChallenge");
+            s.Runner.RunFrames(1.5f);
+            s.Do("click /UILayer/challengeRoomView(Clone)/levelGroupGO/roomLevel_0 onSelectRoom");
+            Parser invite = b.Wait(4161);
+            int self = invite.ReadInt32();
+            invite.ReadString();
+            invite.ReadInt32();
+            invite.ReadString();
+            int place = invite.ReadInt32();
+            b.Send(new Out(4162).I32(self).I32(b.Mid).Str(b.Name).I32(place).B(1));
+            Parser allot = b.Wait(4164);
+            Assert.Equal(1, allot.ReadSByte());
+            b.Send(b.Profile(new Out(306).I32(b.Mid).I32(allot.ReadInt32()).I32(place).B(1).I32(1).I32(0).I32(1).I32(1).I32(0).Str(b.Key).Str(b.Name)));
+            Assert.Equal(0, b.Wait(258).ReadSByte());
+            Assert.True(s.RunUntil(() => s.Do("show " + Room + "/rivalUserView").Contains("\"" + b.Name + "\""), 10), s.Do("show"));
+            Assert.Contains("baseChipLabel [UILabel] \"1000\"", s.Do("show " + Room));
+            Assert.Equal(GameType.Challenge, GameConfig.gamePlace.PlaceType);
+        }
+    }
+
+    [Fact]
+    public void J12_TheRivalLeavesTheSettlementShowsTheWinAndTheLevelUpAndBackToTheHall()
+    {
+        using (Session s = new Session())
+        {
+            // 90 exp: the win's 20 take the player to level 2.
+            var owner = s.Host.World.Login("guest", PlayerCache.UDID, string.Empty, 0, string.Empty);
+            owner.Exp = 90;
+            Assert.True(s.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 30));
+            s.Runner.RunFrames(0.5f);
+            Rival b = Seated(s);
+            b.Send(new Out(276).I32(0));
+            Assert.True(s.RunUntil(() => GameObject.Find(Room + "/GameOverPanel") != null, 10), s.Do("show " + Room));
+            Assert.True(s.RunUntil(() => s.Do("show").Contains("LbLevel [UILabel] \"当前等级:2"), 10), s.Do("show"));
+            // Base 100 times 4 (1, and 3 for the rival's seven balls left); the level's award is paid too.
+            Assert.True(s.RunUntil(() => s.Do("show " + Room + "/GameOverPanel").Contains("selfWinLoseMoneyLabel [UILabel] \"+400\""), 5));
+            Assert.True(s.RunUntil(() => owner.Money == 5000 + 400 + 1000, 5));
+            s.Do("click " + Room + "/GameOverPanel onGameOverBackHall");
+            Assert.True(s.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 10));
+            s.Runner.RunFrames(1);
+            string hall = s.Do("show /UILayer/HallBaseView");
+            Assert.Contains("lbLevel [UILabel] \"Lv.2\"", hall);
+        }
+    }
+
+    /// <summary>p after skipping n signed bytes.</summary>
+    static Parser Sub(Parser p, int n)
+    {
+        for (int i = 0; i < n; i++) p.ReadSByte();
+        return p;
+    }
+
+    [Fact]
     public void TwoPlayersSeatedAtOneTablePlayAGameToItsEnd()
     {
         using (Session s = Session.ToHall())
@@ -164,7 +268,7 @@ public class RoomJobsTests
     class Rival
     {
         public readonly int Mid;
-        public readonly string Key;
+        public readonly string Key, Name;
         readonly NetworkStream _stream;
         readonly List<Parser> _got = new List<Parser>();
         readonly Dictionary<int, Parser> _last = new Dictionary<int, Parser>();
@@ -177,6 +281,7 @@ public class RoomJobsTests
             JsonElement success = JsonDocument.Parse(text).RootElement.GetProperty("success");
             Mid = success.GetProperty("mid").GetInt32();
             Key = success.GetProperty("mtkey").GetString();
+            Name = success.GetProperty("name").GetString();
             _stream = new TcpClient("127.0.0.1", s.Host.TcpPort).GetStream();
             new Thread(Read) { IsBackground = true }.Start();
             Send(new Out(4098).I32(Mid).B(1).I32(1).I32(1).I32(1).I32(1).I32(1).I64(5000).I32(0).I32(0).B(0));
@@ -189,11 +294,16 @@ public class RoomJobsTests
             Send(new Out(4103).B(place).I32(1).I64(5000).I32(0).I32(0).B(1).B(0).B(0).B(0));
             Parser allot = Wait(4107);
             Assert.Equal(1, allot.ReadSByte());
-            Out login = new Out(257).I32(Mid).I32(allot.ReadInt32()).B(1).I32(1).I32(0).I32(1).I32(1).I32(-1).I32(0).Str(Key).Str("rival");
-            login.Block(new Out(0).I32(Mid).Str("s").Str("rival").Str(string.Empty).Str(string.Empty).B(1).B(0));
-            login.Block(new Out(0).B(1).I32(0).I32(0).I64(5000).I32(0).I16(0).I16(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0));
-            login.Block(new Out(0).I32(10000).I32(0).I32(0).I32(0).I32(0).I16(0).B(0));
-            Send(login);
+            Send(Profile(new Out(257).I32(Mid).I32(allot.ReadInt32()).B(1).I32(1).I32(0).I32(1).I32(1).I32(-1).I32(0).Str(Key).Str("rival")));
+        }
+
+        /// <summary>The three profile blocks (INFO, VALUE, EQUIP) after o.</summary>
+        public Out Profile(Out o)
+        {
+            o.Block(new Out(0).I32(Mid).Str("s").Str(Name).Str(string.Empty).Str(string.Empty).B(1).B(0));
+            o.Block(new Out(0).B(1).I32(0).I32(0).I64(5000).I32(0).I16(0).I16(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0));
+            o.Block(new Out(0).I32(10000).I32(0).I32(0).I32(0).I32(0).I16(0).B(0));
+            return o;
         }
 
         public void Send(Out o)

@@ -67,6 +67,8 @@ public class BallView : MonoBehaviour
     /// </summary>
     public void RollInEffect(Action callback)
     {
+        // A ball rolls into its pocket in view, even one hidden while it was in hand.
+        gameObject.SetActive(true);
         StartCoroutine(rollIn(callback));
     }
 

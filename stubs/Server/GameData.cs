@@ -30,7 +30,7 @@ namespace Server
 
 	public class PlaceDef
 	{
-		public int Id, Ptype, Ante, Min, Max, MinLevel, MaxLevel, ChipsAward;
+		public int Id, Ptype, Ante, Min, Max, MinLevel, MaxLevel, ChipsAward, Energy;
 		public string Name;
 		/// <summary>Position among the places of its type (matchStat p1..p3 use it).</summary>
 		public int Index;
@@ -45,7 +45,7 @@ namespace Server
 
 	public class GameData
 	{
-		public const int PTYPE_MONEY = 2, PTYPE_MATCH = 3, PTYPE_CHALLENGE = 5;
+		public const int PTYPE_MONEY = 2, PTYPE_MATCH = 3, PTYPE_EARNCHIP = 4, PTYPE_CHALLENGE = 5;
 
 		public string PayXml, CueXml, TasksXml, CueSpriteAtlas, CueIconAtlas;
 		public int VerPay, VerCue, VerCueRes, VerTasks, VerBulletin, VerRules;
@@ -134,6 +134,7 @@ namespace Server
 				place.MinLevel = Json.Int (g ["minLevel"]);
 				place.MaxLevel = Json.Int (g ["maxLevel"]);
 				place.ChipsAward = Json.Int (g ["chipsAward"]);
+				place.Energy = Json.Int (g ["energy"]);
 				int n;
 				counts.TryGetValue (place.Ptype, out n);
 				place.Index = n;

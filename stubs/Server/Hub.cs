@@ -177,7 +177,7 @@ namespace Server
 		{
 			List<PlaceDef> places = _world.Data.Places;
 			Out o = new Out (4113);
-			List<PlaceDef> money = places.Where (x => x.Ptype == GameData.PTYPE_MONEY).ToList ();
+			List<PlaceDef> money = places.Where (x => x.Ptype == GameData.PTYPE_MONEY || x.Ptype == GameData.PTYPE_EARNCHIP).ToList ();
 			o.B (money.Count);
 			foreach (PlaceDef x in money) {
 				o.B (x.Id).I32 (Online (x)).I32 (x.Max);
@@ -355,7 +355,8 @@ namespace Server
 		public static bool InRange (Player p, PlaceDef place)
 		{
 			return p.Money >= place.Min && (place.Max == 0 || p.Money <= place.Max || place.Ptype == GameData.PTYPE_CHALLENGE)
-				&& p.Level >= place.MinLevel && (place.MaxLevel == 0 || p.Level <= place.MaxLevel);
+				&& p.Level >= place.MinLevel && (place.MaxLevel == 0 || p.Level <= place.MaxLevel)
+				&& (place.Ptype != GameData.PTYPE_EARNCHIP || p.Power >= place.Energy);
 		}
 
 		private void RoomLogin (Link link, PacketParser p, bool priv)

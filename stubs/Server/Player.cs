@@ -27,6 +27,9 @@ namespace Server
 		public int[] MatchPlayed = new int[3], MatchWon = new int[3];
 		public bool CourseDone;
 		public int Medal, TaskGroup;
+		/// <summary>Energy for the earn-chip places, and when its last point came back.</summary>
+		public int Power;
+		public DateTime PowerTime = DateTime.Now;
 		public DateTime Created = DateTime.Now;
 
 		public Dictionary<int, OwnedCue> Cues = new Dictionary<int, OwnedCue> ();
@@ -119,6 +122,21 @@ namespace Server
 				WinStreak = 0;
 				DayStreak = 0;
 			}
+		}
+
+		/// <summary>Gives back the energy restored since PowerTime (a point every seconds, up to max); the seconds to the next point, 0 when full.</summary>
+		public int RestorePower (int max, int seconds)
+		{
+			if (Power >= max) {
+				PowerTime = DateTime.Now;
+				return 0;
+			}
+			int n = (int)((DateTime.Now - PowerTime).TotalSeconds / seconds);
+			Power = Math.Min (max, Power + n);
+			PowerTime = PowerTime.AddSeconds ((double)n * seconds);
+			if (Power >= max)
+				return 0;
+			return seconds - (int)(DateTime.Now - PowerTime).TotalSeconds;
 		}
 
 		public void AddMoney (long delta)

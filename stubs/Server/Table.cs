@@ -1,7 +1,8 @@
 // Stand-in for the game's servers (not the real server): one table of two seats and a plain
 // 8-ball referee. Both clients simulate each shot; the shooter's report (268) decides: a pocketed
 // ball of one's own keeps the turn, fouls give the rival ball in hand, the 8 ends the game and
-// the chips move between the two players (278). Match tables report to their MatchHall instead
+// the chips move between the two players (278; at an earn-chip place both spend energy and the
+// winner earns the place's ante, 295). Match tables report to their MatchHall instead
 // (297 turns, 298 results).
 using System;
 using System.Collections.Generic;
@@ -297,9 +298,17 @@ namespace Server
 				begin.I32 (s.P.Mid).B (s.Wins);
 			}
 			SendBoth (i => begin);
-			SendBoth (i => new Out (266).B (i == _turn ? 1 : 0).B (HitTime));
+			SendBoth (i => Place.Ptype == GameData.PTYPE_EARNCHIP
+				? new Out (266).B (i == _turn ? 1 : 0).B (HitTime).I32 (Seats [i].P.Power).I32 (RestorePower (Seats [i].P))
+				: new Out (266).B (i == _turn ? 1 : 0).B (HitTime));
 			StartTurnClock ();
 			_world.Log ("table " + Id + ": game starts, " + Seats [_turn].P.Mid + " breaks");
+		}
+
+		/// <summary>The player's energy brought up to now; the seconds to its next point.</summary>
+		private int RestorePower (Player p)
+		{
+			return p.RestorePower (_world.Data.Int ("powerMax"), _world.Data.Int ("powerSeconds"));
 		}
 
 		private void StartTurnClock ()
@@ -497,6 +506,23 @@ namespace Server
 			SendBoth (i => o);
 		}
 
+		/// <summary>295 for an earn-chip place: each player spends the place's energy, the winner earns its ante.</summary>
+		private void PowerOver (int w, int clearingType, int winExp, int loseExp)
+		{
+			Seats [w].P.AddMoney (Place.Ante);
+			Out o = new Out (295).I32 (Seats [w].P.Mid);
+			for (int i = 0; i < 2; i++) {
+				Player p = Seats [i].P;
+				RestorePower (p);
+				int spent = Math.Min (p.Power, Place.Energy);
+				p.Power -= spent;
+				o.I32 (p.Mid).I64 (i == w ? Place.Ante : 0).I64 (p.Money).I32 (i == w ? winExp : loseExp)
+					.I32 (-spent).I32 (p.Power).I32 (RestorePower (p));
+			}
+			o.B (clearingType).I32 (Place.Ante).B (20).B (0).Str (string.Empty);
+			SendBoth (i => o);
+		}
+
 		/// <summary>Ends the game: w won; clearingType 0 normal, 1/2 the 8 lost, 3 timeouts, 4 fouls, 5 time up.</summary>
 		private void GameOver (int w, int clearingType)
 		{
@@ -524,6 +550,10 @@ namespace Server
 			_world.Log ("table " + Id + ": " + win.P.Mid + " beats " + lose.P.Mid + " (" + clearingType + ")");
 			if (Hall != null) {
 				Hall.GameOver (this, w, clearingType, winExp, loseExp, winPoint);
+				return;
+			}
+			if (Place.Ptype == GameData.PTYPE_EARNCHIP) {
+				PowerOver (w, clearingType, winExp, loseExp);
 				return;
 			}
 			int[] m = Multiples (w);

@@ -113,6 +113,7 @@ namespace Server
 				p.Icon = icon ?? string.Empty;
 				p.Money = p.HisMoney = Data.Int ("startMoney");
 				p.Coupon = Data.Int ("startCoupon");
+				p.Power = Data.Int ("powerMax");
 				p.TaskGroup = Data.Groups.Count > 0 ? Data.Groups [0] : 0;
 				OwnedCue cue = GiveCue (p, Data.Int ("defaultCue"));
 				p.DressCue = cue.Oid;

@@ -1,0 +1,170 @@
+extern alias server;
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text.Json;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+using Out = server::Server.Out;
+using Parser = server::Elvevex.Net.PacketParser;
+
+/// <summary>
+/// The earn-chip place through the Player against the server stand-in, with a rival that speaks
+/// the protocol over its own socket.
+/// </summary>
+[Collection("Engine")]
+public class EarnChipJobsTests
+{
+    const string Room = "/GameRoot/UILayer/RoomEarnChipView(Clone)";
+
+    public EarnChipJobsTests()
+    {
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+        {
+            Transform t = (Transform)o;
+            if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
+        }
+        Engine.Frame(0f);
+    }
+
+    [Fact]
+    public void J6_TheEarnChipPlaceSeatsThePlayerAndItsEndPaysChipsForEnergy()
+    {
+        using (Session s = Session.ToHall())
+        {
+            s.Do("click /UILayer/HallGameView playOnlineGame");
+            s.Runner.RunFrames(1.5f);
+            const string Item = "/UILayer/chipsRoomView(Clone)/levelGroupGO/roomLevel_4";
+            Assert.Contains("\"赚筹码场\"", s.Do("show " + Item));
+            s.Do("click " + Item + " onSelectRoom");
+            Assert.True(s.RunUntil(() => GameObject.Find(Room) != null, 10), s.Do("show"));
+            s.Runner.RunFrames(0.5f);
+            Assert.Contains("canEarnChipLabel [UILabel] \"500\"", s.Do("show " + Room));
+
+            Rival b = new Rival(s, "rival-b");
+            b.Seat(21);
+            Assert.Equal(1, Sub(b.Wait(258), 1).ReadSByte());
+            b.Send(new Out(262));
+            Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains("由您开球"), 10), s.Do("show " + Room));
+            Parser hit = b.Wait(266);
+            Assert.Equal(10, Sub(hit, 2).ReadInt32());
+
+            // The rival leaves the game: the Player wins the place's 500 chips, both spend 2 energy.
+            b.Send(new Out(276).I32(0));
+            string over = Room + "/EarnChipGameOverPanel";
+            Assert.True(s.RunUntil(() => s.Do("show " + over).Contains("恭喜您赚取500筹码"), 10), s.Do("show " + Room));
+            var self = s.Host.World.Players[AppController.Instance.Player.Mid];
+            Assert.Equal(5500, self.Money);
+            Assert.Equal(8, self.Power);
+            Assert.Equal(8, s.Host.World.Players[b.Mid].Power);
+        }
+    }
+
+    /// <summary>p after skipping n signed bytes.</summary>
+    static Parser Sub(Parser p, int n)
+    {
+        for (int i = 0; i < n; i++) p.ReadSByte();
+        return p;
+    }
+
+    /// <summary>A second client: HTTP guest login, then the hall and room protocol on its own socket.</summary>
+    class Rival
+    {
+        public readonly int Mid;
+        public readonly string Key, Name;
+        readonly NetworkStream _stream;
+        readonly List<Parser> _got = new List<Parser>();
+
+        public Rival(Session s, string puid)
+        {
+            string api = "{\"chn\":1,\"version\":1,\"mid\":0,\"mtkey\":\"\",\"param\":{\"puid\":\"" + puid + "\",\"ltype\":\"guest\"}}";
+            FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "api", api } });
+            string text = new HttpClient().PostAsync(s.Host.BaseUrl + "?m=member&p=login", form).Result.Content.ReadAsStringAsync().Result;
+            JsonElement success = JsonDocument.Parse(text).RootElement.GetProperty("success");
+            Mid = success.GetProperty("mid").GetInt32();
+            Key = success.GetProperty("mtkey").GetString();
+            Name = success.GetProperty("name").GetString();
+            _stream = new TcpClient("127.0.0.1", s.Host.TcpPort).GetStream();
+            new Thread(Read) { IsBackground = true }.Start();
+            Send(new Out(4098).I32(Mid).B(1).I32(1).I32(1).I32(1).I32(1).I32(1).I64(5000).I32(0).I32(0).B(0));
+            Assert.Equal(1, Wait(4109).ReadSByte());
+        }
+
+        /// <summary>Asks for a table at the place (4103) and logs in to it (257).</summary>
+        public void Seat(int place)
+        {
+            Send(new Out(4103).B(place).I32(1).I64(5000).I32(0).I32(0).B(1).B(0).B(0).B(0));
+            Parser allot = Wait(4107);
+            Assert.Equal(1, allot.ReadSByte());
+            Out o = new Out(257).I32(Mid).I32(allot.ReadInt32()).B(1).I32(1).I32(0).I32(1).I32(1).I32(-1).I32(0).Str(Key).Str("rival");
+            o.Block(new Out(0).I32(Mid).Str("s").Str(Name).Str(string.Empty).Str(string.Empty).B(1).B(0));
+            o.Block(new Out(0).B(1).I32(0).I32(0).I64(5000).I32(0).I16(0).I16(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0).I32(0));
+            o.Block(new Out(0).I32(10000).I32(0).I32(0).I32(0).I32(0).I16(0).B(0));
+            Send(o);
+        }
+
+        public void Send(Out o)
+        {
+            byte[] bytes = o.Build();
+            _stream.Write(bytes, 0, bytes.Length);
+        }
+
+        public Parser Wait(int cmd)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (DateTime.Now < end)
+            {
+                lock (_got)
+                {
+                    int i = _got.FindIndex(p => p.Cmd == cmd);
+                    if (i >= 0)
+                    {
+                        Parser p = _got[i];
+                        _got.RemoveAt(i);
+                        return p;
+                    }
+                }
+                Thread.Sleep(10);
+            }
+            throw new TimeoutException("no " + cmd);
+        }
+
+        void Read()
+        {
+            try
+            {
+                byte[] head = new byte[2];
+                while (true)
+                {
+                    Fill(head, 0, 2);
+                    byte[] frame = new byte[((head[0] << 8) | head[1]) + 2];
+                    frame[0] = head[0];
+                    frame[1] = head[1];
+                    Fill(frame, 2, frame.Length - 2);
+                    Parser p = new Parser();
+                    p.Parse(frame);
+                    lock (_got) _got.Add(p);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        void Fill(byte[] buffer, int offset, int count)
+        {
+            while (count > 0)
+            {
+                int n = _stream.Read(buffer, offset, count);
+                if (n <= 0) throw new IOException();
+                offset += n;
+                count -= n;
+            }
+        }
+    }
+}

@@ -2,7 +2,7 @@
 // 8-ball referee. Both clients simulate each shot; the shooter's report (268) decides: a pocketed
 // ball of one's own keeps the turn, fouls give the rival ball in hand, the 8 ends the game and
 // the chips move between the two players (278; at an earn-chip place both spend energy and the
-// winner earns the place's ante, 295). Match tables report to their MatchHall instead
+// winner earns the place's award, 295). Match tables report to their MatchHall instead
 // (297 turns, 298 results).
 using System;
 using System.Collections.Generic;
@@ -506,20 +506,20 @@ namespace Server
 			SendBoth (i => o);
 		}
 
-		/// <summary>295 for an earn-chip place: each player spends the place's energy, the winner earns its ante.</summary>
+		/// <summary>295 for an earn-chip place: each player spends the place's energy, the winner earns its award.</summary>
 		private void PowerOver (int w, int clearingType, int winExp, int loseExp)
 		{
-			Seats [w].P.AddMoney (Place.Ante);
+			Seats [w].P.AddMoney (Place.ChipsAward);
 			Out o = new Out (295).I32 (Seats [w].P.Mid);
 			for (int i = 0; i < 2; i++) {
 				Player p = Seats [i].P;
 				RestorePower (p);
 				int spent = Math.Min (p.Power, Place.Energy);
 				p.Power -= spent;
-				o.I32 (p.Mid).I64 (i == w ? Place.Ante : 0).I64 (p.Money).I32 (i == w ? winExp : loseExp)
+				o.I32 (p.Mid).I64 (i == w ? Place.ChipsAward : 0).I64 (p.Money).I32 (i == w ? winExp : loseExp)
 					.I32 (-spent).I32 (p.Power).I32 (RestorePower (p));
 			}
-			o.B (clearingType).I32 (Place.Ante).B (20).B (0).Str (string.Empty);
+			o.B (clearingType).I32 (Place.ChipsAward).B (20).B (0).Str (string.Empty);
 			SendBoth (i => o);
 		}
 

@@ -40,7 +40,9 @@ public class EarnChipJobsTests
             s.Do("click /UILayer/HallGameView playOnlineGame");
             s.Runner.RunFrames(1.5f);
             const string Item = "/UILayer/chipsRoomView(Clone)/levelGroupGO/roomLevel_4";
-            Assert.Contains("\"赚筹码场\"", s.Do("show " + Item));
+            string item = s.Do("show " + Item);
+            Assert.Contains("nameTxt [UILabel] \"赚筹码场\"", item);
+            Assert.Contains("baseChip [UILabel] \"500\"", item);
             s.Do("click " + Item + " onSelectRoom");
             Assert.True(s.RunUntil(() => GameObject.Find(Room) != null, 10), s.Do("show"));
             s.Runner.RunFrames(0.5f);
@@ -58,6 +60,7 @@ public class EarnChipJobsTests
             b.Send(new Out(276).I32(0));
             string over = Room + "/EarnChipGameOverPanel";
             Assert.True(s.RunUntil(() => s.Do("show " + over).Contains("恭喜您赚取500筹码"), 10), s.Do("show " + Room));
+            Assert.True(s.RunUntil(() => s.Do("show " + over).Contains("selfWinLoseMoneyLabel [UILabel] \"+500\""), 5), s.Do("show " + over));
             var self = s.Host.World.Players[AppController.Instance.Player.Mid];
             Assert.Equal(5500, self.Money);
             Assert.Equal(8, self.Power);

@@ -122,7 +122,8 @@ namespace Server
 				return;
 			if (link.Hall != null)
 				link.Hall.Quit (p, false);
-			Leave (link);
+			if (link.Table == null || !link.Table.Drop (link))
+				Leave (link);
 			if (p.Link == link)
 				p.Link = null;
 			link.Player = null;
@@ -156,7 +157,9 @@ namespace Server
 			player.Level = Math.Max (1, level);
 			List<PlaceDef> places = _world.Data.Places;
 			Out o = new Out (4109).B (1);
-			o.I32 (link.Table != null ? link.Table.Id : 0).B (link.Table != null ? link.Table.Place.Id : 0);
+			// A seat kept for the player since its link dropped is reported, to be logged into again.
+			Table held = link.Table ?? Tables.Values.FirstOrDefault (t => t.Dropped (mid));
+			o.I32 (held != null ? held.Id : 0).B (held != null ? held.Place.Id : 0);
 			o.I32 (link.Hall != null ? link.Hall.Id : 0).B (0).B (places.Count);
 			foreach (PlaceDef place in places) {
 				o.B (place.Id).I32 (Online (place)).I32 (place.Ante);

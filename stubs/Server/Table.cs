@@ -27,6 +27,9 @@ namespace Server
 	{
 		public const int FOUL_TIMEOUT = 1, FOUL_NO_HIT = 2, FOUL_FIRST_HIT = 4, FOUL_NO_CUSHION = 5, FOUL_CUE_BALL = 6, FOUL_EIGHT = 7;
 
+		/// <summary>Seconds a dropped player's seat is kept.</summary>
+		public static double Grace = 30;
+
 		public readonly int Id;
 		public readonly PlaceDef Place;
 		public bool Private;
@@ -37,7 +40,7 @@ namespace Server
 
 		private readonly World _world;
 		private readonly HashSet<int> _reserved = new HashSet<int> ();
-		private int _turn, _breaker, _totalCue, _turnGen;
+		private int _turn, _breaker, _totalCue, _turnGen, _foul;
 		private bool _awaitResult, _decided;
 		private DateTime _turnStart;
 		private readonly HashSet<int> _down = new HashSet<int> ();
@@ -111,6 +114,10 @@ namespace Server
 		public void Sit (Link link, Profile prof)
 		{
 			int at = Array.FindIndex (Seats, s => s != null && s.P == prof.P);
+			if (at >= 0 && Seats [at].L == null && Playing) {
+				Back (link, at);
+				return;
+			}
 			if (at < 0)
 				at = Array.FindIndex (Seats, s => s == null);
 			Seat seat = new Seat ();
@@ -135,6 +142,25 @@ namespace Server
 			_world.Log ("table " + Id + ": " + prof.P.Mid + " sits at seat " + at);
 		}
 
+		/// <summary>A dropped player logs in again: 258 in the reconnect form with the game as it
+		/// stands, 279 to the rival.</summary>
+		private void Back (Link link, int at)
+		{
+			Seat me = Seats [at], rival = Rival (at);
+			me.L = link;
+			link.Table = this;
+			link.Seat = at;
+			int gone = (int)Math.Min (127, (DateTime.Now - _turnStart).TotalSeconds);
+			Out o = new Out (258).B (1).B (1).I32 (Id).I32 (Place.Ante).B (Place.Id).B (Math.Min (_totalCue, 127)).B (me.Group)
+				.B (me.Combo).B (me.MaxCombo).B (me.Wins).B (_turn == at ? 1 : 0).B (gone).B (at + 1).B (HitTime)
+				.B (_turn == at && _foul != 0 && _foul != FOUL_EIGHT ? 1 : 0).B (rival != null ? 1 : 0);
+			if (rival != null)
+				rival.Prof.WriteAll (o.B (rival.Combo).B (rival.MaxCombo).B (rival.Wins));
+			link.Send (o);
+			Send (rival, new Out (279));
+			_world.Log ("table " + Id + ": " + me.P.Mid + " is back at seat " + at);
+		}
+
 		/// <summary>Seats two players of a match directly (no room login).</summary>
 		public void SitMatch (Link link, Profile prof, int at)
 		{
@@ -149,12 +175,43 @@ namespace Server
 			link.Seat = at;
 		}
 
-		/// <summary>A player leaves (276, link lost, change of table); a game in play is lost.</summary>
+		/// <summary>A player leaves (276, change of table, link lost for good); a game in play is lost.</summary>
 		public void Leave (Link link)
 		{
 			int at = link.Seat;
 			if (link.Table != this || Seats [at] == null || Seats [at].L != link)
 				return;
+			link.Table = null;
+			Vacate (at);
+		}
+
+		/// <summary>The link of a player in a money game is lost: the seat is kept for Grace seconds
+		/// (the rival gets 261), then the game is lost as on leaving.</summary>
+		public bool Drop (Link link)
+		{
+			int at = link.Seat;
+			if (link.Table != this || Seats [at] == null || Seats [at].L != link || !Playing || Hall != null)
+				return false;
+			Seat me = Seats [at];
+			me.L = null;
+			link.Table = null;
+			Send (Rival (at), new Out (261));
+			_world.After (Grace, () => {
+				if (Seats [at] == me && me.L == null)
+					Vacate (at);
+			});
+			_world.Log ("table " + Id + ": " + me.P.Mid + " dropped");
+			return true;
+		}
+
+		/// <summary>Whether the player's seat waits for it to come back.</summary>
+		public bool Dropped (int mid)
+		{
+			return Seats.Any (s => s != null && s.P.Mid == mid && s.L == null);
+		}
+
+		private void Vacate (int at)
+		{
 			Seat me = Seats [at];
 			// The one leaving is not sent the result.
 			me.L = null;
@@ -162,7 +219,6 @@ namespace Server
 			if (Playing || (Hall != null && !_decided && Rival (at) != null))
 				GameOver (1 - at, 0);
 			Seats [at] = null;
-			link.Table = null;
 			Seat rival = Rival (at);
 			if (rival != null) {
 				rival.Wins = 0;
@@ -287,6 +343,7 @@ namespace Server
 			_balls = null;
 			_awaitResult = false;
 			_turn = _breaker;
+			_foul = 0;
 			double gameTime = Hall != null ? Hall.GameTime : 0;
 			foreach (Seat s in Seats) {
 				s.Ready = s.Again = false;
@@ -471,6 +528,7 @@ namespace Server
 		private void NextTurn (int next, int foul)
 		{
 			_turn = next;
+			_foul = foul;
 			int combo = Seats [next].Combo;
 			int total = Math.Min (_totalCue, 127);
 			SendBoth (i => Hall != null

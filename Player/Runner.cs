@@ -158,7 +158,10 @@ namespace Player
                         return "";
                     case "type":
                         Need(args, 2);
-                        Get<UIInput>(Find(args[1])).text = args.Count > 2 ? string.Join(" ", args.GetRange(2, args.Count - 2)) : "";
+                        UIInput input = Get<UIInput>(Find(args[1]));
+                        input.text = args.Count > 2 ? string.Join(" ", args.GetRange(2, args.Count - 2)) : "";
+                        // The touched input holds the keyboard, so `key Return` submits it.
+                        input.selected = true;
                         return "";
                     case "slider":
                         Need(args, 3);
@@ -166,6 +169,12 @@ namespace Player
                         return "";
                     case "key":
                         Need(args, 2);
+                        if (string.Equals(args[1], "Return", StringComparison.OrdinalIgnoreCase))
+                        {
+                            // The keyboard's Enter goes to the input that holds it.
+                            if (UICamera.selectedObject != null) UICamera.selectedObject.SendMessage("OnInput", "\n", SendMessageOptions.DontRequireReceiver);
+                            return "";
+                        }
                         KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), args[1], true);
                         Input.SetKey(key, true);
                         Frame();

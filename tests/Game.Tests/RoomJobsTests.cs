@@ -81,6 +81,9 @@ public class RoomJobsTests
             s.Runner.RunFrames(0.5f);
             s.Do("click " + Room + "/ExchangePanel/contentChatTrans/ChatItem_02 onClickItem");
             Assert.Equal("2_祝你好运！", b.Wait(272).ReadString());
+            s.Do("type " + Room + "/ExchangePanel/uiInput good game");
+            s.Do("key Return");
+            Assert.Equal("2_good game", b.Wait(272).ReadString());
             b.Send(new Out(272).Str("2_hello there"));
             Assert.True(s.RunUntil(() => s.Do("show " + Room + "/rivalUserView").Contains("talkLabel [UILabel] \"hello there\""), 5),
                 s.Do("show " + Room + "/rivalUserView"));

@@ -22,16 +22,6 @@ public class EarnChipJobsTests
 {
     const string Room = "/GameRoot/UILayer/RoomEarnChipView(Clone)";
 
-    public EarnChipJobsTests()
-    {
-        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
-        {
-            Transform t = (Transform)o;
-            if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
-        }
-        Engine.Frame(0f);
-    }
-
     [Fact]
     public void J6_TheEarnChipPlaceSeatsThePlayerAndItsEndPaysChipsForEnergy()
     {

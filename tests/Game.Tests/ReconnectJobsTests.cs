@@ -21,16 +21,6 @@ public class ReconnectJobsTests
 {
     const string Room = "/GameRoot/UILayer/RoomOnlineView(Clone)";
 
-    public ReconnectJobsTests()
-    {
-        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
-        {
-            Transform t = (Transform)o;
-            if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
-        }
-        Engine.Frame(0f);
-    }
-
     [Fact]
     public void J4_ALinkLostInAGameIsMendedAndThePlayerIsBackAtItsSeat()
     {

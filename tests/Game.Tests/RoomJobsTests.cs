@@ -23,18 +23,6 @@ public class RoomJobsTests
     const string Room = "/GameRoot/UILayer/RoomOnlineView(Clone)";
     const string Slider = "/GameRoot/UILayer/PublicPanel/find_rightPanelItem/find_Slider";
 
-    // A test that ran the engine before without a session may have left its objects: the boot
-    // starts from an empty world.
-    public RoomJobsTests()
-    {
-        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
-        {
-            Transform t = (Transform)o;
-            if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
-        }
-        Engine.Frame(0f);
-    }
-
     static void EnterPlace(Session s, int index)
     {
         s.Do("click /UILayer/HallGameView playOnlineGame");

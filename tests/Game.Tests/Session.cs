@@ -28,6 +28,8 @@ public sealed class Session : IDisposable
     // prepare, if given, changes the server's world (e.g. its data) before the Player starts.
     public Session(bool offline = false, Action<World> prepare = null)
     {
+        // A test that ran the engine without a session may have left its objects.
+        Clear();
         Host = ServerHost.Start(new ServerOptions { HttpPort = 0, TcpPort = 0, Log = null });
         if (prepare != null) prepare(Host.World);
         Settings settings = new Settings();
@@ -68,15 +70,20 @@ public sealed class Session : IDisposable
     public void Dispose()
     {
         Host.Stop();
+        Clear();
+        // The game's plain singletons live as long as the process: the next session starts them anew,
+        // as a new run of the program does.
+        typeof(UIManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(data.RoomManager).GetField("Instance", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).SetValue(null, null);
+    }
+
+    static void Clear()
+    {
         foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
         {
             Transform t = (Transform)o;
             if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
         }
         Engine.Frame(0f);
-        // The game's plain singletons live as long as the process: the next session starts them anew,
-        // as a new run of the program does.
-        typeof(UIManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(data.RoomManager).GetField("Instance", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).SetValue(null, null);
     }
 }

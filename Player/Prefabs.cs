@@ -98,6 +98,26 @@ namespace Player
         }
     }
 
+    // room/RoomTipsView: the banner's animation, played each time the banner shows; its clip
+    // calls animationEnd by its event at the end.
+    public class RoomTipsViewParts : MonoBehaviour
+    {
+        void OnEnable()
+        {
+            Invoke("clipEnd", 2f);
+        }
+
+        void OnDisable()
+        {
+            CancelInvoke("clipEnd");
+        }
+
+        void clipEnd()
+        {
+            gameObject.SendMessage("animationEnd");
+        }
+    }
+
     // room/RoomSingleView (practice): undo and again.
     public class RoomSingleViewParts : MonoBehaviour
     {
@@ -132,8 +152,8 @@ namespace Player
         }
     }
 
-    // room/RoomStandAloneOverView: the result, three star places of two stars each with their
-    // glows, and the buttons for a lost and a won level.
+    // room/RoomStandAloneOverView: the result, three star places (an empty star under two half
+    // stars) with their glows, and the buttons for a lost and a won level.
     public class RoomStandAloneOverViewParts : MonoBehaviour
     {
         void Awake()
@@ -142,6 +162,7 @@ namespace Player
             for (int i = 0; i < view.starGOs.Length; i++)
             {
                 view.starGOs[i] = RoomPublicPanelPrefab.Child("star" + (i + 1), view.centerSpr.transform);
+                RoomPublicPanelPrefab.Child("emptyStar", view.starGOs[i].transform, typeof(UISprite));
                 view.stars[2 * i] = RoomPublicPanelPrefab.Child("half" + (2 * i + 1), view.starGOs[i].transform, typeof(UISprite)).GetComponent<UISprite>();
                 view.stars[2 * i + 1] = RoomPublicPanelPrefab.Child("half" + (2 * i + 2), view.starGOs[i].transform, typeof(UISprite)).GetComponent<UISprite>();
                 view.starlight[i] = RoomPublicPanelPrefab.Child("starlight" + (i + 1), view.centerSpr.transform);

@@ -243,15 +243,16 @@ public class AppController : MonoBehaviour
                 break;
             case CmdServer.Cmd_Back_Hall_Kick_User:
                 EventData<CmdServer, int> kickUserReasonEvent = ((EventData<CmdServer, int>)e);
-                // Kick reason 260 is the repeated-login case. The heartbeat is disabled so this
-                // client stops pinging while the other session is active. The error is shown for
-                // every reason.
+                // Kick reason 260 is the repeated-login case. The heartbeat is disabled and its loop
+                // cancelled so this client stops pinging while the other session is active. The
+                // error is shown for every reason.
                 if (kickUserReasonEvent.Data == 260)
                 {//重复登陆
                     NetHeart netHeart = gameObject.GetComponent<NetHeart>();
                     if (netHeart != null)
                     {
                         netHeart.enabled = false;
+                        netHeart.CancelInvoke();
                     }
                 }
                 ErrorManager.showErrorCode(kickUserReasonEvent.Data, null, null, ErrorManager.ERROR_PLACE.SERVER);

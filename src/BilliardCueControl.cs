@@ -579,6 +579,7 @@ public class BilliardCueControl : MonoBehaviour {
 		tweenPosition.method = TweenRotation.method = UITweener.Method.EaseIn;
 		// animEnd calls show, which sets isShow, the aim line and ball marks once the slide
 		// finishes.
+		tweenPosition.eventReceiver = gameObject;
 		tweenPosition.callWhenFinished = "animEnd";
 	}
 

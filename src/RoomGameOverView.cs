@@ -334,6 +334,7 @@ public class RoomGameOverView : MonoBehaviour {
 		// The listener is a one-shot and is removed on the first reply.
 		LoaderManager.RemoveListener("?m=member&p=gateway&cmd=levelup", onLevelUpHandler);
 		if (((EventData<string, int>)e).Data > 0) {
+			AppController.Instance.Player.Money += ((EventData<string, int>)e).Data;
 		}
 	}
 

@@ -315,6 +315,7 @@ public class RoomMatchOverView : MonoBehaviour {
 	void onLevelUpHandler(IEventData<string> e){
 		LoaderManager.RemoveListener("?m=member&p=gateway&cmd=levelup",onLevelUpHandler);
 		if(((EventData<string, int>)e).Data>0){
+			AppController.Instance.Player.Money += ((EventData<string, int>)e).Data;
 		}
 	}
 	

@@ -651,14 +651,17 @@ namespace Server
 			return list;
 		}
 
-		/// <summary>The client's "single": Base64 of [{"lid":..,"record":"s_s_s"},..].</summary>
+		/// <summary>The client's "single": Base64 of [{"lid":..,"record":"s_s_s"},..], or of {"singleData":[..]} (offline play).</summary>
 		private static Dictionary<int, string> ReadSingles (string single)
 		{
 			Dictionary<int, string> groups = new Dictionary<int, string> ();
 			try {
 				string json = Encoding.UTF8.GetString (Convert.FromBase64String (single));
 				using (JsonDocument doc = JsonDocument.Parse (json)) {
-					foreach (JsonElement g in doc.RootElement.EnumerateArray ()) {
+					JsonElement list = doc.RootElement;
+					if (list.ValueKind == JsonValueKind.Object)
+						list = list.GetProperty ("singleData");
+					foreach (JsonElement g in list.EnumerateArray ()) {
 						groups [Json.Int (Json.Plain (g.GetProperty ("lid")))] = g.GetProperty ("record").ToString ();
 					}
 				}
@@ -733,10 +736,11 @@ namespace Server
 			return Ok ();
 		}
 
-		/// <summary>Play saved while offline: groups opened offline are opened (and paid) here.</summary>
+		/// <summary>Play saved while offline: groups opened offline are opened (and paid) here. Mid 0
+		/// (a phone never online) is the play of the player who logs in now.</summary>
 		private Dictionary<string, object> OfflineSingle (Req r)
 		{
-			if (r.Int ("mid") != r.P.Mid)
+			if (r.Int ("mid") != 0 && r.Int ("mid") != r.P.Mid)
 				return Fail (2);
 			FirstGroup (r.P);
 			foreach (KeyValuePair<int, string> g in ReadSingles (r.Str ("single")).OrderBy (g => g.Key)) {

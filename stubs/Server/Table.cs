@@ -1,6 +1,7 @@
 // Stand-in for the game's servers (not the real server): one table of two seats and a plain
-// 8-ball referee. Both clients simulate each shot; the shooter's report (268) decides: a pocketed
-// ball of one's own keeps the turn, fouls give the rival ball in hand, the 8 ends the game and
+// 8-ball referee. Both clients simulate each shot and report it (268); once both have (or
+// ReportWait seconds after the shooter), the shooter's report decides, and the shot wears its cue:
+// a pocketed ball of one's own keeps the turn, fouls give the rival ball in hand, the 8 ends the game and
 // the chips move between the two players (278; at an earn-chip place both spend energy and the
 // winner earns the place's award, 295). Match tables report to their MatchHall instead
 // (297 turns, 298 results). A player whose link drops in a money game keeps the seat for Grace
@@ -31,6 +32,9 @@ namespace Server
 		/// <summary>Seconds a dropped player's seat is kept.</summary>
 		public static double Grace = 30;
 
+		/// <summary>Seconds the shooter's report waits for the rival's, for a rival that reports nothing.</summary>
+		public static double ReportWait = 3;
+
 		public readonly int Id;
 		public readonly PlaceDef Place;
 		public bool Private;
@@ -42,7 +46,9 @@ namespace Server
 		private readonly World _world;
 		private readonly HashSet<int> _reserved = new HashSet<int> ();
 		private int _turn, _breaker, _totalCue, _turnGen, _foul;
-		private bool _awaitResult, _decided;
+		private bool _awaitResult, _decided, _rivalDone;
+		/// <summary>The shooter's 268, held until the rival has played the shot out too.</summary>
+		private PacketParser _report;
 		private DateTime _turnStart;
 		private readonly HashSet<int> _down = new HashSet<int> ();
 		/// <summary>Last 16 ball records (state i16, x f64, y f64) reported, for 282.</summary>
@@ -260,8 +266,22 @@ namespace Server
 				Shot (at, p);
 				break;
 			case 268:
-				if (Playing && _awaitResult && at == _turn)
-					Result (at, p);
+				// Both clients report the shot when their balls stop; the turn goes out once both
+				// have (the shooter's report decides), so no client gets it while still playing it.
+				if (!Playing || !_awaitResult)
+					break;
+				if (at != _turn)
+					_rivalDone = true;
+				else if (_report == null) {
+					_report = p;
+					int gen = _turnGen;
+					_world.After (ReportWait, () => {
+						if (gen == _turnGen && _report != null)
+							Decide ();
+					});
+				}
+				if (_report != null && (_rivalDone || rival == null || rival.L == null))
+					Decide ();
 				break;
 			case 272:
 				Send (rival, new Out (272).Str (p.ReadString ()));
@@ -404,6 +424,8 @@ namespace Server
 			_turnGen++;
 			UseTime (at);
 			_awaitResult = true;
+			_report = null;
+			_rivalDone = false;
 			_balls = balls;
 			Send (Seats [at], new Out (265).B (1));
 			Out replay = new Out (264);
@@ -432,6 +454,13 @@ namespace Server
 					n++;
 			}
 			return n;
+		}
+
+		private void Decide ()
+		{
+			PacketParser p = _report;
+			_report = null;
+			Result (_turn, p);
 		}
 
 		/// <summary>268 from the shooter: the referee's call on the shot.</summary>
@@ -503,6 +532,9 @@ namespace Server
 				GameOver (1 - s, 4);
 				return;
 			}
+			// The shot wears the shooter's cue; the turn packet tells it the durability left.
+			OwnedCue cue = CueOf (me);
+			cue.Durable = Math.Max (0, cue.Durable - _world.Data.Cues [cue.Pnid].Abrasion);
 			NextTurn (keep ? s : 1 - s, foul);
 		}
 
@@ -594,8 +626,6 @@ namespace Server
 			_breaker = l;
 			win.Wins++;
 			foreach (Seat s in Seats) {
-				OwnedCue cue = CueOf (s);
-				cue.Durable = Math.Max (0, cue.Durable - _world.Data.Cues [cue.Pnid].Abrasion);
 				s.P.Count (1, Place.Id);
 			}
 			win.P.Count (2, Place.Id);

@@ -204,6 +204,26 @@ public class HallJobsTests
 		}
 	}
 
+	// J4: the same player logs in on another client: this one is kicked (260), says why and logs
+	// in no more, so the other keeps its session.
+	[Fact]
+	public void ALoginElsewhereKicksThisClientForGood()
+	{
+		using (Session s = Session.ToHall())
+		{
+			Rival other = new Rival(s, PlayerCache.UDID);
+			Assert.Equal(AppController.Instance.Player.Mid, other.Mid);
+			Assert.True(s.RunUntil(() => UnityEngine.GameObject.Find("/UILayer/KickUserDlg(Clone)") != null, 5), s.Do("show"));
+			// Well past three unanswered heartbeats (6 s each) and the reconnects after them.
+			s.Runner.Realtime = false;
+			s.Runner.RunFrames(40);
+			s.Runner.Realtime = true;
+			s.Runner.RunFrames(1);
+			Assert.False(other.Has(260));
+			Assert.Equal(1, UnityEngine.Application.loadedLevel);
+		}
+	}
+
 	// J20: a place the player's chips don't reach opens the not-enough-chips offer with the
 	// fitting pack; switching steps to the next pack, and buying opens its payment.
 	[Fact]

@@ -1,3 +1,6 @@
+extern alias server;
+
+using System;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -53,19 +56,34 @@ public class LevelTests
             Assert.Contains("lifeLabel [UILabel] \"x0\"", lost);
             Assert.Contains("titleLabel [UILabel] \"挑战失败\"", lost);
 
-            // Again; then the cue ball sent at 28.1 degrees cuts ball 1 into the top right pocket.
+            // Again: a miss, then the cue ball sent at the point from which 28.1 degrees from the
+            // start cuts ball 1 into the top right pocket (the ghost ball, two radii short of it).
             runner.Execute("click " + View + "/RoomStandAloneOverView(Clone)/failItem/failButton");
             runner.RunFrames(0.2f);
-            shot(runner, table, 28.1f, 0.4f);
+            shot(runner, table, 0, 0.2f);
+            Vector3 cue = GameObject.Find("/GameRoot/Balls/ball0").transform.localPosition;
+            double ux = Math.Cos(28.1 * Math.PI / 180), uy = Math.Sin(28.1 * Math.PI / 180), bx = 230 - 60, by = 95;
+            double t = ux * bx + uy * by - Math.Sqrt(Math.Pow(ux * bx + uy * by, 2) - (bx * bx + by * by - 400));
+            shot(runner, table, (float)(Math.Atan2(t * uy - cue.y, 60 + t * ux - cue.x) * 180 / Math.PI), 0.4f);
             string balls = runner.Execute("show /GameRoot/Balls");
             Assert.Contains("ball1 [BallView] (0, -215)", balls);
-            Assert.DoesNotContain("ball0 [BallView] (60, 0)", balls);
             string won = runner.Execute("show " + View);
             Assert.Contains("titleLabel [UILabel] \"挑战成功\"", won);
+            // The miss cost a star: two of the three are drawn. A level limited by shots shows no clock.
             for (int half = 1; half <= 6; half++)
             {
-                Assert.Contains("half" + half + " [UISprite]", won);
+                Assert.Equal(half <= 4, won.Contains("half" + half + " [UISprite]"));
             }
+            Assert.DoesNotContain("countDownLabel", won);
+
+            // The network is back: the next online login hands the offline play to the server.
+            runner.Execute("click " + View + "/RoomStandAloneOverView(Clone)/backButton");
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Assert.True(session.RunUntil(() => GameObject.Find("/UILayer/SystemOffLineTips(Clone)/otherBtn") != null, 15), runner.Execute("show"));
+            runner.Execute("click /UILayer/SystemOffLineTips(Clone)/otherBtn");
+            Assert.True(session.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 20), runner.Execute("show"));
+            server::Server.Player me = session.Host.World.Find(AppController.Instance.Player.Mid);
+            Assert.True(session.RunUntil(() => { lock (session.Host.World.Sync) return me.Singles[1].StartsWith("4_"); }, 5));
         }
     }
 }

@@ -44,6 +44,10 @@ public class ModesJobsTests
         {
             s.Do("click /UILayer/HallGameView/Single");
             Assert.True(s.RunUntil(() => GameObject.Find("/UILayer/StandAloneView(Clone)") != null, 5));
+            // A group still locked says why.
+            s.Do("click /UILayer/StandAloneView(Clone)/content/group2");
+            s.Runner.RunFrames(0.5f);
+            Assert.Contains("titleLabel [UILabel] \"解锁关卡\"", s.Do("show"));
             s.Do("click /UILayer/StandAloneView(Clone)/content/group1");
             s.Runner.RunFrames(0.5f);
             s.Do("click /UILayer/StandAloneGroupItemView(Clone)/level1");

@@ -22,6 +22,7 @@ public class RoomJobsTests
 {
     const string Room = "/GameRoot/UILayer/RoomOnlineView(Clone)";
     const string Slider = "/GameRoot/UILayer/PublicPanel/find_rightPanelItem/find_Slider";
+    const string Wheel = "/GameRoot/UILayer/PublicPanel/find_leftPanelItem/smallAdjust";
 
     static void EnterPlace(Session s, int index)
     {
@@ -144,6 +145,7 @@ public class RoomJobsTests
             Assert.True(s.RunUntil(() => s.Do("show " + MatchRoom).Contains("centerWTipLabel [UILabel] \"恭喜您赢得冠军！\""), 10), s.Do("show " + MatchRoom));
             Assert.True(s.RunUntil(() => s.Do("show " + MatchRoom).Contains("selfTotalMoneyLabel [UILabel] \"+20000\""), 5), s.Do("show " + MatchRoom));
             Assert.Equal(25000, s.Host.World.Players[AppController.Instance.Player.Mid].Money);
+            Assert.Equal("", s.ClientErrors());
         }
     }
 
@@ -199,6 +201,8 @@ public class RoomJobsTests
             s.Runner.RunFrames(1);
             string hall = s.Do("show /UILayer/HallBaseView");
             Assert.Contains("lbLevel [UILabel] \"Lv.2\"", hall);
+            Assert.Contains("lbMoney [UILabel] \"6400\"", hall);
+            Assert.Equal("", s.ClientErrors());
         }
     }
 
@@ -212,39 +216,67 @@ public class RoomJobsTests
     [Fact]
     public void TwoPlayersSeatedAtOneTablePlayAGameToItsEnd()
     {
-        using (Session s = Session.ToHall())
+        using (Session s = new Session())
         {
+            // The player plays with a maple cue, which each of its shots wears.
+            var owner = s.Host.World.Login("guest", PlayerCache.UDID, string.Empty, 0, string.Empty);
+            var maple = s.Host.World.GiveCue(owner, 10001);
+            owner.DressCue = maple.Oid;
+            Assert.True(s.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 30));
+            s.Runner.RunFrames(0.5f);
             Rival b = Seated(s);
-            int self = AppController.Instance.Player.Mid;
+            int self = owner.Mid;
 
-            // The Player breaks; then each turn of the rival pots the 8 early, which loses.
+            // The Player breaks; the rival's first shot hits a ball and passes the turn back, its
+            // second pots the 8 early, which loses.
             Parser over = null;
+            int rivalShots = 0;
+            bool back = false;
             for (int turn = 0; turn < 8 && over == null; turn++)
             {
                 if (turn == 0 || b.Last(267).ReadSByte() == 0)
                 {
+                    // The turn's banner follows the turn; the rival's shot, played out on this
+                    // client too, is not shot again as its own; the wheel turns the cue.
+                    if (back)
+                        Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains("\"换您击球\""), 5), s.Do("show " + Room));
                     s.Runner.RunFrames(1.5f);
+                    if (back)
+                    {
+                        Assert.False(b.Has(264));
+                        s.Do("press " + Wheel);
+                        s.Runner.Frame();
+                        s.Do("drag " + Wheel + " 0 300");
+                        s.Do("release " + Wheel);
+                        Assert.True(s.RunUntil(() => b.Has(273), 5));
+                        Assert.NotEqual(0f, b.Wait(273).ReadFloat());
+                    }
                     s.Do("slider " + Slider + " 1");
                     s.Do("press " + Slider);
                     s.Runner.RunFrames(0.1f);
                     s.Do("release " + Slider);
+                    back = false;
                 }
                 else
                 {
+                    // The Player's shots were replayed on the rival's side.
+                    b.Last(264);
                     b.Send(new Out(290));
                     Parser table = b.Wait(282);
                     Out shot = new Out(264).F64(200).F64(0).F64(0).F64(0).F64(0).F64(0);
                     for (int i = 0; i < 16; i++) shot.I16(table.ReadInt16()).F64(table.ReadDouble()).F64(table.ReadDouble());
                     b.Send(shot);
                     Assert.Equal(1, b.Wait(265).ReadSByte());
-                    Out result = new Out(268).B(8).B(1).B(1).B(8).B(0).B(1).B(255);
+                    Out result = rivalShots++ == 0 ? new Out(268).B(1).B(1).B(0).B(0).B(1).B(255) : new Out(268).B(8).B(1).B(1).B(8).B(0).B(1).B(255);
                     for (int i = 0; i < 16; i++) result.I16(1).F64(i).F64(0);
                     b.Send(result);
+                    back = true;
                 }
                 s.RunUntil(() => b.Has(267) || b.Has(278), 30);
                 if (b.Has(278)) over = b.Wait(278);
             }
             Assert.NotNull(over);
+            Assert.Equal(2, rivalShots);
             Assert.Equal(self, over.ReadInt32());
             Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains("GameOverPanel"), 10), s.Do("show " + Room));
             long mine = s.Host.World.Players[self].Money, rivals = s.Host.World.Players[b.Mid].Money;
@@ -252,6 +284,9 @@ public class RoomJobsTests
             Assert.Equal(10000, mine + rivals);
             string won = "selfWinLoseMoneyLabel [UILabel] \"+" + (mine - 5000) + "\"";
             Assert.True(s.RunUntil(() => s.Do("show " + Room + "/GameOverPanel").Contains(won), 10), s.Do("show " + Room + "/GameOverPanel"));
+            // The client knows the wear of its shots as the server counts it.
+            Assert.True(maple.Durable < 100);
+            Assert.Equal(maple.Durable, GameConfig.curSelfCue.curDurable);
         }
     }
 }

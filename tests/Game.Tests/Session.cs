@@ -3,6 +3,7 @@ extern alias server;
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Player;
 using server::Server;
@@ -24,13 +25,14 @@ public sealed class Session : IDisposable
 {
     public readonly ServerHost Host;
     public readonly Runner Runner;
+    readonly StringWriter m_Log = new StringWriter();
 
     // prepare, if given, changes the server's world (e.g. its data) before the Player starts.
     public Session(bool offline = false, Action<World> prepare = null)
     {
         // A test that ran the engine without a session may have left its objects.
         Clear();
-        Host = ServerHost.Start(new ServerOptions { HttpPort = 0, TcpPort = 0, Log = null });
+        Host = ServerHost.Start(new ServerOptions { HttpPort = 0, TcpPort = 0, Log = m_Log });
         if (prepare != null) prepare(Host.World);
         Settings settings = new Settings();
         settings.DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
@@ -49,6 +51,12 @@ public sealed class Session : IDisposable
             throw new Exception("no hall:\n" + s.Do("show"));
         s.Runner.RunFrames(0.5f);
         return s;
+    }
+
+    /// <summary>The errors the game's log hook reported to the server (bugCount).</summary>
+    public string ClientErrors()
+    {
+        lock (m_Log) return string.Join("\n", m_Log.ToString().Split('\n').Where(line => line.Contains("client error")));
     }
 
     public string Do(string command)

@@ -228,7 +228,7 @@ public class RoomJobsTests
             int self = owner.Mid;
 
             // The Player breaks; the rival's first shot hits a ball and passes the turn back, its
-            // second pots the 8 early, which loses.
+            // second touches no cushion (a foul: ball in hand), its third pots the 8 early, which loses.
             Parser over = null;
             int rivalShots = 0;
             bool back = false;
@@ -236,10 +236,12 @@ public class RoomJobsTests
             {
                 if (turn == 0 || b.Last(267).ReadSByte() == 0)
                 {
-                    // The turn's banner follows the turn; the rival's shot, played out on this
-                    // client too, is not shot again as its own; the wheel turns the cue.
+                    // The turn's banner follows the turn (after a foul: ball in hand); the rival's
+                    // shot, played out on this client too, is not shot again as its own; the wheel
+                    // turns the cue.
+                    string banner = rivalShots == 2 ? "\"您获得自由击球\"" : "\"换您击球\"";
                     if (back)
-                        Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains("\"换您击球\""), 5), s.Do("show " + Room));
+                        Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains(banner), 5), s.Do("show " + Room));
                     s.Runner.RunFrames(1.5f);
                     if (back)
                     {
@@ -248,8 +250,7 @@ public class RoomJobsTests
                         s.Runner.Frame();
                         s.Do("drag " + Wheel + " 0 300");
                         s.Do("release " + Wheel);
-                        Assert.True(s.RunUntil(() => b.Has(273), 5));
-                        Assert.NotEqual(0f, b.Wait(273).ReadFloat());
+                        Assert.True(s.RunUntil(() => b.Has(273) && b.Wait(273).ReadFloat() != 0, 5));
                     }
                     s.Do("slider " + Slider + " 1");
                     s.Do("press " + Slider);
@@ -267,7 +268,8 @@ public class RoomJobsTests
                     for (int i = 0; i < 16; i++) shot.I16(table.ReadInt16()).F64(table.ReadDouble()).F64(table.ReadDouble());
                     b.Send(shot);
                     Assert.Equal(1, b.Wait(265).ReadSByte());
-                    Out result = rivalShots++ == 0 ? new Out(268).B(1).B(1).B(0).B(0).B(1).B(255) : new Out(268).B(8).B(1).B(1).B(8).B(0).B(1).B(255);
+                    Out[] results = { new Out(268).B(1).B(1).B(0), new Out(268).B(1).B(0).B(0), new Out(268).B(8).B(1).B(1).B(8) };
+                    Out result = results[rivalShots++].B(0).B(1).B(255);
                     for (int i = 0; i < 16; i++) result.I16(1).F64(i).F64(0);
                     b.Send(result);
                     back = true;
@@ -276,7 +278,7 @@ public class RoomJobsTests
                 if (b.Has(278)) over = b.Wait(278);
             }
             Assert.NotNull(over);
-            Assert.Equal(2, rivalShots);
+            Assert.Equal(3, rivalShots);
             Assert.Equal(self, over.ReadInt32());
             Assert.True(s.RunUntil(() => s.Do("show " + Room).Contains("GameOverPanel"), 10), s.Do("show " + Room));
             long mine = s.Host.World.Players[self].Money, rivals = s.Host.World.Players[b.Mid].Money;

@@ -32,6 +32,9 @@ public sealed class Session : IDisposable
     {
         // A test that ran the engine without a session may have left its objects.
         Clear();
+        // The server stand-in runs in this process: its HTTP handlers, the engine's WWW fetches and
+        // the test thread share one thread pool, which must not make a request wait for a thread.
+        System.Threading.ThreadPool.SetMinThreads(64, 64);
         Host = ServerHost.Start(new ServerOptions { HttpPort = 0, TcpPort = 0, Log = m_Log });
         if (prepare != null) prepare(Host.World);
         Settings settings = new Settings();

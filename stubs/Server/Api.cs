@@ -291,8 +291,8 @@ namespace Server
 		private Dictionary<string, object> ActiveAward (Req r)
 		{
 			Dictionary<string, object> conf = _data.Dict ("activeAward");
-			double passed = (DateTime.Now - r.P.LastActiveAward).TotalSeconds;
-			if (passed < Json.Int (conf ["seconds"]))
+			// Due from the (whole) second the client is told.
+			if (DateTimeOffset.Now.ToUnixTimeSeconds () < NextAward (r.P))
 				return Fail (2, "next", NextAward (r.P));
 			int money = Json.Int (conf ["money"]);
 			r.P.LastActiveAward = DateTime.Now;

@@ -1,9 +1,9 @@
 // Stand-in for the game's servers (not the real server): one table of two seats and a plain
 // 8-ball referee. Both clients simulate each shot and report it (268); once both have (or
-// ReportWait seconds after the shooter), the shooter's report decides, and the shot wears its cue:
-// a pocketed ball of one's own keeps the turn, fouls give the rival ball in hand, the 8 ends the game and
-// the chips move between the two players (278; at an earn-chip place both spend energy and the
-// winner earns the place's award, 295). Match tables report to their MatchHall instead
+// ReportWait seconds after the shooter), the shooter's report decides and the shot wears its cue:
+// a pocketed ball of one's own keeps the turn, fouls give the rival ball in hand, the 8 ends the
+// game and the chips move between the two players (278; at an earn-chip place both spend energy
+// and the winner earns the place's award, 295). Match tables report to their MatchHall instead
 // (297 turns, 298 results). A player whose link drops in a money game keeps the seat for Grace
 // seconds and may log in to it again (258 in the reconnect form).
 using System;

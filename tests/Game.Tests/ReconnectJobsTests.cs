@@ -1,13 +1,6 @@
 extern alias server;
 
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Sockets;
-using System.Text.Json;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using Out = server::Server.Out;

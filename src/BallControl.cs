@@ -388,13 +388,17 @@ public class BallControl : MonoBehaviour {
     /// </summary>
     public void setPublicLibBallColor()
     {
-        // The count is read once because ballInPocket appends to this same list. The loop
-        // therefore visits only the entries present at the start.
-        int l = GameConfig.pocketBalls.Count;
+        // The numbers are copied and the lists cleared first, because ballInPocket appends each
+        // number to them again.
+        ArrayList pocketed = new ArrayList(GameConfig.pocketBalls);
+        GameConfig.pocketBalls.Clear();
+        GameConfig.leftPocketBalls.Clear();
+        GameConfig.rightPocketBalls.Clear();
+        int l = pocketed.Count;
         int number = 0;
         for (int i = 0; i < l; i++)
         {
-            number = (int)GameConfig.pocketBalls[i];
+            number = (int)pocketed[i];
             ballList[number].inWaitPocket();
             // false suppresses the spoken number when the racks are rebuilt.
             ballInPocket(ballList[number],false);
@@ -494,16 +498,16 @@ public class BallControl : MonoBehaviour {
             ball.initBall();
             ball.Ball.initPos();
             int number = (int)ball.Ball.number;
-            // Only the first pocket list that holds the number has it removed.
+            // Every pocket list that holds the number has it removed.
             if (GameConfig.pocketBalls.Contains(number))
             {
                 GameConfig.pocketBalls.Remove(number);
             }
-            else if (GameConfig.leftPocketBalls.Contains(number))
+            if (GameConfig.leftPocketBalls.Contains(number))
             {
                 GameConfig.leftPocketBalls.Remove(number);
             }
-            else if (GameConfig.rightPocketBalls.Contains(number))
+            if (GameConfig.rightPocketBalls.Contains(number))
             {
                 GameConfig.rightPocketBalls.Remove(number);
             }

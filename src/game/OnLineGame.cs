@@ -1094,17 +1094,16 @@ namespace game
                     if (ballNum == 8)
                     {
                         ballControl.resetBallPos(ballControl.eightBallClass, Config.BALL_LAYOUT_START_POS_ENTER);
-                        // The eight ball is taken from the first list that holds it and checked in
-                        // this order, so only one record is removed.
+                        // The eight ball is taken from every list that holds it.
                         if (GameConfig.pocketBalls.Contains(8))
                         {
                             GameConfig.pocketBalls.Remove(8);
                         }
-                        else if (GameConfig.leftPocketBalls.Contains(8))
+                        if (GameConfig.leftPocketBalls.Contains(8))
                         {
                             GameConfig.leftPocketBalls.Remove(8);
                         }
-                        else if (GameConfig.rightPocketBalls.Contains(8))
+                        if (GameConfig.rightPocketBalls.Contains(8))
                         {
                             GameConfig.rightPocketBalls.Remove(8);
                         }

@@ -67,6 +67,18 @@ public class BuyRecordView : MonoBehaviour {
 		// is called again.
 		ProcessEventDispatcher.Instance().getBuyRecordInfoCompleteMsg -= new ProcessEventDispatcher.GetBuyRecordInfoCompleteMsg(getBuyRecordInfoComplete);
 		
+		if(buyRecordItemViewArr != null)
+		{
+			foreach(object item in buyRecordItemViewArr)
+			{
+				BuyRecordItemView itemView = item as BuyRecordItemView;
+				if(itemView != null)
+				{
+					NGUITools.SetActive(itemView.gameObject, false);
+				}
+			}
+		}
+		
 		if(content != null)
 		{
 			Dictionary<string,object>[] datas = (Dictionary<string,object>[])JSONFXControl.getJsonStr<Dictionary<string,object>[]>(content);
@@ -126,6 +138,7 @@ public class BuyRecordView : MonoBehaviour {
 							buyRecordItemObj = null;
 						}
 						
+						NGUITools.SetActive(buyRecordItemView.gameObject, true);
 						buyRecordItemView.show(i, buyRecordData, soundManager, callWebServer, publishUISetting, globalConfig);
 					}
 				}

@@ -579,8 +579,17 @@ public class CallWebServer : MonoBehaviour
 	public void callChangeUserData(string id, string name, string sex, string icon,string address, string signature)
 	{
 		string param = "{'sid':'" + globalConfig.platid + "','did':'" + globalConfig.did + "','mtkey':'"+globalConfig.selfData.mtkey+"','mid':'" 
-			+ id + "','param':{'name':'" + name + "','sex':'" + sex + "','icon':'" + icon + "','address':'" + address + "','signature':'" + signature + "'}}";
+			+ id + "','param':{'name':'" + escapeParam(name) + "','sex':'" + sex + "','icon':'" + icon + "','address':'" + escapeParam(address) + "','signature':'" + escapeParam(signature) + "'}}";
 		webServer.call(WebServer.GET_CHANGE_USERDATA,param,new WebServer.callWebServerBack(changeUserData));
+	}
+
+	private static string escapeParam(string s)
+	{
+		if (string.IsNullOrEmpty(s))
+		{
+			return s;
+		}
+		return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
 	}
 	
 	void changeUserData(Dictionary<string, object> data)
@@ -691,15 +700,15 @@ public class CallWebServer : MonoBehaviour
             "'sid':'" + globalConfig.platid + "'," +
             "'did':'" + globalConfig.did + "'," +
             "'mid':'" + mid + "'," +
-            "'username':'" + username + "'," +
+            "'username':'" + escapeParam(username) + "'," +
             "'mtkey':'" + mtKey + "'," +
             "'time':'" + timestamp + "'," +
             "'param':{" +
                 "'appid':'YOUR_FEEDBACK_APPID'," +
                 "'game':'zq'," +
-                "'title':'" + param["title"] + "'," +
+                "'title':'" + escapeParam(param["title"]) + "'," +
                 "'ftype':'1'," +
-                "'fwords':'" + param["fwords"] + "'," +
+                "'fwords':'" + escapeParam(param["fwords"]) + "'," +
                 "'fcontact':'cf'" +
             "}," +
             "'sig':'" + sig + "'" +
@@ -1108,7 +1117,7 @@ public class CallWebServer : MonoBehaviour
     public void callRegisterIdCard(string name ,string idcard)
     {
         string param = "{'sid':'" + globalConfig.platid + "','did':'" + globalConfig.did + "','mtkey':'" + globalConfig.selfData.mtkey 
-            + "','mid':'" + globalConfig.selfData.mid + "','param':{'name':'" + name +"','cid':'"+idcard+"'}}"; ;
+            + "','mid':'" + globalConfig.selfData.mid + "','param':{'name':'" + escapeParam(name) +"','cid':'"+escapeParam(idcard)+"'}}"; ;
         webServer.call(WebServer.REGISTER_IDCARD_RUL, param, new WebServer.callWebServerBack(registerIdCardBack));
     }
 

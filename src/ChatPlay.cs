@@ -64,7 +64,6 @@ public class ChatPlay:MonoBehaviour
 		}
 		
 		
-		// The float 4.5 is handed to a coroutine whose parameter is an int.
 		StartCoroutine ("hideChatPlay", 4.5f);
 		
 	}
@@ -103,7 +102,7 @@ public class ChatPlay:MonoBehaviour
 	}
 	
 	
-	IEnumerator hideChatPlay (int delay)
+	IEnumerator hideChatPlay (float delay)
 	{
 		
 		

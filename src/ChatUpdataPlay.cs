@@ -87,7 +87,7 @@ public class ChatUpdataPlay:MonoBehaviour
 	}
 	
 	
-	IEnumerator hideChatPlay (int delay)
+	IEnumerator hideChatPlay (float delay)
 	{
 		
 		

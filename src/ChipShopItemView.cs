@@ -23,6 +23,9 @@ public class ChipShopItemView : MonoBehaviour {
 	
 	private GlobalConfig globalConfig;
 	
+	// The row whose app payment is awaiting its result.
+	private static ChipShopItemView pendingPayItem;
+	
 	// Use this for initialization
 	void Start () {
 	
@@ -119,6 +122,12 @@ public class ChipShopItemView : MonoBehaviour {
 		if(item.ContainsKey("ORDER"))
 		{
 			string orderID = item["ORDER"].ToString();
+			
+			if(pendingPayItem != null)
+			{
+				ProcessEventDispatcher.Instance().getPaySuccessMsg -= new ProcessEventDispatcher.GetPaySuccessMsg(pendingPayItem.getPaySuccess);
+			}
+			pendingPayItem = this;
 			
 			ProcessEventDispatcher.Instance().getPaySuccessMsg -= new ProcessEventDispatcher.GetPaySuccessMsg(getPaySuccess);
 			ProcessEventDispatcher.Instance().getPaySuccessMsg += new ProcessEventDispatcher.GetPaySuccessMsg(getPaySuccess);

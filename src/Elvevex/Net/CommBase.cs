@@ -309,6 +309,7 @@ namespace Elvevex.Net
 			int length = temp.Length;
 			byte[] blen = BitConverter.GetBytes (length);
 			ReverseOrder (blen);
+            if (_index + 4 + length > _body.GetLength()) return -1;
             int ret = Write(blen, 4);
 			// 插入字符串
            return ret + this.Write(temp, length);
@@ -364,7 +365,8 @@ namespace Elvevex.Net
 
                 IPEndPoint endPoint = new IPEndPoint (System.Net.IPAddress.Parse (address), port);                
                 connectEventArgs.RemoteEndPoint = endPoint;
-                socket.ConnectAsync (connectEventArgs);
+                if (!socket.ConnectAsync (connectEventArgs))
+                    connectedHandler (socket, connectEventArgs);
             }
             catch (System.Exception)
             {

@@ -256,8 +256,11 @@ namespace GameNet.NetWork
 				Byte[] tmp = BitConverter.GetBytes (length);
 				Array.Reverse (tmp);
 				
-				wlen = Body.Write (tmp, 4);
-				wlen += Body.Write (bytergb2, length);
+				// The prefix and the string go in one write, so neither is written without the other.
+				Byte[] all = new byte[4 + length];
+				Array.Copy (tmp, all, 4);
+				Array.Copy (bytergb2, 0, all, 4, length);
+				wlen = Body.Write (all, 4 + length);
 			}
 			return wlen;	
 		}

@@ -14,6 +14,8 @@ public class ExchangeGoodsItem : MonoBehaviour {
 	public UISprite hotLb;
 	
 	private ExchangeGoodsData theChip;
+	// Tile that most recently opened the confirm dialog.
+	private static ExchangeGoodsItem pendingItem;
 
 	
 	// Use this for initialization
@@ -32,6 +34,9 @@ public class ExchangeGoodsItem : MonoBehaviour {
 	private void onExchangeSucc(IEventData<string> e)
 	{
 		LoaderManager.RemoveListener("?m=exchange&p=exchange&cmd=exchange", onExchangeSucc);
+		if(pendingItem != this){
+			return;
+		}
 		theChip.leftCount --;
 		SetContext(theChip);
 		
@@ -97,7 +102,9 @@ public class ExchangeGoodsItem : MonoBehaviour {
 		if (AppController.Instance.Player.Ticket >= theChip.cost)
 		{
 			// Listens for the exchange reply before the confirm dialog can send it.
+			LoaderManager.RemoveListener("?m=exchange&p=exchange&cmd=exchange", onExchangeSucc);
 			LoaderManager.RegistListener("?m=exchange&p=exchange&cmd=exchange", onExchangeSucc);
+			pendingItem = this;
 			ExchangeConfirmView confirmView = UIManager.Instance.CreateUI<ExchangeConfirmView>("exchangeCenter/exchangeConfirmView", UIManager.Instance.UIContainer, true, UIManager.UILayer.LayerDialog, true);
 			confirmView.SetContext(theChip);
 		}else

@@ -92,12 +92,14 @@ public class ExchangeGoodsView : MonoBehaviour {
 		{
 			if(itemLenght > i)
 			{
+				Items[i].gameObject.SetActive(true);
 				Items[i].SetContext(goodsdatas[i]);
 			}
 			else
 			{
 				// Extra tiles are cloned from the first; Items needs at least one entry.
-				obj = (GameObject)GameObject.Instantiate(Items[0].gameObject);
+				Transform existing = Container.transform.Find("cGoodsItem"+i);
+				obj = existing != null ? existing.gameObject : (GameObject)GameObject.Instantiate(Items[0].gameObject);
 				// Named with the "cGoodsItem" prefix plus index.
 				obj.name = "cGoodsItem"+i;
 				obj.transform.parent = Container.transform;

@@ -38,6 +38,11 @@ namespace UnityEngine
             return m_Children[index];
         }
 
+        public Transform Find(string name)
+        {
+            return m_Children.Find(c => c.name == name);
+        }
+
         internal void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == m_Parent) return;

@@ -46,12 +46,13 @@ public class ExchangeTaskView : MonoBehaviour {
 		{
 			if(itemLenght > i)
 			{
+				Items[i].gameObject.SetActive(true);
 				Items[i].SetContext(taskdatas[i]);
 			}
 			else
 			{
-				// Extra rows are cloned from the first and are not added to Items, so they are not
-				// hidden on later calls.
+				// Extra rows are cloned from the first and are added to Items, so later calls reuse
+				// or hide them.
 				obj = (GameObject)GameObject.Instantiate(Items[0].gameObject);
 				obj.name = "cGoodsItem"+i;
 				obj.transform.parent = Container.transform;
@@ -59,6 +60,8 @@ public class ExchangeTaskView : MonoBehaviour {
 				obj.transform.localScale = Vector3.one;
 				item = obj.GetComponent<ExchangeTaskItem>();
 				item.SetContext(taskdatas[i]);
+				System.Array.Resize(ref Items, i + 1);
+				Items[i] = item;
 			}
 		}
 		for(; itemLenght > i; i++)

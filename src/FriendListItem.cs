@@ -73,8 +73,8 @@ public class FriendListItem : MonoBehaviour {
 		EventData<CmdServer, HallChallengeCheckData>  e = data as EventData<CmdServer, HallChallengeCheckData>;
 			
 		HallChallengeCheckData cdata = e.Data;
-		// A successful check opens the challenge view in every row that receives it.
-		if(cdata.succ )
+		// A successful check opens the challenge view only in the row whose friend was challenged.
+		if(cdata.succ && _data.mid == cdata.rivalMid)
 		{
 			HallChallengeView view = UIManager.Instance.CreateUI<HallChallengeView>("hallChallenge/challengeRoomView", UIManager.Instance.UIContainer, true, UIManager.UILayer.LayerTips, true);
 			view.SetContexts(cdata);

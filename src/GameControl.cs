@@ -89,6 +89,7 @@ public class GameControl : MonoBehaviour
     public void removeEvent()
     {
         UIManager.Instance.Message.RemoveListener("refresh_room_and_init_room", onEvent);
+        UIManager.Instance.Message.RemoveListener("battle room to private room", onEvent);
         RoomManager.ShareInstance.Message.RemoveListener(GameConfig.EVENT_TABLE_TO_GAME_HITBALL, onEvent);
         RoomManager.ShareInstance.Message.RemoveListener(GameConfig.EVENT_ROOM_MYTURN_RECEIVE_HIT, onEvent);
         RoomManager.ShareInstance.Message.RemoveListener(GameConfig.EVENT_TABLE_ONLINE_COUNT_DOWN, onEvent);

@@ -223,6 +223,7 @@ namespace game
             GameConfig.selfWinTimes = GameConfig.rivalWinTimes = 0;
             GameConfig.rest();
             beginGame = false;
+            data.RoomManager.ShareInstance.Message.RemoveListener(GameConfig.EVENT_STAND_ALONE_LEVEL_BEGIN, onEvent);
             SocketManager.RemoveListener(CmdServer.Cmd_Hall_Challenge_Rival, CmdBackEvent);
         }
         #endregion

@@ -13,6 +13,7 @@ public class GetAtlasUIManager : MonoBehaviour
 	private Texture boyTexture;
 	private Texture girlTexture;
 	private Texture loadingHeadTexture;
+	private Texture trusteeshipTexture;
 
 	private Texture myHeadTexture;
 	private string myHeadStr;
@@ -75,10 +76,10 @@ public class GetAtlasUIManager : MonoBehaviour
 			}
 		} 
 		else if (userData.icon == "pic/trusteeshipHead") {
-			if (boyTexture == null) {
-				boyTexture = (Texture)Resources.Load ("pic/trusteeshipHead");
+			if (trusteeshipTexture == null) {
+				trusteeshipTexture = (Texture)Resources.Load ("pic/trusteeshipHead");
 			}
-			setHeadComplete (myHeadUITT, boyTexture);
+			setHeadComplete (myHeadUITT, trusteeshipTexture);
 		} 
 		else if (globalConfig.selfData.mid == userData.mid) {
 			// Downloads only when nothing is cached or the icon URL differs from the cached one.

@@ -59,9 +59,9 @@ public class GraphNumGroup : MonoBehaviour {
 		for (int i = maxLen-1; i >=0; i--) {
 			GraphNum gn=gns[i];
 			// Right-aligned: the last digit goes into slot maxLen-1. With maxLen 4 and "25", slots
-			// 2 and 3 show 2 and 5. If len exceeds maxLen, Substring gets a negative index.
-			if(i>=(len-1)){
-				int n=System.Convert.ToInt32(numStr.Substring(i-len+1,1));
+			// 2 and 3 show 2 and 5. If len exceeds maxLen, only the last maxLen digits are shown.
+			if(i>=(maxLen-len)){
+				int n=System.Convert.ToInt32(numStr.Substring(i-(maxLen-len),1));
 				gn.setNum(n);
 			}
 			else{

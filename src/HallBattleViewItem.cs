@@ -36,11 +36,8 @@ public class HallBattleViewItem : MonoBehaviour
 
     public void SetContext(GamePlace roomdata, bool isShowLight)
     {
-        // isEarnChipPlace is never reset to false, so once a card shows an EarnChip place it keeps
-        // that layout for later places.
-        if (roomdata.PlaceType == GameType.EarnChip) {
-            isEarnChipPlace = true;
-        }
+        // isEarnChipPlace is set from each place, so the card's layout follows the current place.
+        isEarnChipPlace = roomdata.PlaceType == GameType.EarnChip;
 
         tempdata = roomdata;
         nameTxt.text = tempdata.PlaceName;

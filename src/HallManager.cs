@@ -317,6 +317,7 @@ public class HallManager : MonoBehaviour
 			int quickRoomLevel = getQuickRoomLevel ();
 			if (quickRoomLevel != 0) {
 				hallSocket = globalConfig.gameObject.GetComponent<ErlSocketManager>();
+				ErlSocketManager.eventDispatcher.joinGame -= OnJoinGame;
 				ErlSocketManager.eventDispatcher.joinGame += OnJoinGame;
 				ErlSocketManager.eventDispatcher.reconnectMsg += reconnection;
 				hallSocket.joinGame ((short)quickRoomLevel, 2, 10, 10);
@@ -476,6 +477,7 @@ public class HallManager : MonoBehaviour
 					// Only the socket and its handlers are set up here. The join itself happens at
 					// the tier 1 request below.
 					hallSocket = globalConfig.gameObject.GetComponent<ErlSocketManager>();
+					ErlSocketManager.eventDispatcher.joinGame -= OnJoinGame;
 					ErlSocketManager.eventDispatcher.joinGame += OnJoinGame;
 					ErlSocketManager.eventDispatcher.reconnectMsg += reconnection;
 				} else if(whoCallPhpFlag==GlobalConfig.PRIVATE_BACK_HALL)//判断是否为,包房返回大厅

@@ -447,7 +447,7 @@ public class HomepageView : MonoBehaviour
         // hasSurveys becomes false only when the flag is 1.
         this.globalConfig.uiData.hasSurveys = ((flag != 1) ? true : false);
         this.surveysView.sendSurveysComp(flag);
-        NGUITools.SetActive(base.gameObject, false);
+        NGUITools.SetActive(this.surveysBtn, false);
         // Chips are credited locally by a fixed 2000 and the label is refreshed from that value.
         this.globalConfig.selfData.money += 2000;
         this.chipTxt.text = NumberHand.getNumberStr(this.globalConfig.selfData.money);

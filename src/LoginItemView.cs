@@ -33,6 +33,11 @@ public class LoginItemView : MonoBehaviour
 	
 	}
 	
+	void OnDestroy ()
+	{
+		Destroy ();
+	}
+	
 	void Destroy ()
 	{
 		UIManager.Instance.Message.RemoveListener ("login_change_view", onChangeView);

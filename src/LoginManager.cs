@@ -443,7 +443,7 @@ public class LoginManager : MonoBehaviour
 	{
 		StopCoroutine("timePhpCallFail");
 		publishUISetting.gameTipsShow(11, LangConfig.getString(45), LangConfig.getString(47));
-		homepageView.setNotNetData();
+		if(homepageView != null) homepageView.setNotNetData();
 		publishUISetting.LoadingFaceShow(false);
 		
 		// Set so the login panel does not restart the 5 s timeout after a failure.
@@ -495,10 +495,10 @@ public class LoginManager : MonoBehaviour
 	//刷新自己money
 	private void refreshSelfMoney(int money)
 	{
-		// Only one view is refreshed: the homepage if it exists, otherwise the hall.
+		// Every view that exists is refreshed: the homepage and the hall.
 		if(homepageView != null)
 			homepageView.refreshMoney(money);
-		else if(hallManager.hallView != null)
+		if(hallManager.hallView != null)
 			hallManager.hallView.refreshMoney(money);
 	}
 	

@@ -64,8 +64,9 @@ public class EverydayItemView : MonoBehaviour
     {
         if (status == 1)
         {
-            // Subscribed just before the request and removed in the callback, so a second tap
-            // before the reply adds a second handler.
+            // Subscribed just before the request and removed in the callback; it is removed first,
+            // so a second tap before the reply adds no second handler.
+            ProcessEventDispatcher.Instance().phpCallEverydayAwardComplete -= this.getEverydayAwardComplete;
             ProcessEventDispatcher.Instance().phpCallEverydayAwardComplete += this.getEverydayAwardComplete;
 
             callWebServer.callGetEverydayAward();

@@ -22,6 +22,7 @@ public class LotteryDayView : MonoBehaviour
     private int sltIndex = 0;
     private int status = 0;
     private bool isBright = true;
+    private bool isLotteryRunning = false;
 
     private GlobalConfig globalConfig;
     private CallWebServer callWebServer;
@@ -159,8 +160,14 @@ public class LotteryDayView : MonoBehaviour
     {
         // The request and the rolling start together, so the digits spin while the reply is
         // awaited.
+        if (isLotteryRunning)
+        {
+            return;
+        }
+
         if (status == 1)
         {
+            isLotteryRunning = true;
             lttNumber = 0;
 
             ProcessEventDispatcher.Instance().phpCallEverydayAwardComplete += this.getEverydayAwardComplete;
@@ -210,10 +217,10 @@ public class LotteryDayView : MonoBehaviour
     /// <param name="money"></param>
     private void getEverydayAwardComplete(int times, int isrewards, int money)
     {
+        sltIndex = 0;
         if (isrewards == 1)
         {
             lttNumber = money;
-            sltIndex = 0;
             status = 0;
         }
 
@@ -263,6 +270,7 @@ public class LotteryDayView : MonoBehaviour
             }
 
             this.onPlayLight(false);
+            isLotteryRunning = false;
         }
 
         // Lights the lamp under the reel that just stopped.

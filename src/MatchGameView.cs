@@ -152,6 +152,7 @@ public class MatchGameView : MonoBehaviour
                 // Start and VS both carry the number of seconds to count down from.
                 EventData<CmdServer, int> data = (EventData<CmdServer, int>)e;
                 countdown = data.Data;
+                CancelInvoke("onCountdown");
                 onCountdown();
                 break;
 
@@ -303,6 +304,7 @@ public class MatchGameView : MonoBehaviour
         if (matchData.MatchInfo.GameStatus > 0)
         {
             countdown = matchData.MatchInfo.GameStatus;
+            CancelInvoke("onCountdown");
             onCountdown();
         }
         else if (matchData.MatchInfo.GameStatus == 0)

@@ -22,6 +22,8 @@ public class NetHeart : MonoBehaviour {
 
 	static Dictionary<string, int> er;
 
+	bool inRoom;
+
 	/// <summary>
 	/// Seconds between loop ticks: 6 in the hall, 3 in a room, 1 while retrying after a socket
 	/// error.
@@ -59,7 +61,7 @@ public class NetHeart : MonoBehaviour {
 			{
 				delayHeart = 0;
 				delayConnect = 0;
-				delayTime = 6;
+				delayTime = inRoom ? 3 : 6;
 			}
 			break;
 
@@ -67,7 +69,7 @@ public class NetHeart : MonoBehaviour {
 			{
 				delayHeart = 0;
 				delayConnect = 0;
-				delayTime = 6;
+				delayTime = inRoom ? 3 : 6;
 				// Cancel before scheduling so repeated login results never run two loops at once.
 				CancelInvoke("doKeepServer");
 				Invoke ("doKeepServer", delayTime);
@@ -101,6 +103,7 @@ public class NetHeart : MonoBehaviour {
 		switch (e.EventKey) {
 
 		case "player_enter_room":
+			inRoom = true;
 			// Only change the pace while the link is healthy; during a retry the 1 second delay
 			// must stand.
 			if (delayHeart <= 2) {
@@ -109,6 +112,7 @@ public class NetHeart : MonoBehaviour {
 			break;
 
 		case "player_exit_room":
+			inRoom = false;
 			if (delayHeart <= 2) {
 				delayTime = 6;
 			}

@@ -256,13 +256,13 @@ public class NumberHand
 		int mills = time.Milliseconds;
 		
 		resultStr = string.Empty + getTimeCompleteNum (minute, 10) + ":" + getTimeCompleteNum (second, 10) 
-			+ ":" + getTimeCompleteNum (mills, 1000);
+			+ ":" + getTimeCompleteNum (mills, 100);
 		
 		return resultStr;
 	}
 
 	/// <summary>
-	/// Left-pads with zeros to the width of per, e.g. (7, 10) gives "07" and (5, 1000) gives "005".
+	/// Left-pads with zeros to the width of per, e.g. (7, 10) gives "07" and (5, 100) gives "005".
 	/// </summary>
 	public static string getTimeCompleteNum (int num, int per = 10)
 	{

@@ -134,13 +134,14 @@ public class HallBaseView : MonoBehaviour
 		//--------------------------------------------------------------
 		//固定设置等级后的称号位置
 		float Spacing = 10f;//称号与等级的间隔
-		// The title is meant to sit 10 units after the level label's width, e.g. label at x 100
-		// with width 60 puts it at 170; the computed position is never assigned back.
+		// The title sits 10 units after the level label's width, e.g. label at x 100 with width 60
+		// puts it at 170.
 		float LevelToTitle = lbLevel.GetSizeX();
 		Vector3 lbPointTitlePosition = lbLevel.gameObject.transform.localPosition;
 		lbPointTitlePosition.x += LevelToTitle + Spacing;
 		Vector3 lbLevelTitlePosition = lbPointTitle.gameObject.transform.localPosition;
 		lbLevelTitlePosition.x = lbPointTitlePosition.x;
+		lbPointTitle.gameObject.transform.localPosition = lbLevelTitlePosition;
 		//--------------------------------------------------------------
 		
 		//挑战徽章

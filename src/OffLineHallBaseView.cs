@@ -88,6 +88,7 @@ public class OffLineHallBaseView : MonoBehaviour {
 		pos1.x += width + space;
 		Vector3 pos2 = lbPointTitle.gameObject.transform.localPosition;
 		pos2.x = pos1.x;
+		lbPointTitle.gameObject.transform.localPosition = pos2;
 	}
 	
 	private void connectTest() {

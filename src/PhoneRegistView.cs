@@ -47,6 +47,10 @@ public class PhoneRegistView : MonoBehaviour
 		TweenScale tween = TweenScale.Begin(gameObject,0.2f,Vector3.one);
 		tween.eventReceiver = this.gameObject;
 		tween.callWhenFinished = "tweenScaleShowComplete";
+		if(!verLabelItem.GetComponent<BoxCollider>().enabled)
+		{
+			Invoke("verLabelItemChange",6.0f);
+		}
 	}
 	
 	public void hide()

@@ -9,6 +9,7 @@ public class PicCallShow : MonoBehaviour
 {
 	private Hashtable picHash=new Hashtable();
 	private Hashtable targetHash=new Hashtable();
+	private Hashtable targetUrlHash=new Hashtable();
 	private GlobalConfig globalConfig;
 	private PicLoader picloader;
 
@@ -30,6 +31,7 @@ public class PicCallShow : MonoBehaviour
 		if (targeObj == null || string.IsNullOrEmpty(iconUrl))
 			return;
 
+		targetUrlHash [targeObj] = iconUrl;
 		if (!targetHash.ContainsKey (iconUrl)) {
 			targetHash.Add (iconUrl, targeObj);
 		} 
@@ -86,7 +88,7 @@ public class PicCallShow : MonoBehaviour
 
 	/// <summary>
 	/// The first texture stored for a URL wins. showPic is then re-entered and now hits the cache
-	/// for the latest target.
+	/// for the latest target, if that target still wants this URL.
 	/// </summary>
 	void callPicComplete (Texture pic, string url)
 	{
@@ -94,7 +96,7 @@ public class PicCallShow : MonoBehaviour
 			picHash.Add (url, pic);
 		}
 		
-		if (targetHash.ContainsKey (url) && targetHash [url] != null) {
+		if (targetHash.ContainsKey (url) && targetHash [url] != null && url.Equals (targetUrlHash [targetHash [url]])) {
 			showPic (url, (GameObject)targetHash [url]);
 		}
 	}

@@ -142,6 +142,8 @@ public class PlayerInfoView : MonoBehaviour {
 	private void UpdataUserIcon(string path){
 		if(path.Substring(0,4) != "http"){
 			this.path = "file://"+path;
+		}else{
+			this.path = path;
 		}
 		callWebUpLoad();
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Lenovo channel. AppId and AppKey are static, filled from the reply's extend block and reused
@@ -73,9 +74,9 @@ public class LenovoConfig
                 }
             }
             string orderId = data["ORDER"].ToString();
-            // PAMOUNT is multiplied by 100 before being sent, e.g. 6 becomes "600". A non-integer
-            // amount makes Convert.ToInt32 throw or round.
-            string price = (Convert.ToInt32(data["PAMOUNT"]) * 100).ToString();
+            // PAMOUNT is multiplied by 100 before being sent, e.g. 6 becomes "600" and 6.5 becomes
+            // "650".
+            string price = Convert.ToInt32(Convert.ToDecimal(data["PAMOUNT"], CultureInfo.InvariantCulture) * 100).ToString();
 
             // The order id is passed twice: once as the order and once as the private info
             // returned with the result.

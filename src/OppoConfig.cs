@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Oppo channel: sends price in units of 100 times PAMOUNT, along with the notify URL and item
@@ -45,8 +46,8 @@ public class OppoConfig
             }
 
             string productDesc = product.ProductName;
-            // PAMOUNT times 100, e.g. 12 becomes "1200"; the reply value must convert to an int.
-            string price = (Convert.ToInt32(data["PAMOUNT"]) * 100).ToString();
+            // PAMOUNT times 100, e.g. 12 becomes "1200" and 6.5 becomes "650".
+            string price = Convert.ToInt32(Convert.ToDecimal(data["PAMOUNT"], CultureInfo.InvariantCulture) * 100).ToString();
             string notify_url = data["NOTIFY_URL"].ToString();
             string userName = AppController.Instance.Player.Name;
             string userID = AppController.Instance.Player.Mid.ToString();

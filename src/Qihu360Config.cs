@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// 360 channel: price is sent as 100 times PAMOUNT, and the exchange rate is a fixed "10000".
@@ -46,9 +47,8 @@ public class Qihu360Config
             string pName = product.ProductName;
             // PAYCONFID from the reply is used as the product id instead of a local value.
             string pId = data["PAYCONFID"].ToString();
-            // e.g. PAMOUNT 30 gives "3000"; a non-integer value makes the conversion fail or
-            // round.
-            string price = (Convert.ToInt32(data["PAMOUNT"]) * 100).ToString();
+            // e.g. PAMOUNT 30 gives "3000"; a fractional value such as 6.5 gives "650".
+            string price = Convert.ToInt32(Convert.ToDecimal(data["PAMOUNT"], CultureInfo.InvariantCulture) * 100).ToString();
             string notify_url = data["NOTIFY_URL"].ToString();
             string userName = AppController.Instance.Player.Name;
             string userId = AppController.Instance.Player.Mid.ToString();

@@ -47,9 +47,13 @@ public class RankView : MonoBehaviour {
 		rankManager = globalConfig.rankManager;
 		staEventControl = globalConfig.staEventControl;
 		rankItemSelfView = mySelfGO.GetComponent<RankItemView>();
-		// This subscription is removed in onHide before the object is destroyed, so hiding any
-		// other way leaves the handler bound to a dead object.
+		// This subscription is removed in onHide and again in OnDestroy, so no path leaves the
+		// handler bound to a dead object.
 		ProcessEventDispatcher.Instance().rankBackCompleteMsg += show;
+	}
+
+	void OnDestroy () {
+		ProcessEventDispatcher.Instance().rankBackCompleteMsg -= show;
 	}
 
 	// Use this for initialization
@@ -92,8 +96,7 @@ public class RankView : MonoBehaviour {
 	public void onHide () {
 		soundManager.PlaySound(soundManager.menu.clip,0.6f);
 		NGUITools.SetActive(this.gameObject, false);
-		// Must run before Destroy, otherwise the dispatcher keeps calling show on a destroyed
-		// object.
+		// Runs before Destroy so show is not called while the object waits to be destroyed.
 		ProcessEventDispatcher.Instance().rankBackCompleteMsg -= show;
 		GameObject.Destroy(this.gameObject);
 	}
@@ -413,8 +416,9 @@ public class RankView : MonoBehaviour {
 	
 	private void closeShowSystemPromptMsg() {
 		globalConfig.publishUISetting.systemPromptOneShow(false);
-		// Lets the owner drop its reference to this panel when the prompt is closed.
+		// Lets the owner drop its reference to this panel when the prompt is closed, and drops the panel.
 		msgSender.SendMessage("setRankViewNull");
+		GameObject.Destroy(this.gameObject);
 	}
 	
 	/// <summary>

@@ -303,7 +303,7 @@ public class RoomEarnChipOverView: MonoBehaviour
     private void tweenMove()
     {
         // With a zero base chip no count runs. tweenMoveEnd, which shows the continue button, is
-        // then not reached from here.
+        // then called directly.
         if (winLoseMoney != 0)
         {
             iTween.ValueTo(gameObject, iTween.Hash(
@@ -313,6 +313,10 @@ public class RoomEarnChipOverView: MonoBehaviour
                 "onupdate", "onFlashUpdate",
                 "oncomplete", "tweenMoveEnd"
             ));
+        }
+        else
+        {
+            tweenMoveEnd();
         }
         // The chips fly while the numbers count, not after.
         onFlashEnd();

@@ -170,8 +170,8 @@ public class RoomEarnChipView : RoomPublicView {
 			gameOverView.gameDestroy ();
 		}
 
-		// Only the chat listener is removed here; the reminder listener added in initFace stays
-		// registered.
+		// The chat listener is removed here; the reminder listener added in initFace is removed by
+		// base.gameDestroy.
 		RoomManager.ShareInstance.Message.RemoveListener (GameConfig.EVENT_UI_CLICK_CHAT, showUseInfoExchange);
 		roomExchangeView = null;
 		gameOverView = null;

@@ -433,9 +433,11 @@ public class RoomGameOverView : MonoBehaviour {
 			// iTween values are int, so the count-up is clamped to Int32.MaxValue. A larger win
 			// displays as 2147483647.
 			iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", Convert.ToInt32(Math.Min(Int32.MaxValue, winLoseMoney)), "time", 1f, "onupdate", "onFlashUpdate", "oncomplete", "tweenMoveEnd"));
+		} else {
+			tweenMoveEnd();
 		}
 		// The chip flight starts right away, alongside the number count-up. With a zero amount no
-		// count-up runs, so tweenMoveEnd never fires and the EXP and buttons stay hidden.
+		// count-up runs, so tweenMoveEnd is called directly.
 		onFlashEnd();
 	}
 

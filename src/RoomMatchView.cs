@@ -38,7 +38,7 @@ public class RoomMatchView : RoomPublicView
         RoomManager.ShareInstance.Message.RemoveListener(GameConfig.EVENT_UI_REMINDER, nextReminderShow);
         RoomManager.ShareInstance.Message.AddListener(GameConfig.EVENT_UI_REMINDER, nextReminderShow);
 
-        // Same remove-then-add pairing for the chat event; gameDestroy removes only this listener.
+        // Same remove-then-add pairing for the chat event; gameDestroy removes this listener.
         RoomManager.ShareInstance.Message.RemoveListener(GameConfig.EVENT_UI_CLICK_CHAT, showUseInfoExchange);
         RoomManager.ShareInstance.Message.AddListener(GameConfig.EVENT_UI_CLICK_CHAT, showUseInfoExchange);
     }
@@ -231,8 +231,8 @@ public class RoomMatchView : RoomPublicView
         {
             gameOverView.gameDestroy();
         }
-        // Only the chat listener is removed here; the reminder listener added in initFace stays
-        // registered.
+        // The chat listener is removed here; the reminder listener added in initFace is removed by
+        // base.gameDestroy.
         RoomManager.ShareInstance.Message.RemoveListener(GameConfig.EVENT_UI_CLICK_CHAT, showUseInfoExchange);
         roomExchangeView = null;
         gameOverView = null;

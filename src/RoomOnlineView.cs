@@ -211,8 +211,8 @@ public class RoomOnlineView:RoomPublicView
         {
             gameOverView.gameDestroy();
         }
-        // Only the chat listener is removed here. The reminder listener added in initFace is left
-        // registered.
+        // The chat listener is removed here; the reminder listener added in initFace is removed by
+        // base.gameDestroy.
         data.RoomManager.ShareInstance.Message.RemoveListener(GameConfig.EVENT_UI_CLICK_CHAT, showUseInfoExchange);
         roomExchangeView = null;
         gameOverView = null;

@@ -744,7 +744,7 @@ public class RoomPublicView : RoomBaseGameView
         {
             worldPoint.y = -120;
         }
-        float roAdjust = (worldPoint.y - InputWorldPosY) / 0.003125f + 0.8695652f;
+        float roAdjust = (worldPoint.y - InputWorldPosY) / 0.003125f;
         Vector3 temPoint = smallAdjustScroll.transform.localPosition;
         temPoint.y += roAdjust;
         sadjustMixSoundPlayDis += roAdjust;

@@ -57,7 +57,7 @@ public class ModesJobsTests
             s.Runner.RunFrames(0.3f);
 
             // 28 degrees up cuts ball 1 into the top right pocket.
-            turn(s, 755);
+            turn(s, 790);
             shoot(s, 0.4f);
             Assert.True(s.RunUntil(() => GameObject.Find(view + "/RoomStandAloneOverView(Clone)") != null, 10));
             Assert.Contains("titleLabel [UILabel] \"挑战成功\"", s.Do("show " + view));

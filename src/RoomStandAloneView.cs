@@ -84,6 +84,8 @@ public class RoomStandAloneView : RoomPublicView
 
 		levelNameLabel.text = string.Format("第{0}-{1}关", groupID, levelID);
 		targetContentLabel.text = curSALevelData.detailDes;
+		NGUITools.SetActive(countDownItem, true);
+		NGUITools.SetActive(lifeItem, true);
 		
 		// 0 and int.MaxValue both mean no time limit, so the countdown panel is hidden; the same
 		// rule holds for cues below.

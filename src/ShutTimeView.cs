@@ -160,7 +160,7 @@ public class ShutTimeView : MonoBehaviour {
 		
 		// Because of this early return, asking again for the side already shown leaves the timer
 		// and markers as they are.
-		if(isSelf == flag){
+		if(isShow && isSelf == flag){
 			return;
 		}
 		isSelf = flag;

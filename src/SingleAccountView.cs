@@ -82,6 +82,9 @@ public class SingleAccountView : MonoBehaviour {
 		localPosition.x = 960;
 		transform.localPosition = localPosition;
 		// The light strips are reset to fixed start positions each time before they move.
+		NGUITools.SetActive(upLight.gameObject,true);
+		NGUITools.SetActive(upLight2.gameObject,true);
+		NGUITools.SetActive(downLight.gameObject,true);
 		upLight2.transform.localPosition = new Vector3(-455.0984f,105.3f,0);
 		downLight.transform.localPosition = new Vector3(455.0984f,105.3f,0);
 		upLight.transform.localPosition = new Vector3(455.0984f,-105.3f,0);

@@ -155,7 +155,7 @@ public class SocketCallback {
 		int type = System.Convert.ToInt32( parser.ReadByte());	//输赢类型
 		int hasChangeRoom = System.Convert.ToInt32(parser.ReadInt16());	//场次是否发生信心改变
 		if (getGameOver != null)
-			getGameOver (winnerNum, valus, arr, hasChangeRoom);
+			getGameOver (winnerNum, valus, arr, sharBigNum);
 	}
 
 	//通知该谁开球

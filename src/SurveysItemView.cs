@@ -77,6 +77,7 @@ public class SurveysItemView : MonoBehaviour {
 		// Here isChecked true means not chosen and false means chosen; for single-answer questions
 		// picking one sets every other slot back to true.
 		if(answerCount <= 1 && !surveysCV.uiCheckbox.isChecked){
+			choiseHash.Clear();
 			SurveysItemCeilView surveysItemCeilView;
 			for(int i = 1; i <= itemNum; i ++){
 				surveysItemCeilView = (SurveysItemCeilView)hashtable[i];

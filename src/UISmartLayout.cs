@@ -72,10 +72,14 @@ public class UISmartLayout : MonoBehaviour
         Vector2 worldPos = cm.ScreenToWorldPoint (pos);
         // InverseTransformPoint removes Relative's scale; multiplying it back and adding
         // localPosition puts the point in the space Relative sits in. Rotation is not reapplied.
+        // When Relative is the parent, the point is already in this element's local space.
         Vector2 relativePos = Relative.InverseTransformPoint (worldPos);
-        relativePos.x *= Relative.localScale.x;
-        relativePos.y *= Relative.localScale.y;
-        relativePos += Offset + (Vector2)Relative.localPosition;
+        if (Relative != transform.parent) {
+            relativePos.x *= Relative.localScale.x;
+            relativePos.y *= Relative.localScale.y;
+            relativePos += (Vector2)Relative.localPosition;
+        }
+        relativePos += Offset;
         // z is kept so draw depth is unchanged.
         transform.localPosition = new Vector3 (relativePos.x, relativePos.y, transform.localPosition.z);
     }

@@ -21,6 +21,8 @@ public class UserInfo : MonoBehaviour {
 	private Timer timerTxt;
 	private UserData myData;
 	private bool iswin=false;
+	// Written by the timer thread, applied to the label on the main thread in Update.
+	private string pendingNameTxt;
 	
 	// Use this for initialization
 	void Start () {
@@ -34,7 +36,9 @@ public class UserInfo : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
+		string pending = System.Threading.Interlocked.Exchange(ref pendingNameTxt, null);
+		if(pending!=null && timerTxt!=null)
+			nameTxt.text = pending;
 	}
 	
 	public void clearUserInfo(){
@@ -153,16 +157,16 @@ public class UserInfo : MonoBehaviour {
 		// at 90, and then the count restarts.
 		if(timeTmpTxt==30)
 		{
-			nameTxt.text = "等待对手..";
+			System.Threading.Interlocked.Exchange(ref pendingNameTxt, "等待对手..");
 		}
 		else if(timeTmpTxt==60)
 		{
-			nameTxt.text = "等待对手...";
+			System.Threading.Interlocked.Exchange(ref pendingNameTxt, "等待对手...");
 		}
 		else if(timeTmpTxt==90)
 		{
 			timeTmpTxt=0;
-			nameTxt.text = "等待对手.";
+			System.Threading.Interlocked.Exchange(ref pendingNameTxt, "等待对手.");
 		}
 	}
 	
@@ -173,6 +177,7 @@ public class UserInfo : MonoBehaviour {
 			timerTxt.Elapsed -= new ElapsedEventHandler(onTimerTxt);
 			timerTxt.Stop();
 			timerTxt = null;
+			pendingNameTxt = null;
 		}
 	}
 	

@@ -18,7 +18,7 @@ public class CareerInfoLeftView : MonoBehaviour {
 	public void show(int curexp,int level,data.TitleNameData nextLvTitledata,bool isXmlComplete) {
 		gameObject.SetActiveRecursively(true);
 		
-		expBox.sliderValue =(float)(nextLvTitledata.EXP-(nextLvTitledata.EXP2-curexp))/(float)nextLvTitledata.EXP;
+		expBox.sliderValue = isXmlComplete ? (float)(nextLvTitledata.EXP-(nextLvTitledata.EXP2-curexp))/(float)nextLvTitledata.EXP : 0f;
 		expTxt.text = isXmlComplete ? (nextLvTitledata.EXP-(nextLvTitledata.EXP2-curexp))+"/"+nextLvTitledata.EXP : string.Empty;
 		levelTxt.text = isXmlComplete ? "Lv"+level+string.Empty : "loading...";
 	}

@@ -34,7 +34,7 @@ public class UserInfoLeftView : MonoBehaviour {
 		// The progress is the experience earned toward the next level divided by the span of that
 		// level. For example, EXP 1000, EXP2 3000 and curexp 2500 give 500/1000, which is 0.5. EXP
 		// must not be zero.
-		expBox.sliderValue = (float)(nextLvTitledata.EXP-(nextLvTitledata.EXP2 - curexp))/(float)nextLvTitledata.EXP;
+		expBox.sliderValue = isXmlComplete ? (float)(nextLvTitledata.EXP-(nextLvTitledata.EXP2 - curexp))/(float)nextLvTitledata.EXP : 0f;
 		expTxt.text = isXmlComplete ? nextLvTitledata.EXP-(nextLvTitledata.EXP2 - curexp)+"/"+nextLvTitledata.EXP : string.Empty;
 
 		loginEnterSp.spriteName = GlobalStaticConfig.getPlatLogo(loginEnter);

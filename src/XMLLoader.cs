@@ -33,10 +33,13 @@ public class XMLLoader : MonoBehaviour
         
         MemoryStream bos = new MemoryStream();
         byte[] buf = new byte[1024];
-        // Inflates in 1 KB chunks until the compressed stream reports its end.
+        // Inflates in 1 KB chunks until the compressed stream reports its end, or until it
+        // stops for want of input or a preset dictionary, so a short body cannot loop forever.
         while (!decompressor.IsFinished)
         {
             int count = decompressor.Inflate(buf);
+            if (count == 0 && (decompressor.IsNeedingInput || decompressor.IsNeedingDictionary))
+                break;
             bos.Write(buf, 0, count);
         }
         data = bos.ToArray();

@@ -2,8 +2,8 @@ using System.Collections;
 
 namespace data{
 	/// <summary>
-	/// Sorts descending by level, then cmoney, then clearTimes; never returns 0, so equal items
-	/// compare as 1 both ways.
+	/// Sorts descending by level, then cmoney, then clearTimes; returns 0 when all three
+	/// are equal.
 	/// </summary>
 	public class ClearTLevelCompare:IComparer{
 		public int Compare(object obX,object ob)
@@ -23,6 +23,9 @@ namespace data{
 					if(a.clearTimes > b.clearTimes)
 					{
 						return -1;
+					}else if(a.clearTimes == b.clearTimes)
+					{
+						return 0;
 					}else
 					{
 						return 1;

@@ -1,7 +1,7 @@
 using System.Collections;
 namespace data{
 	/// <summary>
-	/// Sorts descending by cmoney, then clearTimes, then level; ties fully equal return 1.
+	/// Sorts descending by cmoney, then clearTimes, then level; returns 0 when all three are equal.
 	/// </summary>
 	public class ClearTWinMoneyCompare:IComparer{
 		public int Compare(object obX,object ob)
@@ -21,6 +21,9 @@ namespace data{
 					if(a.level>b.level)
 					{
 						return -1;
+					}else if(a.level == b.level)
+					{
+						return 0;
 					}else
 					{
 						return 1;

@@ -1,7 +1,7 @@
 using System.Collections;
 namespace data{
 	/// <summary>
-	/// Sorts descending by money, then level, then wintimes; never returns 0.
+	/// Sorts descending by money, then level, then wintimes; returns 0 when all three are equal.
 	/// </summary>
 	public class MoneyCompare:IComparer{
 		public int Compare(object obX,object ob)
@@ -21,6 +21,9 @@ namespace data{
 					if(a.wintimes>b.wintimes)
 					{
 						return -1;
+					}else if(a.wintimes == b.wintimes)
+					{
+						return 0;
 					}else
 					{
 						return 1;

@@ -178,8 +178,8 @@ public void setPhpData(System.Collections.Generic.Dictionary<string, object> dic
     // Stage progress is capped at the stage's rule max; this cast fails if setXML has not loaded
     // this stage.
     sd.min = sdata.max >= num ? num : sdata.max;
-    // A stage with zero stars in total is marked closed here.
-    sd.open = (num > 0) ? 1 : 0;
+    // A stage with zero stars in total stays closed here unless it was already open.
+    sd.open = (num > 0 || sd.open == 1) ? 1 : 0;
    
         // The updated stage is written back only when it is already in the hash, so new stage ids
         // from the server are not added.

@@ -182,8 +182,7 @@ namespace data
                     {
                         list.Add(analysisReachData(currentStr));
                         // Conditions that come after a nested group are added to every nested
-                        // alternative. list is not cleared here, so conditions earlier in it get
-                        // added again each time.
+                        // alternative. list is cleared after each, so none is added twice.
                         if (tempListDouble != null)
                         {
                             foreach (List<StandAloneReachData> temp in tempListDouble)
@@ -193,6 +192,7 @@ namespace data
                                     temp.Add(standAloneReachData);
                                 }
                             }
+                            list.Clear();
                         }
 
                     }
@@ -297,6 +297,7 @@ namespace data
                                     temp.Add(standAlonePunishData);
                                 }
                             }
+                            list.Clear();
                         }
 
                     }
@@ -500,6 +501,7 @@ namespace data
                                     temp.Add(standAloneReachData);
                                 }
                             }
+                            list.Clear();
                         }
 
                     }

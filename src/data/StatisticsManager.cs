@@ -53,6 +53,7 @@ namespace data
 			name = levelTitle = dateSting = string.Empty;
 			mid = moneyMax = 0;
 			moneyMin = 999999999;
+			beginDay = secondDay = endDay = null;
 		}
 
 
@@ -133,7 +134,7 @@ namespace data
 				}else{
 					len = endDay.num-beginDay.num;
 					EconomicGamItemData tempData;
-					EconomicGamItemData[] tempD = new EconomicGamItemData[len+1];
+					EconomicGamItemData[] tempD = new EconomicGamItemData[len < 1 ? 1 : len+1];
 					// A len below 1 means today is not after beginDay, so the window collapses to
 					// today and min/max are reset to today's money.
 					tempD[0] = len < 1 ? endDay : beginDay;                               
@@ -157,11 +158,11 @@ namespace data
 					if(tempD.Length <= 14){
 						egidList = tempD;
 					}else{
-						// Beyond 14 entries, only the trailing len%14 are kept. For example, 17
+						// Beyond 14 entries, only the trailing (len-1)%14+1 are kept. For example, 17
 						// entries keep the last 3.
 						len = tempD.Length;
-						egidList = new EconomicGamItemData[len%14];
-						int notIndex =  len-len%14;
+						egidList = new EconomicGamItemData[(len-1)%14+1];
+						int notIndex =  len-((len-1)%14+1);
 
 						for(i=notIndex;i<len;i++){
 							egidList[j] = tempD[i];

@@ -21,6 +21,9 @@ namespace data{
 					if(a.money>b.money)
 					{
 						return -1;
+					}else if(a.money == b.money)
+					{
+						return 0;
 					}else
 					{
 						return 1;

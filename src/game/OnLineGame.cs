@@ -759,8 +759,8 @@ namespace game
 
         /// <summary>
         /// Resync after a reconnect. The ball layout from the server is applied without the flag
-        /// used for a live shot. A pocketed cue ball is put back. The server's turn is applied only
-        /// after the target balls and the table have been refreshed.
+        /// used for a live shot. A pocketed cue ball is put back. The server's turn is applied
+        /// before the target balls and the table are refreshed.
         /// </summary>
         private void CmdBackReccSuccTableInfo(IEventData<CmdServer> data)
         {
@@ -771,9 +771,9 @@ namespace game
             {
                 ballControl.resetBallPos(ballControl.cueBallClass, Config.WHITE_POS_ENTER);
             }
+            GameConfig.curTurn = getData.myTurn;
             GameConfig.taketurnTargetBall(GameConfig.curTurn);
             tableControl.dealWithReconnect();
-            GameConfig.curTurn = getData.myTurn;
             UIManager.ShowSystemTips("与服务器同步桌面信息成功", UIManager.SystemTipType.CommonType, 2f);
             UIManager.Instance.Message.Boardcast("set_target_ball");
             // Closes the disconnect dialog and lets it be shown again on the next drop.
@@ -988,8 +988,12 @@ namespace game
             tableControl.setBilliardCuePos(Vector3.zero);
             tableControl.showBilliardCue(true, GameConfig.lastTurn != GameConfig.curTurn);
             tableControl.setCueSendZ(0, 0);
-            // Updated last, for the same ordering reason as in CmdBackChangeHit.
+            // Updated after the comparisons above, for the same reason as in CmdBackChangeHit.
             GameConfig.lastTurn = getData.turn;
+            uiControl.CancelInvoke("hitballWaitingBackResultHint");
+            UIManager.CloseSystemTips();
+            // A turn change also ends any pending shot confirmation.
+            GameConfig.isWaitingHitBallComfirm = false;
         }
 
         private void CmdMatchKickUser(IEventData<CmdServer> data)

@@ -53,8 +53,8 @@ namespace game
         public override void gameStart()
         {
             base.gameStart();
-            // The snapshot must exist before base.gameStart runs, because gameInit (called from
-            // the game flow) writes into it.
+            // The snapshot must exist before gameInit, which GameControl calls after gameStart,
+            // writes into it.
             lastStepData = new data.LastStepData();
             roomSingleView = uiControl.roomBaseGameView as RoomSingleView;
             roomSingleView.setSingleModeBtns(false);
@@ -100,18 +100,17 @@ namespace game
 
         public override void onShotBallClick()
         {
-            // Snapshot before the cue fires. Undo then returns to the state just before this shot,
-            // and only one level back.
-            lastStepData.setStepData(ballControl.getAllBallsData(),
-           GameConfig.curHitTime,
-            GameConfig.freePutWhiteBall,
-            GameConfig.comboNum,
-            GameConfig.maxComboNumSelf);
-            
             // Guards against a second click while a shot is in flight; isShutBall is cleared
             // elsewhere once balls stop.
             if (!GameConfig.isShutBall)
             {
+                // Snapshot before the cue fires. Undo then returns to the state just before this
+                // shot, and only one level back.
+                lastStepData.setStepData(ballControl.getAllBallsData(),
+                GameConfig.curHitTime,
+                GameConfig.freePutWhiteBall,
+                GameConfig.comboNum,
+                GameConfig.maxComboNumSelf);
                 tableControl.showBilliardCue(true, false);
                 tableControl.cueShotBall(roomSingleView.getChangPower(-1));
                 GameConfig.isShutBall = true;

@@ -138,9 +138,9 @@ namespace game {
 			// Time in ms, adding on the part of a second not yet counted, e.g. 12 s plus 0.4 s
 			// gives 12400; 0 if not even one whole second has gone by.
 			arr[1] = (int)(timeTmpOther <= 0 ? 0 : (timeTmpOther + timeNum) * 1000);	//总时间(毫秒)
-			// Shot count is at least 1 and at most maxCue, e.g. 7 shots against a limit of 5 gives
-			// 5.
-			arr[2] = GameStateControl.rodTimes == 0 ? 1 : (GameStateControl.rodTimes >= maxCue ? maxCue : GameStateControl.rodTimes);	//总回合
+			// Shot count is at least 1 and at most maxCue when the level has a limit, e.g. 7 shots
+			// against a limit of 5 gives 5.
+			arr[2] = GameStateControl.rodTimes == 0 ? 1 : (maxCue > 0 && GameStateControl.rodTimes >= maxCue ? maxCue : GameStateControl.rodTimes);	//总回合
 			arr[3] = starNum;	//星级
 			globalConfig.singleModeManager.setCurLevelStar(starNum);
 			return arr;

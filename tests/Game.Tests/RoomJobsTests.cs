@@ -1,6 +1,8 @@
 extern alias server;
 
 using System.Linq;
+using Elvevex.Events;
+using Elvevex.Net;
 using UnityEngine;
 using Xunit;
 using Out = server::Server.Out;
@@ -129,8 +131,22 @@ public class RoomJobsTests
             Assert.Equal(1, Sub(b.Wait(4139), 1).ReadSByte());
             Assert.True(s.RunUntil(() => s.Do("show " + Bracket + "/GameItem3").Contains("LbPlayer1Name [UILabel] \"" + b.Name + "\""), 5),
                 s.Do("show " + Bracket));
-            // Byes take both up to the final, which starts after the countdowns.
-            Assert.True(s.RunUntil(() => b.Has(296), 30));
+            // Byes take both up to the final, which starts after the countdowns. Each number of
+            // them stays a second: a countdown started on one still running does not speed it up.
+            UISprite number = GameObject.Find(Bracket).GetComponent<MatchGameView>().NumSprite;
+            string shown = number.spriteName;
+            float since = Time.time, shortest = float.MaxValue;
+            Assert.True(s.RunUntil(() =>
+            {
+                if (number.spriteName != shown)
+                {
+                    if (number.spriteName != "Num_Blue_5") shortest = System.Math.Min(shortest, Time.time - since);
+                    shown = number.spriteName;
+                    since = Time.time;
+                }
+                return b.Has(296);
+            }, 30));
+            Assert.True(shortest > 0.8f, "a number of the countdown showed for " + shortest + " s");
             const string MatchRoom = "/GameRoot/UILayer/RoomMatchView(Clone)";
             Assert.True(s.RunUntil(() => s.Do("show " + MatchRoom + "/rivalUserView").Contains("\"" + b.Name + "\""), 5), s.Do("show " + MatchRoom));
             // The rival quits the match: the player is the champion and gets the award.
@@ -173,6 +189,38 @@ public class RoomJobsTests
     }
 
     [Fact]
+    public void J8_AChallengeAcceptedInTheSecondRoomOfTheSessionSeatsBothAtAPrivateTable()
+    {
+        using (Session s = Session.ToHall())
+        {
+            EnterPlace(s, 0);
+            s.Do("click /GameRoot/UILayer onEventMenu");
+            s.Runner.RunFrames(0.5f);
+            s.Do("click " + Room + "/SettingPanel onSettingBackHall");
+            Assert.True(s.RunUntil(() => Application.loadedLevel == 1 && GameObject.Find("HallBaseView") != null, 10));
+            s.Runner.RunFrames(0.5f);
+            EnterPlace(s, 0);
+            Rival b = new Rival(s, "rival-b");
+            PlayerData self = AppController.Instance.Player;
+            b.Send(new Out(4161).I32(b.Mid).Str(b.Name).I32(self.Mid).Str(self.Name).I32(1));
+            Assert.True(s.RunUntil(() => GameObject.Find("ChallengeReceiveTips(Clone)") != null, 5), s.Do("show"));
+            // The room left before must not answer the allocation as well: one login to the table.
+            int logins = 0;
+            EventMessage<CmdServer>.MessageHandler count = e => logins++;
+            SocketManager.RegistListener(CmdServer.Cmd_Back_Game_Login_Result, count);
+            s.Do("click ChallengeReceiveTips(Clone) onAcceptClick");
+            Parser allot = b.Wait(4164);
+            Assert.Equal(1, allot.ReadSByte());
+            b.Send(b.Profile(new Out(306).I32(b.Mid).I32(allot.ReadInt32()).I32(1).B(1).I32(1).I32(0).I32(1).I32(1).I32(0).Str(b.Key).Str(b.Name)));
+            Assert.True(s.RunUntil(() => s.Do("show " + Room + "/rivalUserView").Contains("\"" + b.Name + "\""), 10), s.Do("show"));
+            s.Runner.RunFrames(1);
+            SocketManager.RemoveListener(CmdServer.Cmd_Back_Game_Login_Result, count);
+            Assert.Equal(1, logins);
+            Assert.Equal(GameType.Challenge, GameConfig.gamePlace.PlaceType);
+        }
+    }
+
+    [Fact]
     public void J12_TheRivalLeavesTheSettlementShowsTheWinAndTheLevelUpAndBackToTheHall()
     {
         using (Session s = new Session())
@@ -196,6 +244,20 @@ public class RoomJobsTests
             Assert.Contains("lbLevel [UILabel] \"Lv.2\"", hall);
             Assert.Contains("lbMoney [UILabel] \"6400\"", hall);
             Assert.Equal("", s.ClientErrors());
+        }
+    }
+
+    [Fact]
+    public void J12_ASettlementThatMovesNoChipsStillShowsTheExp()
+    {
+        using (Session s = Session.ToHall())
+        {
+            Rival b = Seated(s);
+            // The rival has no chips left, so the win moves none.
+            lock (s.Host.World.Sync) s.Host.World.Find(b.Mid).Money = 0;
+            b.Send(new Out(276).I32(0));
+            Assert.True(s.RunUntil(() => GameObject.Find(Room + "/GameOverPanel") != null, 10), s.Do("show " + Room));
+            Assert.True(s.RunUntil(() => s.Do("show " + Room + "/GameOverPanel").Contains("selfExpGO"), 5), s.Do("show " + Room + "/GameOverPanel"));
         }
     }
 

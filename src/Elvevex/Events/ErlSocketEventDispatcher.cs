@@ -249,20 +249,20 @@ namespace elvevex.events
         
         public void backEnterOtherRoom(PacketParser parser)
         {
-        	// Status 0 carries only index. Status 1 carries serverId and errorCode. Any other
-        	// status carries nothing, and index stays -1.
+        	// Status 0 carries only errorCode. Status 1 carries serverId and index. Any other
+        	// status carries nothing, and errorCode stays -1.
         	int status = Convert.ToByte(parser.ReadByte());
         	int serverId = 0;
-        	int index = -1;
-        	int errorCode = 0;
+        	int errorCode = -1;
+        	int index = 0;
         	if(status==0){
-        		index = parser.ReadInt32();
+        		errorCode = parser.ReadInt32();
         	}else if(status == 1)
         	{
         		serverId = parser.ReadInt32();
-        		errorCode = parser.ReadInt32();
+        		index = parser.ReadInt32();
         	}
-        	if(backEnterOtherRoomMsg!=null) backEnterOtherRoomMsg(status,serverId,index,errorCode);
+        	if(backEnterOtherRoomMsg!=null) backEnterOtherRoomMsg(status,serverId,errorCode,index);
         }
 	}
 }

@@ -110,7 +110,7 @@ public class LoginView : MonoBehaviour
     void OnLoadHandler(IEventData<string> data)
     {
         // The step weights add up to 91, and the server login adds 20, for 111 in total.
-        // showProgress caps this at 100, so the bar can reach 100 before every step has reported.
+        // showProgress caps this at 100; the total passes 100 only with the last step's report.
         switch ((string)data.EventKey)
         {
             case "?m=member&p=login":

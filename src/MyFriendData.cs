@@ -215,7 +215,7 @@ public class MyFriendData {
 }
 
 /// <summary>
-/// Ordered by onlineStatus with the lower value first.
+/// Ordered by onlineStatus with the higher value first.
 /// </summary>
 public class FriendData:IComparable
 {

@@ -56,6 +56,13 @@ public class ModesJobsTests
             s.Do("click " + view + "/RoomStandAloneTargetView(Clone)/beginButton");
             s.Runner.RunFrames(0.3f);
 
+            // The wheel turned up and then down by as much leaves the cue as it was.
+            Transform cue = ((BilliardCueControl)Object.FindObjectOfType(typeof(BilliardCueControl))).transform;
+            float before = cue.eulerAngles.z;
+            turn(s, 300);
+            Assert.NotEqual(before, cue.eulerAngles.z);
+            turn(s, -300);
+            Assert.InRange((cue.eulerAngles.z - before + 540f) % 360f - 180f, -0.05f, 0.05f);
             // 28 degrees up cuts ball 1 into the top right pocket.
             turn(s, 790);
             shoot(s, 0.4f);

@@ -69,9 +69,8 @@ public class BuyRecordView : MonoBehaviour {
 		
 		if(buyRecordItemViewArr != null)
 		{
-			foreach(object item in buyRecordItemViewArr)
+			foreach(BuyRecordItemView itemView in buyRecordItemViewArr)
 			{
-				BuyRecordItemView itemView = item as BuyRecordItemView;
 				if(itemView != null)
 				{
 					NGUITools.SetActive(itemView.gameObject, false);

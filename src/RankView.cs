@@ -416,7 +416,8 @@ public class RankView : MonoBehaviour {
 	
 	private void closeShowSystemPromptMsg() {
 		globalConfig.publishUISetting.systemPromptOneShow(false);
-		// Lets the owner drop its reference to this panel when the prompt is closed, and drops the panel.
+		// Lets the owner drop its reference to this panel when the prompt is closed, then drops
+		// the panel.
 		msgSender.SendMessage("setRankViewNull");
 		GameObject.Destroy(this.gameObject);
 	}

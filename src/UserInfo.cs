@@ -157,16 +157,16 @@ public class UserInfo : MonoBehaviour {
 		// at 90, and then the count restarts.
 		if(timeTmpTxt==30)
 		{
-			System.Threading.Interlocked.Exchange(ref pendingNameTxt, "等待对手..");
+			pendingNameTxt = "等待对手..";
 		}
 		else if(timeTmpTxt==60)
 		{
-			System.Threading.Interlocked.Exchange(ref pendingNameTxt, "等待对手...");
+			pendingNameTxt = "等待对手...";
 		}
 		else if(timeTmpTxt==90)
 		{
 			timeTmpTxt=0;
-			System.Threading.Interlocked.Exchange(ref pendingNameTxt, "等待对手.");
+			pendingNameTxt = "等待对手.";
 		}
 	}
 	

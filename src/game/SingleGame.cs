@@ -53,8 +53,8 @@ namespace game
         public override void gameStart()
         {
             base.gameStart();
-            // The snapshot must exist before gameInit, which GameControl calls after gameStart,
-            // writes into it.
+            // The snapshot must exist before gameInit writes into it; GameControl calls gameInit
+            // after gameStart.
             lastStepData = new data.LastStepData();
             roomSingleView = uiControl.roomBaseGameView as RoomSingleView;
             roomSingleView.setSingleModeBtns(false);

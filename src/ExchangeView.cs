@@ -180,8 +180,7 @@ public class ExchangeView : MonoBehaviour {
 			UIManager.ShowSystemTips("正在兑换...", UIManager.SystemTipType.CommonType);
 			return;
 		}
-		// Item purchases are checked against the draw cost, not the item's own cost.
-		if (app.Player.Ticket < lotterFree) {
+		if (app.Player.Ticket < System.Convert.ToInt32(data["cost"])) {
 			showBcoinsNotEnoughDlg();
 			return;
 		}

@@ -69,6 +69,10 @@ public class SocialJobsTests
             const string View = "/UILayer/ExchangeView(Clone)";
             Do(s, "click " + Hall + " onExchangeCenterView");
             Assert.True(s.RunUntil(() => s.Do("show " + View).Contains("LbItemName [UILabel] \"5000筹码\""), 10), s.Do("show " + View));
+            // 5 tickets are too few for the 20000 chips, which cost 10.
+            Do(s, "click " + View + "/ItemContainer/item1 onClickExchange");
+            Assert.Contains("星河币不足", s.Do("show /UILayer/ConfirmDlg(Clone)"));
+            Do(s, "click /UILayer/ConfirmDlg(Clone) onClickCancel");
             Do(s, "click " + View + "/ItemContainer/item0 onClickExchange");
             Assert.True(s.RunUntil(() => s.Do("show " + View).Contains("当前星河币：2"), 10), s.Do("show " + View));
             Assert.Equal(2, Me(s).Coupon);

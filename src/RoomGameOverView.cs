@@ -530,10 +530,8 @@ public class RoomGameOverView : MonoBehaviour {
 		// first money place is used as the reference.
 		if (place.PlaceId == 0)
 			place = AppController.Instance.XData.PlaceData.MoneyPlaces[0];
-		int ret = AppController.Instance.XData.CheckGamePlace(place);
-		// Code 2 from CheckGamePlace counts as bankrupt. The money argument is ignored, and the
-		// result reflects the current self data.
-		return (ret == 2);
+		// Less money than the place's minimum (CheckGamePlace's code 2) counts as bankrupt.
+		return money < place.MinChips;
 	}
 
 }

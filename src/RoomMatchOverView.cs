@@ -566,14 +566,13 @@ public class RoomMatchOverView : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// A default GamePlace has PlaceId 0 and is swapped for the first match place; money is never
-	/// read, so the result depends only on the place type being 2.
+	/// A default GamePlace has PlaceId 0 and is swapped for the first match place; less money than
+	/// its minimum (CheckGamePlace's code 2) counts as bankrupt.
 	/// </summary>
 	bool isBankrupt(long money, GamePlace place = new GamePlace()) {
 		if (place.PlaceId == 0) {
 			place = AppController.Instance.XData.PlaceData.MatchPlaces[0];
 		}
-		int type = AppController.Instance.XData.CheckGamePlace(place);
-		return (type == 2);
+		return money < place.MinChips;
 	}
 }

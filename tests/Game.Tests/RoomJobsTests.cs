@@ -258,6 +258,9 @@ public class RoomJobsTests
             b.Send(new Out(276).I32(0));
             Assert.True(s.RunUntil(() => GameObject.Find(Room + "/GameOverPanel") != null, 10), s.Do("show " + Room));
             Assert.True(s.RunUntil(() => s.Do("show " + Room + "/GameOverPanel").Contains("selfExpGO"), 5), s.Do("show " + Room + "/GameOverPanel"));
+            // The rival ends with no chips: it is the rival that went broke.
+            Assert.Contains("rivalBankrupt", s.Do("show " + Room + "/GameOverPanel"));
+            Assert.Equal(1, GameConfig.selfPlayerData.MakeBanrupt);
         }
     }
 

@@ -398,9 +398,9 @@ namespace data
             if (datas.Length >= 3)
                 tempData.parm1 = Convert.ToInt32(datas[2]);
             if (datas.Length >= 4)
-                tempData.parm1 = Convert.ToInt32(datas[3]);
+                tempData.parm2 = Convert.ToInt32(datas[3]);
             if (datas.Length >= 5)
-                tempData.parm1 = Convert.ToInt32(datas[4]);
+                tempData.parm3 = datas[4];
 
             return tempData;
         }
